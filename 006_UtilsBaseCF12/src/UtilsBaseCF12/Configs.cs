@@ -476,7 +476,7 @@ namespace UtilsBaseCF12
             stream.WriteLine("nome_imp_bluetooth=" + nome_imp_bluetooth);
             stream.WriteLine("endereco_imp_bluetooth=" + endereco_imp_bluetooth);
             stream.WriteLine("pass_imp_bluetooth=" + pass_imp_bluetooth);
-            stream.WriteLine("endereco_imp_bluetooth=" + endereco_imp_bluetooth);
+            stream.WriteLine("empresa=" + empresa);
             stream.WriteLine("somasubstituiNota=" + somasubstituiNota);
             stream.WriteLine("somasubstituiInventario=" + somasubstituiInventario);
             stream.WriteLine("somasubstituiPreco=" + somasubstituiPreco);

@@ -9,15 +9,12 @@ namespace UtilsBaseCF12
     using System.Data;
     using System.IO;
     using System.Security.Cryptography;
-    using OpenNETCF.IO;
     using System.Security.Cryptography.X509Certificates;
     using System.Collections;
     using System.Net.NetworkInformation;
-    using System.Data.SQLite;
     using System.Reflection;
     using Microsoft.Win32;
     using System.Net.Security;
-    using OpenNETCF.Net.NetworkInformation;
     using System.Globalization;
 
 
@@ -345,8 +342,8 @@ namespace UtilsBaseCF12
             string macColetor = "";
             try
             {
-                for (int i = 0; i < OpenNETCF.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Length; i++)
-                    macColetor += "(" + OpenNETCF.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()[i].GetPhysicalAddress().ToString() + ")";
+                for (int i = 0; i < NetworkInterface.GetAllNetworkInterfaces().Length; i++)
+                    macColetor += "(" + NetworkInterface.GetAllNetworkInterfaces()[i].GetPhysicalAddress().ToString() + ")";
             }
             catch (Exception e)
             {
@@ -361,7 +358,7 @@ namespace UtilsBaseCF12
             string macColetor = "";
             try
             {
-                foreach (OpenNETCF.IO.DriveInfo drive in OpenNETCF.IO.DriveInfo.GetDrives())
+                foreach (DriveInfo drive in DriveInfo.GetDrives())
                     macColetor += drive.ToString() + "\n";
             }
             catch (Exception e)

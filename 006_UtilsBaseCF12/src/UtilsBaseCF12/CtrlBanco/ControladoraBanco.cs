@@ -54,10 +54,7 @@ namespace UtilsBaseCF12.CtrlBanco
                     if (banco.Contains("prod.s3db"))
                     {
                         CriaProdDb(banco);
-                        // The recursive call's result is discarded, so this call still returns
-                        // false even when the new file opens; callers must connect again or check
-                        // the connection themselves.
-                        ConectaBancoUltralite(banco);
+                        flg = ConectaBancoUltralite(banco);
                     }
                     else
                     {

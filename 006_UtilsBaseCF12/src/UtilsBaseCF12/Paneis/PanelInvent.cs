@@ -1,7 +1,6 @@
 namespace UtilsBaseCf12.Paneis
 {
 	using UtilsBaseCF12;
-	using System.Data.SQLite;
 	using System.Drawing;
 	using System.Windows.Forms;
 

@@ -1,5 +1,5 @@
 using System;
-using OpenNETCF.Net.NetworkInformation;
+using System.Net.NetworkInformation;
 using System.Text;
 using UtilsBaseCF12;
 
@@ -33,7 +33,7 @@ namespace UtilsBaseCF12.Sockets
                 int timeout = 120;
 
 
-                PingReply reply = pingSender.Send(args[0], buffer, timeout, options);
+                PingReply reply = pingSender.Send(args[0], timeout, buffer, options);
 
                 if (reply.Status == IPStatus.Success)
                 {

@@ -1,0 +1,40 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using UtilsBaseCF12.CtrlBanco;
+using Xunit;
+
+namespace Tests.UtilsBaseCF12
+{
+    [Collection("Statics")]
+    public class ControladoraBancoTests
+    {
+        [Fact]
+        public void FirstRunCreatesProdDbThenInsertsAndReadsBack()
+        {
+            string banco = Path.Combine(TestDirs.New(), "prod.s3db");
+
+            Assert.True(ControladoraBanco.ConectaBancoUltralite(banco));
+            Assert.True(File.Exists(banco));
+
+            Assert.True(ControladoraBanco.ExecuteNonQuery("INSERT INTO produtos (EAN, DESCR, PRECO) VALUES (@ean, @descr, @preco)",
+                new object[] { new SQLiteParameter("@ean", "7891234567895"), new SQLiteParameter("@descr", "ARROZ"), new SQLiteParameter("@preco", 12.5m) }));
+
+            Hashtable rows = new Hashtable();
+            Assert.True(ControladoraBanco.ExecuteQuery("SELECT EAN, DESCR FROM produtos", rows));
+            List<object> row = (List<object>)rows[0];
+            Assert.Equal("7891234567895", row[0]);
+            Assert.Equal("ARROZ", row[1]);
+        }
+
+        [Fact]
+        public void QueryWithNoRowsAnswersFalse()
+        {
+            Assert.True(ControladoraBanco.ConectaBancoUltralite(Path.Combine(TestDirs.New(), "prod.s3db")));
+            Hashtable rows = new Hashtable();
+            Assert.False(ControladoraBanco.ExecuteQuery("SELECT * FROM USERS", rows));
+            Assert.Empty(rows);
+        }
+    }
+}
