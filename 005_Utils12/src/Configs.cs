@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Utils12.Com;
-
 namespace Utils12
 {
 	/// <summary>

@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 
 using UtilsBaseCF12;
-
-using Modelos;
 using UtilsBaseCF12.Arquivo;
 using UtilsBaseCF12.Forms;
 using CysaVoCol.SvcIs;
-using Datamax.Printers;
-using UtilsBaseCF12.Maleta;
-
 namespace CysaVoCol.Classes {
     /// <summary>
     /// Static holder for app-wide state: shared panel instances, module codes, the web service

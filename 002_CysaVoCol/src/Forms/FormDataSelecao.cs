@@ -1,10 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using UtlContribuinte.Modelo;
 using CysaVoCol.Forms.MediatorsForms;
 using System.Data.SqlClient;
-using UtlContribuinte.DAO;
 using System.Xml.Schema;
 using GarreNix.Forms;
 

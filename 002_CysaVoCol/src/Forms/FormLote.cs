@@ -1,13 +1,11 @@
 using System;
 using System.Windows.Forms;
-using UtilsBaseCF12.Statics;
+using static UtilsBaseCF12.Statics;
 using UtilsBaseCF12.Panels;
 using UtilsBaseCF12.Classes;
-using GarreNix.ClassesGenericas;
 using System.Globalization;
 using System.Drawing.Imaging;
 using System.Xml.Serialization;
-using CysaVoCol.Statics;
 using CysaVoCol.SvcIs;
 using CysaVoCol.Panels;
 using GarreNix.Forms;

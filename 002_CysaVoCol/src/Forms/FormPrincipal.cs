@@ -9,7 +9,6 @@ using System.Drawing;
 using UtilsBaseCF12.Classes;
 using CysaVoCol.Classes;
 using CysaVoCol.Forms.MediatorsForms;
-using UtilsBaseCF12.Statics;
 using UtilsBaseCF12.CtrlBanco;
 
 namespace CysaVoCol.Forms {

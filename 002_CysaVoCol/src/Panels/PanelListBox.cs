@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using UtilsBaseCF12;
-using UtilsBaseCF12.Statics;
 using UtilsBaseCF12.Panels;
 using UtilsBaseCF12.Classes;
 using System.Drawing;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Web;
 using System.Drawing;
 
 namespace PinterTestCol

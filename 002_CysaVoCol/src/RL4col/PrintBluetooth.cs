@@ -6,7 +6,7 @@ using System.Threading;
 using System.Text.RegularExpressions;
 using System.Reflection;
 using System.IO;
-using UtilsBaseCF12.Statics;
+using UtilsBaseCF12;
 
 
 namespace RL4col {

@@ -4,8 +4,6 @@ using System.Text;
 using System.ServiceModel;
 using Model;
 using System.Xml.Serialization;
-using Model.Enderecamento;
-using Model.Contador;
 using Utils12.Classes;
 using Utils12.Classes.Banco;
 using System.Net.NetworkInformation;

@@ -1,5 +1,4 @@
 using System;
-using Honeywell.Firmware;
 using Honeywell.Connection;
 
 namespace Honeywell.Printer.Configuration.EZ

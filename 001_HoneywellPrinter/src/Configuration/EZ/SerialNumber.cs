@@ -1,5 +1,4 @@
 using Honeywell.Printer;
-using Honeywell.Firmware;
 using Honeywell.Printer.Configuration.EZ;
 using Honeywell.Connection;
 

@@ -1,6 +1,5 @@
 using System;
 using InTheHand.Net;
-using InTheHand.Net.Win32;
 using InTheHand.Net.Bluetooth;
 using InTheHand.Net.Sockets;
 using System.Net.Sockets;

@@ -5,11 +5,7 @@ using CysaVoCol.Panels.ControleNotas;
 using GarreNix.Forms;
 using UtilsBaseCF12;
 using UtilsBaseCF12.Classes;
-using UtilsBaseCF12.DAO;
 using UtilsBaseCF12.Forms;
-using UtilsBaseCF12.Forms.FormUtils;
-using UtilsBaseCF12.Statics;
-
 namespace CysaVoCol.Forms.MediatorsForms{
   /// <summary>
   /// Builds the main form from the enabled modules and drives the splash screen's progress bar

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using CysaVoCol.Classes;
 using System.Windows.Forms;
-using CysaVoCol.Panels.NotasFiscais;
 using Utils12.Classes;
 using UtilsBaseCF12;
 using System.IO;
 using Model;
-using Utils12.NonConformityControl;
 using CysaVoCol.Models;
 using CysaVoCol.SvcIs;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using CysaVoCol.Classes;
 using CysaVoCol.SvcIs;
 using UtilsBaseCF12;
-using UtilsBaseCF12.Exceptions;
 using UtilsBaseCF12.Panels;
 using CysaVoCol.Panels.ControleNotas.Models;
 

@@ -8,8 +8,7 @@ using CysaVoCol.Classes;
 using CysaVoCol.Panels.ControleNotas.Models;
 using CysaVoCol.SvcIs;
 using UtilsBaseCF12.CtrlBanco;
-using UtilsBaseCF12.Statics;
-using System.Web.Services.Protocols;
+using static UtilsBaseCF12.Statics;
 using UtilsBaseCF12;
 
 namespace CysaVoCol.Panels.ControleNotas

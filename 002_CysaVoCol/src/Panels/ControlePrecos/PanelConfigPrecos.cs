@@ -1,14 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using UtlContribuinte.Modelo;
-using UtlContribuinte.DAO;
-using UtlContribuinte.Conn;
 using UtilsBaseCF12.Panels;
-using CysaVoCol.Panels.EnvioDados;
-using CysaVoCol.Mediators;
-using UtlContribuinte.Utilidades.Facilities;
-
-
 namespace CysaVoCol.Panels.ControlePrecos
 {
     /// <summary>

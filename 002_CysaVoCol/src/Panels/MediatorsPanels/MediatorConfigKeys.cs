@@ -3,7 +3,6 @@ using UtilsBaseCF12.Classes;
 using System.Windows.Forms;
 using UtilsBaseCF12.Panels.MediatorPanels;
 using CysaVoCol.Panels;
-using UtilsBaseCF12.Statics;
 using UtilsBaseCF12;
 using System.Threading;
 

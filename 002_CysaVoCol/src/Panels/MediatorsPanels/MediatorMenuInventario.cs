@@ -6,7 +6,7 @@ using UtilsBaseCF12.Panels;
 using CysaVoCol.Classes;
 using UtilsBaseCF12;
 using System.ComponentModel;
-using UtilsBaseCF12.Statics;
+using static UtilsBaseCF12.Statics;
 using CysaVoCol.Forms;
 using CysaVoCol.Models;
 using System.Collections.Generic;

@@ -4,10 +4,8 @@ using GarreNix.Properties;
 using Utils12;
 using Utils12.Classes;
 using Utils12.Classes.Banco;
-using Utils12.Classes.NFe_Serializer;
 using GarreNix.Classes;
 using FirebirdSql.Data.FirebirdClient;
-using GarreNix.Forms.Produto;
 using System.Drawing;
 using GarreNix.Forms.Banco.MediatorsForms;
 

@@ -6,11 +6,8 @@ using CysaVoCol.SvcIs;
 using UtilsBaseCF12;
 using CysaVoCol.Models;
 using System.Globalization;
-using UtilsBaseCF12.Classes.Interfaces;
 using CysaVoCol.Classes;
 using System.Collections.Generic;
-using UtilsBaseCF12.Classes.Entrada;
-
 namespace CysaVoCol.Panels.ControleInventario.MediatorsInventario
 {
     public class MediatorLeitura : Mediator

@@ -1,9 +1,6 @@
 using UtilsBaseCF12.Classes;
 using System.Windows.Forms;
 using UtilsBaseCF12;
-using CysaVoCol.Dao;
-using CysaVoCol.Classes.ConfigNet;
-
 namespace CysaVoCol.Panels.ControlePrecos.MediatorsPrecos
 {
     /// <summary>

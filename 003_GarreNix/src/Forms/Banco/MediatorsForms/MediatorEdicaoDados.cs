@@ -8,7 +8,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using FirebirdSql.Data.FirebirdClient;
-using GarreNix.Classes.Constantes;
+using static GarreNix.Classes.Constantes;
 using Model;
 using Utils12;
 using Utils12.Classes;

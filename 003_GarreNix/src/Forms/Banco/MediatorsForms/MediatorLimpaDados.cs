@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Forms.Coletores.Forms;
 using System.Windows.Forms;
 using Model;
 using Utils12;

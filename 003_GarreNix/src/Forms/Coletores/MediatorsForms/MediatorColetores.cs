@@ -1,4 +1,3 @@
-using ISService.Resources.EntidadesSistema;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

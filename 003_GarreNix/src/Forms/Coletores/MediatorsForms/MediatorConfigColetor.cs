@@ -4,7 +4,7 @@ using Utils12;
 using Utils12.Classes;
 using GarreNix.Forms.Principal;
 using Utils12.Classes.Banco;
-using GarreNix.Classes.Constantes;
+using static GarreNix.Classes.Constantes;
 
 namespace GarreNix.Forms.Coletores.MediatorsForms
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
-using Forms.Coletores.Forms;
-using GarreNix.Classes.Constantes;
+using static GarreNix.Classes.Constantes;
 using Utils12;
 using Utils12.Classes;
 using Utils12.Classes.Banco;

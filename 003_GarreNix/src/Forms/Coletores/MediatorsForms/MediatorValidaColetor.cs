@@ -7,7 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using Utils12;
 using Utils12.Classes.Banco;
-using GarreNix.Classes.Constantes;
+using static GarreNix.Classes.Constantes;
 
 namespace GarreNix.Forms.Coletores.MediatorsForms
 {

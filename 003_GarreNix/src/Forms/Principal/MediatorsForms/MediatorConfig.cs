@@ -10,7 +10,7 @@ using Utils12;
 using Utils12.Classes;
 using Utils12.Classes.Banco;
 using Utils12.ServiceModel;
-using GarreNix.Classes.Constantes;
+using static GarreNix.Classes.Constantes;
 
 namespace GarreNix.Forms.Principal.MediatorsForms
 {

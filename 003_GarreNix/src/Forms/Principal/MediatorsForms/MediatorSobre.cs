@@ -1,4 +1,4 @@
-using GarreNix.Classes.Constantes;
+using static GarreNix.Classes.Constantes;
 using System;
 using Utils12;
 using Utils12.Classes;
