@@ -88,9 +88,9 @@ namespace Honeywell.Printer
         public enum IncrementDecrementTypeValue : int
         {
             /// <summary>
-            /// None will support no increment or decrement.
+            /// NoIncrement will support no increment or decrement.
             /// </summary>
-            None = 0,
+            NoIncrement = 0,
             /// <summary>
             /// Only integer characters will be incremented or decremented. 
             /// The number will roll over (0,1,2,3,4,5,6,7,8,9,0,1,2...).

@@ -442,8 +442,12 @@ namespace Utils12
 				sw.WriteLine("porta=" + porta);
 				sw.WriteLine("exibir_validade=" + exibir_validade);
 				sw.WriteLine("separadorExportacao=" + separadorExportacao);
+				sw.WriteLine("separadorImportacao=" + separadorImportacao);
 
 				sw.WriteLine("impressora_portatil=" + impressora_portatil);
+				sw.WriteLine("impressora_wireless=" + impressora_wireless);
+				sw.WriteLine("impressora_servidor=" + impressora_servidor);
+				sw.WriteLine("nome_impressora=" + nome_impressora);
 				sw.WriteLine("ip_impressora=" + ip_impressora);
 				sw.WriteLine("porta_impressora=" + porta_impressora);
 
@@ -545,12 +549,12 @@ namespace Utils12
 		public static void CheckColVersion()
 		{
 			string versaocol = Configs.CarregaConfigEspecifica("versaocol", "coletor\\config.cfg");
-			if (versaocol == "") Configs.appendProperty("versaocol", Settings.Versao, "coletor\\config.cfg");
+			if (versaocol == "") Configs.appendProperty("versaocol", Settings.Versao, Statics.pastaDesktop + "coletor\\config.cfg");
 
 			versao = Settings.Versao;
 			// The temporary copy is written on every call. The main file is rewritten only when
 			// its stored version differs from Settings.Versao.
-			Configs.salvaConfigs("tempcol\\config.cfg");
+			Configs.salvaConfigs(Statics.pastaDesktop + "tempcol\\config.cfg");
 
 			// salvaConfigs writes the in-memory fields, so any key that carregaConfigs has not
 			// loaded is saved with its default value.
@@ -560,7 +564,7 @@ namespace Utils12
 				{
 					// Write failures are swallowed, and the caller is never told whether the main
 					// file was updated.
-					Configs.salvaConfigs("coletor\\config.cfg");
+					Configs.salvaConfigs(Statics.pastaDesktop + "coletor\\config.cfg");
 				}
 				catch
 				{

@@ -225,9 +225,6 @@ namespace CysaVoCol.Classes {
         /// visible.
         /// </summary>
         public static bool IsOnline() {
-            // This local shadows the static online field, so IsOnline never updates
-            // Constantes.online.
-            string online;
             try {
                 // This list is filled but never read.
                 List<string> hosts = new List<string>();
@@ -237,11 +234,11 @@ namespace CysaVoCol.Classes {
                 // Afterwards it is set to 6000 ms for normal calls. If Test() throws, the timeout
                 // remains 3000 ms until the next successful probe.
                 sv.Timeout = 3000;
-                online = sv.Test();
+                online = sv.Test() == "200";
 
                 sv.Timeout = 6000;
 
-                if (online == "200") {
+                if (online) {
                     SetOnline(Statics.ONLINE);
                     return true;
                 }
@@ -251,6 +248,7 @@ namespace CysaVoCol.Classes {
                 }
             } catch (System.Net.WebException wex) {
                 Statics.Log.EscreveLog("in IsOnline\n" + wex.Message + "\n" + wex.StackTrace);
+                online = false;
                 return false;
             }
         }

@@ -151,13 +151,13 @@ namespace RL4col {
             return null;
           }
         }
-        // .pcx files go as PCX and every other image type as TIF.
-        DocumentDPL.ImageType imgtype = DocumentDPL.ImageType.TIF;
+        // .pcx files go as PCX and every other image type is loaded as a bitmap (Other).
+        DocumentDPL.ImageType imgtype = DocumentDPL.ImageType.Other;
         if(dir.ToLower().EndsWith(".pcx")) {
-          imgtype = DocumentDPL.ImageType.PCX;
+          imgtype = DocumentDPL.ImageType.PCX_8Bit;
         }
         else {
-          imgtype = DocumentDPL.ImageType.TIF;
+          imgtype = DocumentDPL.ImageType.Other;
         }
 
         docDPL.WriteImage(dir, imgtype, 0, 0, paramDPL);

@@ -80,6 +80,8 @@ namespace Utils12.ServiceModel
                     else
                     {
                         List<string> erros = new List<string>();
+                        erros.Add("NÃO ENCONTRADO");
+                        p.enderecos = erros;
                         Emodel.OnChanged("NÃO ENCONTRADO");
                     }
                 }

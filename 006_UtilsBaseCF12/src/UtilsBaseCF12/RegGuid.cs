@@ -37,10 +37,10 @@ namespace UtilsBaseCF12
                 try
                 {
                     k = Registry.LocalMachine.OpenSubKey(KEYREG);
-                    StreamWriter sw = new StreamWriter(filePath);
                     // GetValue returning null makes ToString throw, which sends control to the
                     // catch that creates a new GUID.
                     key = k.GetValue("GUIDIWS", null).ToString().Replace("\0",string.Empty);
+                    StreamWriter sw = new StreamWriter(filePath);
                     sw.WriteLine(key);
                     sw.Flush();
                     sw.Dispose();

@@ -18,7 +18,7 @@ namespace UtilsBaseCF12
     using System.Globalization;
 
 
-    public class Statics
+    public static class Statics
     {
         #region ComponentesLocal
         // declaração global
@@ -58,13 +58,15 @@ namespace UtilsBaseCF12
         #region Tabelas
         public static string TBL_CONCORRENCIA = "CREATE TABLE CONCORRENCIA(ID INTEGER PRIMARY KEY, NOME VARCHAR(50), ENDERECO VARCHAR(120), ATIVO INT, OBS VARCHAR(120))";
         public static string TBL_ETIQUETAS = "CREATE TABLE IF NOT EXISTS ETIQUETAS(ID INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT,EAN VARCHAR(30) NOT NULL,QTDE INTEGER NOT NULL,USUARIO INTEGER,HORA TEXT);";
-        public static string TBL_INVENTARIO = "CREATE TABLE [inventario] ([id] INTEGER  NOT NULL PRIMARY KEY AUTOINCREMENT,[DIA] DATE  NOT NULL,[EAN] VARCHAR(30)  NOT NULL,[QTD] DECIMAL(18,3)  NOT NULL, USUARIO INTEGER, COLETOR VARCHAR(50), HORA VARCHAR(8))";
+        public static string TBL_INVENTARIO = "CREATE TABLE [inventario] ([id] INTEGER  NOT NULL PRIMARY KEY AUTOINCREMENT,[DIA] DATE  NOT NULL,[EAN] VARCHAR(30)  NOT NULL,[QTD] DECIMAL(18,3)  NOT NULL, USUARIO INTEGER, COLETOR VARCHAR(50), HORA VARCHAR(8), [IDLISTA] INTEGER)";
+        public static string TBL_LISTAINVENTARIO = "CREATE TABLE [LISTAINVENTARIO] ([ID] INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT UNIQUE, [NOME] TEXT, [EMPRESA] INTEGER, [ISCUSTOM] INTEGER, [STATUS] INTEGER, [DOCTROCA] TEXT)";
+        public static string TBL_LOTES = "CREATE TABLE [LOTES] ([ID] INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, [QTDE] NUMERIC, [LOTE] VARCHAR(30), [FABRICACAO] REAL, [VALIDADE] REAL, [ID_PROD_NF] INTEGER, [ID_ITEM_INV] INTEGER)";
         public static string TBL_ITENS_NOTAS_SAIDA = "CREATE TABLE [itens_notas_saida] ([id] INTEGER  NOT NULL PRIMARY KEY AUTOINCREMENT,[numeronota] VARCHAR(9)  NOT NULL,[ean] VARCHAR(30)  NOT NULL,[qtde] DECIMAL(18,3)  NOT NULL,[QTDE_lida] DECIMAL(18,3)  NULL)";
         public static string TBL_NOTAS = "CREATE TABLE [notas] ([CHAVE]	VARCHAR(44),[CNPJ] VARCHAR(14),[NUMERO] VARCHAR(9) NOT NULL,[SERIE] VARCHAR(3),[STATUS] INTEGER DEFAULT 0,[DATA] TEXT,[IDNFCOL] VARCHAR(20),[USERCOL] TEXT,[COLETOR] TEXT)";
         public static string TBL_NOTAS_SAIDA = "CREATE TABLE [notas_saida] ([numero] VARCHAR(9) UNIQUE NOT NULL,[cnpj] VARCHAR(14)  NOT NULL,[dia] DATE  NULL,[temporaria] BOOLEAN DEFAULT 'FALSE' NOT NULL,[tipo_registro] INTEGER  NOT NULL)";
         public static string TBL_PRECOCONCORRENCIA = "CREATE TABLE IF NOT EXISTS PRECOCONC(ID INTEGER PRIMARY KEY, IDCONCORRENCIA INTEGER, IDCOLETAGEM INTEGER, EAN VARCHAR(20),PRECO DECIMAL(18,3), DATA VARCHAR(10));";
         public static string TBL_PRODNOTA = "CREATE TABLE [produtosNota] ([ID]	INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, [IDNFCOL]	VARCHAR(20), [IDPRODCOL] VARCHAR(20),[CHAVENOTA] VARCHAR(44), [EAN] VARCHAR(30), [QUANT] DECIMAL(18,3), [VALIDADE] DATE,	[STATUS] INTEGER);";
-        public static string TBL_PRODUTOS = "CREATE TABLE produtos ( EAN VARCHAR(30)  NOT NULL PRIMARY KEY,[DESCR] VARCHAR(30)  NULL,[PRECO] DECIMAL(18,3)  NULL,[ATUALIZADO] DATE  NULL, VALIDADE VARCHAR(10), QTDE DECIMAL(18,3), DECIMAIS INTEGER)";
+        public static string TBL_PRODUTOS = "CREATE TABLE produtos ( EAN VARCHAR(30)  NOT NULL PRIMARY KEY,[DESCR] VARCHAR(30)  NULL,[PRECO] DECIMAL(18,3)  NULL,[ATUALIZADO] DATE  NULL, VALIDADE VARCHAR(10), QTDE DECIMAL(18,3), DECIMAIS INTEGER, LOTE INTEGER, IDPROD NUMERIC)";
         public static string TBL_USUARIOS = "CREATE TABLE IF NOT EXISTS USERS(ID INTEGER PRIMARY KEY, CODE VARCHAR(32), NOME VARCHAR(50));";
         public static string TBL_VALIDACAO = "CREATE TABLE validacao (data , ID INTEGER PRIMARY KEY, md5 VARCHAR(100), interfaces VARCHAR(100), registro VARCHAR(100), hashm VARCHAR(50), versao VARCHAR(10))";
 
@@ -77,7 +79,7 @@ namespace UtilsBaseCF12
         #endregion Config
         public static string idColetor = "";
         #region Atualiza
-        public static void AlteraNomeTecla(Button botao, Keys tecla)
+        public static void AlteraNomeTecla(this Button botao, Keys tecla)
         {
             string name = botao.Text;
             string[] nome = name.Split(' ');
@@ -628,7 +630,7 @@ namespace UtilsBaseCF12
         }
 
         // Lê o arquivo inteiro para uma array de bytes
-        public static byte[] FileToByteArray(string fileName)
+        public static byte[] FileToByteArray(this string fileName)
         {
             byte[] buff = null;
             FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);

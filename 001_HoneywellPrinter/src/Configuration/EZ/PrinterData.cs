@@ -419,8 +419,8 @@ namespace Honeywell.Printer.Configuration.EZ
         protected Dictionary<string, string> m_Names = new Dictionary<string, string>();
         private List<string> m_NamesOrder = new List<string>();
 
-        private Dictionary<string, NameValue> m_NameValuePairs_Queried = new Dictionary<string, NameValue>();
-        private Dictionary<string, NameValue> m_NameValuePairs_Current = new Dictionary<string, NameValue>();
+        protected Dictionary<string, NameValue> m_NameValuePairs_Queried = new Dictionary<string, NameValue>();
+        protected Dictionary<string, NameValue> m_NameValuePairs_Current = new Dictionary<string, NameValue>();
 
         protected string m_QueryDescription;
         protected string m_Query;

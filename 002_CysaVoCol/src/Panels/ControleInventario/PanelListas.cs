@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Utils12.Classes;
 using UtilsBaseCF12;
 using System.IO;
-using Model;
 using CysaVoCol.Models;
 using CysaVoCol.SvcIs;
 

@@ -3,6 +3,7 @@ using UtilsBaseCF12.Classes;
 using System.Windows.Forms;
 using UtilsBaseCF12.Panels.MediatorPanels;
 using CysaVoCol.Panels;
+using CysaVoCol.Classes;
 using UtilsBaseCF12;
 using System.Threading;
 
@@ -361,7 +362,7 @@ namespace CysaVoCol.Panels.MediatorsPanels {
                 else
                     proximoPanel = Constantes.PanelConfigs.ChckModuloNotas;
 
-                this.TrocaPanel(obj, ((PanelConfigKeys)this.obj).Janelaorigem, proximoPanel);
+                this.TrocaPanel((Panel)obj, ((PanelConfigKeys)this.obj).Janelaorigem, proximoPanel);
                 ((PanelConfigKeys)this.obj).Janelaorigem = null;
             }else {
 

@@ -63,7 +63,7 @@ namespace CysaVoCol.Panels.MediatorsPanels {
                     getName.Show();
                     break;
                 case "3":
-                    this.TrocaPanel(obj, Constantes.PanelListas, Constantes.PanelListas.LbxItens);
+                    this.TrocaPanel((Panel)obj, Constantes.PanelListas, Constantes.PanelListas.LbxItens);
                     break;
                 case "4":
                     Constantes.PanelLeitura.unitario = true;
@@ -76,11 +76,11 @@ namespace CysaVoCol.Panels.MediatorsPanels {
                         getName.Owner = Constantes.FormPrincipal;
                         getName.Show();
                     } else
-                        this.TrocaPanel(obj, Constantes.PanelListas, Constantes.PanelListas.LbxItens);
+                        this.TrocaPanel((Panel)obj, Constantes.PanelListas, Constantes.PanelListas.LbxItens);
                     break;
 
                 case "0":
-                    this.TrocaPanel(obj, Constantes.PanelMenu, Constantes.PanelMenu.TxtOpcao);
+                    this.TrocaPanel((Panel)obj, Constantes.PanelMenu, Constantes.PanelMenu.TxtOpcao);
                     break;
                 default:
                     MessageBox.Show("Código inválido!", "Atenção!", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
@@ -112,7 +112,7 @@ namespace CysaVoCol.Panels.MediatorsPanels {
                     inventario.itens = InventarioController.GetItensLista(Constantes.idLista, false).ToArray();
 
                     Constantes.PanelLeitura.setInventario(inventario);
-                    this.TrocaPanel(obj, Constantes.PanelLeitura, Constantes.PanelLeitura.TxtCodigo);
+                    this.TrocaPanel((Panel)obj, Constantes.PanelLeitura, Constantes.PanelLeitura.TxtCodigo);
                 }
                 else
                     MessageBox.Show("Falha ao registrar o inventário.", "Atenção!", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);

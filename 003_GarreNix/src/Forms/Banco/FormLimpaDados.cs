@@ -12,7 +12,7 @@ using GarreNix.Forms.Banco.MediatorsForms;
 
 namespace GarreNix.Forms.Banco
 {
-    public class FormLimpaDados : Utils12.FenvozoForm
+    public class FormLimpaDados : GarreNix.Forms.FenvozoForm
     {
         System.ComponentModel.IContainer components = null;
         MediatorLimpaDados mediator;

@@ -1851,6 +1851,7 @@ namespace Utils12.Classes.Coletor
                         guid = System.Guid.NewGuid().ToString();
                         // This opens in append mode, so an existing local hk.lib gains a second
                         // line, while only the first line is read back.
+                        Directory.CreateDirectory(Statics.pastaDesktop + "tempcol\\");
                         StreamWriter arq = new StreamWriter(Statics.pastaDesktop + "tempcol\\hk.lib", true);
                         try
                         {

@@ -93,6 +93,8 @@ namespace UtilsBaseCF12.CtrlBanco
                 ExecuteNonQuery(Statics.TBL_CONCORRENCIA);
                 ExecuteNonQuery(Statics.TBL_ETIQUETAS);
                 ExecuteNonQuery(Statics.TBL_INVENTARIO);
+                ExecuteNonQuery(Statics.TBL_LISTAINVENTARIO);
+                ExecuteNonQuery(Statics.TBL_LOTES);
                 ExecuteNonQuery(Statics.TBL_ITENS_NOTAS_SAIDA);
                 ExecuteNonQuery(Statics.TBL_NOTAS);
                 ExecuteNonQuery(Statics.TBL_NOTAS_SAIDA);
@@ -121,7 +123,8 @@ namespace UtilsBaseCF12.CtrlBanco
         /// </summary>
         /// <param name="query">query a ser executada</param>
         /// <param name="retorno">Hashtable onde será retornado o resultado</param>
-        public static bool ExecuteQuery(string query, Hashtable retorno)
+        /// <param name="values">parâmetros (SQLiteParameter) da consulta, se houver</param>
+        public static bool ExecuteQuery(string query, Hashtable retorno, params object[] values)
         {
             bool bRetorno = false;
             if (coni == null)
@@ -132,6 +135,7 @@ namespace UtilsBaseCF12.CtrlBanco
                 {
                 
                     cmd.CommandText = query;
+                    cmd.Parameters.AddRange(values);
                     var reader = cmd.ExecuteReader();
                     if (reader.HasRows)
                     {

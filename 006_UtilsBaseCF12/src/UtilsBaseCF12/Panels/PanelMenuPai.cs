@@ -156,6 +156,7 @@ namespace UtilsBaseCF12.Panels
             this.Controls.Add(this.label3);
             this.Controls.Add(this.lblTitulo);            
             this.Controls.Add(this.lblOpcoes);
+            this.Controls.Add(this.btnSobre);
             this.Controls.Add(this.pictureBox1);
             this.Name = "PanelMenuPai";
             this.ResumeLayout(false);

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Utils12;
 using Utils12.Classes;
 using GarreNix.Forms.Principal;
+using GarreNix.Classes;
 using Utils12.Classes.Banco;
 using static GarreNix.Classes.Constantes;
 
@@ -158,7 +159,9 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
             }
             else
             {
-                Settings.QtdColetoresUtilizado = (int.Parse(Settings.QtdColetoresUtilizado) + 1).ToString();
+                // Only a new collector adds to the count; saving an edited one updates it in place.
+                if (col == null)
+                    Settings.QtdColetoresUtilizado = (int.Parse(Settings.QtdColetoresUtilizado) + 1).ToString();
                 ControladoraRapi.SetaColetorConectado();
             }
 

@@ -91,6 +91,11 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
             txtSeparadorImportacao = form.TxtSeparadorImportacao;
             comboModuloPadrao = form.ComboModuloPadrao;
             btnEditarCaminho = form.BtnEditarCaminho;
+            chckImpressoraServidor = form.ChckImpressoraServidor;
+            chckImpressoraWireless = form.ChckImpressoraWireless;
+            lblIpImpressora = form.LblIpImpressora;
+            lblPortaImpressora = form.LblPortaImpressora;
+            gpImpressaoEtiquetas = form.GpImpressaoEtiquetas;
             // All clickable controls share OnClickButton, which dispatches on the control's Name.
             chckTodos.Click += OnClickButton;
             chckModPrecos.Click += OnClickButton;
@@ -366,7 +371,6 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
             }
             opn.Dispose();
             opn = null;
-            runningThread.Join();
         }
 
         /// <summary>

@@ -19,7 +19,6 @@ using Model;
 using Utils12;
 using Utils12.Classes;
 using Utils12.Classes.Banco;
-using Utils12.Classes.Coletor;
 using Utils12.Forms;
 using Utils12.ServiceModel;
 using static GarreNix.Classes.Constantes;
@@ -86,7 +85,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms
 
         private void ControladoraRapi_GotNotes(object sender, EventArgs e)
         {
-            var notas = ((NotaEventArgs)e).notas;
+            var notas = ((Utils12.Classes.Coletor.NotaEventArgs)e).notas;
             foreach (Nota nota in notas)
             {
                 Nota n = NotaModel.SetNota(nota.chave, nota.cnpj, nota.numero, nota.serie, long.Parse(nota.usercol), nota.coletor);
@@ -522,6 +521,8 @@ namespace GarreNix.Forms.Principal.MediatorsForms
             if ((formConfigColetor == null) || (formConfigColetor.IsDisposed))
             {
                 formConfigColetor = new FormConfigColetor();
+                formConfigColetor.TxtDispositivo.Text = ControladoraRapi.Dispositivo;
+                formConfigColetor.TxtRegistro.Text = Statics.chaveColetor;
             }
             else
             {

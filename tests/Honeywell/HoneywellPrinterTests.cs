@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Honeywell.Connection;
+using Honeywell.Printer;
+using Honeywell.Printer.Configuration.DPL;
+using Honeywell.Printer.Configuration.EZ;
+using Xunit;
+
+namespace Tests.Honeywell
+{
+    [Collection("Statics")]
+    public class HoneywellPrinterTests
+    {
+        // The price label as the collector builds it (RL4col.PrintBluetooth.PrintJob): EAN as
+        // an EAN128 barcode, then price and description in smooth fonts, one shared parameter set.
+        private static DocumentDPL PriceLabel()
+        {
+            DocumentDPL doc = new DocumentDPL();
+            ParametersDPL param = new ParametersDPL();
+            doc.EnableAdvanceFormatAttribute = true;
+            param.IsUnicode = false;
+            param.WideBarWidth = 3;
+            param.NarrowBarWidth = 2;
+            param.SymbolHeight = 15;
+            doc.WriteBarCode("E", "7891234567895", 10, 20, param);
+            doc.WriteTextInternalSmooth("12,50", 14, 40, 20, param);
+            doc.WriteTextInternalSmooth("ARROZ 5KG", 8, 70, 20, param);
+            return doc;
+        }
+
+        private const string PriceLabelText =
+            "\x02L\r\nA1\r\nD11\r\nFA+\r\n" +
+            "ySPM\r\nFB-I-U-\r\n1E3201500100020" + "7891234567895\r\n" +
+            "ySPM\r\nFB-I-U-\r\n1911A1400400020" + "12,50\r\n" +
+            "ySPM\r\nFB-I-U-\r\n1911A0800700020" + "ARROZ 5KG\r\n" +
+            "FB-U-I-\r\nE\r\n";
+
+        [Fact]
+        public void DplPriceLabelHasTheExactBytes()
+        {
+            Assert.Equal(PriceLabelText, Encoding.ASCII.GetString(PriceLabel().GetDocumentData()));
+        }
+
+        [Fact]
+        public void EzDocumentHasTheExactBytes()
+        {
+            DocumentEZ doc = new DocumentEZ("MF204");
+            doc.WriteText("CysaVo", 10, 20);
+            doc.WriteBarCode("BC128", "123", 40, 20);
+            doc.PrintQuantity = 2;
+
+            Assert.Equal("\x1b" + "EZ{PRINT,QUANTITYNOPT2:\r\n@10,20:MF204|CysaVo|\r\n@40,20:BC128,W2,H10|123|\r\n}\r\n",
+                Encoding.ASCII.GetString(doc.GetDocumentData()));
+        }
+
+        [Fact]
+        public void DplStatusAndSettingsQueriesAreAnsweredAndParsed()
+        {
+            Queue<string> statusReplies = new Queue<string>(new[] { "NNNNNNNN\r", "NYNNNNNN\r", "?\r" });
+            using (FakePrinter printer = new FakePrinter(q =>
+                q == "\x01A" ? statusReplies.Dequeue() :
+                q == "\x02KcQQQ\r\n" ? "BD:25;DK:15;pS:4.0D;SS:2.5S\r" : null))
+            {
+                ConnectionBase conn = Connection_TCP.CreateClient("127.0.0.1", printer.Port, false);
+                conn.Open();
+                PrinterStatus_DPL status = new PrinterStatus_DPL(conn);
+
+                status.QueryPrinter(2000);
+                Assert.True(status.Valid);
+                Assert.Equal(PrinterStatus_DPL.PrinterStatus.Ready, status.CurrentStatus);
+
+                status.QueryPrinter(2000);
+                Assert.Equal(PrinterStatus_DPL.PrinterStatus.PaperOut, status.CurrentStatus);
+
+                // A reply that is not eight Y/N flags leaves the status unknown.
+                status.QueryPrinter(2000);
+                Assert.False(status.Valid);
+                Assert.Equal(PrinterStatus_DPL.PrinterStatus.Unknown, status.CurrentStatus);
+
+                PrintSettings_DPL settings = new PrintSettings_DPL(conn);
+                settings.QueryPrinter(2000);
+                Assert.Equal(25, settings.BackupDelay);
+                Assert.Equal(15, settings.DarknessLevel);
+                Assert.Equal(4.0, settings.PrintSpeed);
+                Assert.Equal(2.5, settings.FeedSpeed);
+                conn.Close();
+            }
+        }
+
+        [Fact]
+        public void EzLabelConfigurationQueryIsAnsweredAndParsed()
+        {
+            using (FakePrinter printer = new FakePrinter(q => q == "\x1b{CL?}" ? "{CL!B:10;T:G;X:7}{N}" : null))
+            {
+                ConnectionBase conn = Connection_TCP.CreateClient("127.0.0.1", printer.Port, false);
+                conn.Open();
+                LabelConfiguration label = new LabelConfiguration(conn);
+                label.QueryPrinter(2000);
+                conn.Close();
+
+                Assert.True(label.Valid);
+                Assert.Equal(10, label.BackUpDistance);
+                Assert.Equal(LabelConfiguration.QMarkValue.InterLabelGap, label.PaperStockType);
+                Assert.Contains("*** Unknown Parameter(X): 7", label.ToString());
+
+                // Out of range: refused and the queried value kept.
+                Assert.Equal(SD.Error, label.SetBackUpDistance(65536));
+                Assert.Equal(10, label.BackUpDistance);
+            }
+        }
+
+        [Fact]
+        public void BluetoothConnectionChecksStatusAndDeliversTheLabel()
+        {
+            byte[] label = PriceLabel().GetDocumentData();
+            using (FakePrinter printer = new FakePrinter(q => q == "\x01A" ? "NNNNNNNN\r" : null))
+            {
+                Environment.SetEnvironmentVariable("BT_SPP_ENDPOINT", "127.0.0.1:" + printer.Port);
+                try
+                {
+                    // As RL4col.PrintBluetooth.Run does: synchronous client, status, data, close.
+                    ConnectionBase conn = Connection_Bluetooth32Feet.CreateClient("00:11:22:33:44:55", "", false);
+                    conn.Open();
+                    PrinterStatus_DPL status = new PrinterStatus_DPL(conn);
+                    status.QueryPrinter(2000);
+                    Assert.Equal(PrinterStatus_DPL.PrinterStatus.Ready, status.CurrentStatus);
+                    conn.Write(label, 0, label.Length);
+                    conn.Close();
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("BT_SPP_ENDPOINT", null);
+                }
+                Assert.Equal("\x01A" + PriceLabelText, printer.Received);
+            }
+        }
+
+        [Fact]
+        public void MultiplierOutOfRangeIsRefusedAndOldValueKept()
+        {
+            ParametersDPL dpl = new ParametersDPL();
+            dpl.HorizontalMultiplier = 61;
+            Assert.Throws<ArgumentException>(() => dpl.HorizontalMultiplier = 62);
+            Assert.Equal(61, dpl.HorizontalMultiplier);
+
+            ParametersExPCL_LP lp = new ParametersExPCL_LP();
+            Assert.Throws<ArgumentException>(() => lp.VerticalMultiplier = 3);
+            Assert.Equal(1, lp.VerticalMultiplier);
+        }
+
+        [Fact]
+        public void DplIncrementLineFollowsTheTextOnlyWhenAnIncrementIsSet()
+        {
+            DocumentDPL doc = new DocumentDPL();
+            ParametersDPL param = new ParametersDPL();
+            param.Font = "000";
+            doc.WriteText("0001", 10, 10, "2", param);
+            param.IncrementDecrementType = ParametersDPL.IncrementDecrementTypeValue.NumericIncrement;
+            param.IncrementDecrementValue = 1;
+            doc.WriteText("0001", 30, 10, "2", param);
+
+            string text = Encoding.ASCII.GetString(doc.GetDocumentData());
+            Assert.Contains("ySPM\r\n1211000001000100001\r\nySPM\r\n1211000003000100001\r\n+001\r\nE\r\n", text);
+        }
+    }
+}
