@@ -67,9 +67,8 @@ namespace CysaVoCol.Panels
         private void scaleFont(Label lab)
         {
             int curWidth = Screen.PrimaryScreen.Bounds.Width;
-            // Runs after the panel was scaled, so the label is scaled by the panel's new Width and
-            // Height taken as factors.
-            lab.Scale(new SizeF(this.Width, this.Height));
+            // Runs after the panel was scaled: the label takes the panel's new size.
+            lab.Size = this.Size;
         }
     }
 }

@@ -279,7 +279,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
       if(ConfigKeys.acao == Keys.None && ConfigKeys.avancar == Keys.None && ConfigKeys.voltar == Keys.None && ConfigKeys.segundaAcao == Keys.None && !configurateclas && !System.IO.File.Exists(Statics.endereco+"/configkeys.cfg")){
         // The marker is created before asking, so the question appears at most once even if the
         // user cancels.
-        System.IO.File.Create(Statics.endereco+"/configkeys.cfg");
+        System.IO.File.Create(Statics.endereco+"/configkeys.cfg").Close();
         if(MessageBox.Show("Nenhuma tecla de atalho foi definida!\nDeseja criar os atalhos agora?", "Atenção!", MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.OK){
           DefinirAtalhos();
           configurateclas = true;

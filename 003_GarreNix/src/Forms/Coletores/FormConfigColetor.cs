@@ -77,7 +77,7 @@ namespace GarreNix.Forms.Coletores
             // 
             // txtDispositivo
             // 
-            this.txtDispositivo.Location = new System.Drawing.Point(120, 49);
+            this.txtDispositivo.Location = new System.Drawing.Point(140, 49);
             this.txtDispositivo.Name = "txtDispositivo";
             this.txtDispositivo.ReadOnly = true;
             this.txtDispositivo.Size = new System.Drawing.Size(320, 26);
@@ -94,7 +94,7 @@ namespace GarreNix.Forms.Coletores
             // 
             // txtRegistro
             // 
-            this.txtRegistro.Location = new System.Drawing.Point(120, 85);
+            this.txtRegistro.Location = new System.Drawing.Point(140, 85);
             this.txtRegistro.Name = "txtRegistro";
             this.txtRegistro.ReadOnly = true;
             this.txtRegistro.Size = new System.Drawing.Size(320, 26);
@@ -111,7 +111,7 @@ namespace GarreNix.Forms.Coletores
             // 
             // txtApelido
             // 
-            this.txtApelido.Location = new System.Drawing.Point(120, 121);
+            this.txtApelido.Location = new System.Drawing.Point(140, 121);
             this.txtApelido.MaxLength = 50;
             this.txtApelido.Name = "txtApelido";
             this.txtApelido.Size = new System.Drawing.Size(320, 26);
@@ -132,7 +132,7 @@ namespace GarreNix.Forms.Coletores
             this.cmbPastas.Items.AddRange(new object[] {
             "Memória interna - /Program Files/CysaVoCol/",
             "Cartão de memória - /Storage Card/CysaVoCol/"});
-            this.cmbPastas.Location = new System.Drawing.Point(120, 157);
+            this.cmbPastas.Location = new System.Drawing.Point(140, 157);
             this.cmbPastas.Name = "cmbPastas";
             this.cmbPastas.Size = new System.Drawing.Size(320, 26);
             this.cmbPastas.TabIndex = 7;
@@ -140,7 +140,7 @@ namespace GarreNix.Forms.Coletores
             // chckOutro
             // 
             this.chckOutro.AutoSize = true;
-            this.chckOutro.Location = new System.Drawing.Point(120, 193);
+            this.chckOutro.Location = new System.Drawing.Point(140, 193);
             this.chckOutro.Name = "chckOutro";
             this.chckOutro.Size = new System.Drawing.Size(66, 22);
             this.chckOutro.TabIndex = 8;
@@ -150,14 +150,14 @@ namespace GarreNix.Forms.Coletores
             // txtPastaOutro
             // 
             this.txtPastaOutro.Enabled = false;
-            this.txtPastaOutro.Location = new System.Drawing.Point(192, 191);
+            this.txtPastaOutro.Location = new System.Drawing.Point(212, 191);
             this.txtPastaOutro.Name = "txtPastaOutro";
             this.txtPastaOutro.Size = new System.Drawing.Size(248, 26);
             this.txtPastaOutro.TabIndex = 9;
             // 
             // btnSalvar
             // 
-            this.btnSalvar.Location = new System.Drawing.Point(344, 232);
+            this.btnSalvar.Location = new System.Drawing.Point(364, 232);
             this.btnSalvar.Name = "btnSalvar";
             this.btnSalvar.Size = new System.Drawing.Size(96, 34);
             this.btnSalvar.TabIndex = 10;
@@ -169,7 +169,7 @@ namespace GarreNix.Forms.Coletores
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 18F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
-            this.ClientSize = new System.Drawing.Size(460, 280);
+            this.ClientSize = new System.Drawing.Size(480, 280);
             this.Controls.Add(this.btnSalvar);
             this.Controls.Add(this.txtPastaOutro);
             this.Controls.Add(this.chckOutro);

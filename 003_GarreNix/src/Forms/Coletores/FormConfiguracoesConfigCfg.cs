@@ -141,7 +141,7 @@ namespace GarreNix.Forms.Coletores
             this.gpBoxGeral.Controls.Add(this.comboModuloPadrao);
             this.gpBoxGeral.Location = new System.Drawing.Point(16, 44);
             this.gpBoxGeral.Name = "gpBoxGeral";
-            this.gpBoxGeral.Size = new System.Drawing.Size(592, 300);
+            this.gpBoxGeral.Size = new System.Drawing.Size(440, 290);
             this.gpBoxGeral.TabIndex = 0;
             this.gpBoxGeral.TabStop = false;
             this.gpBoxGeral.Text = "Geral";
@@ -151,54 +151,54 @@ namespace GarreNix.Forms.Coletores
             this.lblIpServidor.AutoSize = true;
             this.lblIpServidor.Location = new System.Drawing.Point(10, 30);
             this.lblIpServidor.Name = "lblIpServidor";
-            this.lblIpServidor.Size = new System.Drawing.Size(150, 18);
+            this.lblIpServidor.Size = new System.Drawing.Size(130, 18);
             this.lblIpServidor.TabIndex = 0;
             this.lblIpServidor.Text = "IP do servidor:";
             // 
             // txtIpServidor
             // 
-            this.txtIpServidor.Location = new System.Drawing.Point(170, 27);
+            this.txtIpServidor.Location = new System.Drawing.Point(150, 27);
             this.txtIpServidor.Name = "txtIpServidor";
-            this.txtIpServidor.Size = new System.Drawing.Size(200, 26);
+            this.txtIpServidor.Size = new System.Drawing.Size(140, 26);
             this.txtIpServidor.TabIndex = 1;
             // 
             // lblPortaServidor
             // 
             this.lblPortaServidor.AutoSize = true;
-            this.lblPortaServidor.Location = new System.Drawing.Point(380, 30);
+            this.lblPortaServidor.Location = new System.Drawing.Point(300, 30);
             this.lblPortaServidor.Name = "lblPortaServidor";
-            this.lblPortaServidor.Size = new System.Drawing.Size(60, 18);
+            this.lblPortaServidor.Size = new System.Drawing.Size(50, 18);
             this.lblPortaServidor.TabIndex = 2;
             this.lblPortaServidor.Text = "Porta:";
             // 
             // txtPortaServidor
             // 
-            this.txtPortaServidor.Location = new System.Drawing.Point(450, 27);
+            this.txtPortaServidor.Location = new System.Drawing.Point(360, 27);
             this.txtPortaServidor.Name = "txtPortaServidor";
-            this.txtPortaServidor.Size = new System.Drawing.Size(80, 26);
+            this.txtPortaServidor.Size = new System.Drawing.Size(70, 26);
             this.txtPortaServidor.TabIndex = 3;
             // 
             // lblPastaEnviar
             // 
             this.lblPastaEnviar.AutoSize = true;
-            this.lblPastaEnviar.Location = new System.Drawing.Point(10, 66);
+            this.lblPastaEnviar.Location = new System.Drawing.Point(10, 62);
             this.lblPastaEnviar.Name = "lblPastaEnviar";
-            this.lblPastaEnviar.Size = new System.Drawing.Size(150, 18);
+            this.lblPastaEnviar.Size = new System.Drawing.Size(130, 18);
             this.lblPastaEnviar.TabIndex = 4;
-            this.lblPastaEnviar.Text = "Pasta dos arquivos:";
+            this.lblPastaEnviar.Text = "Pasta arquivos:";
             // 
             // txtPastaEnviar
             // 
-            this.txtPastaEnviar.Location = new System.Drawing.Point(170, 63);
+            this.txtPastaEnviar.Location = new System.Drawing.Point(150, 59);
             this.txtPastaEnviar.Name = "txtPastaEnviar";
-            this.txtPastaEnviar.Size = new System.Drawing.Size(320, 26);
+            this.txtPastaEnviar.Size = new System.Drawing.Size(230, 26);
             this.txtPastaEnviar.TabIndex = 5;
             // 
             // btnProcuraPastaEnviar
             // 
-            this.btnProcuraPastaEnviar.Location = new System.Drawing.Point(496, 60);
+            this.btnProcuraPastaEnviar.Location = new System.Drawing.Point(386, 56);
             this.btnProcuraPastaEnviar.Name = "btnProcuraPastaEnviar";
-            this.btnProcuraPastaEnviar.Size = new System.Drawing.Size(40, 32);
+            this.btnProcuraPastaEnviar.Size = new System.Drawing.Size(44, 32);
             this.btnProcuraPastaEnviar.TabIndex = 6;
             this.btnProcuraPastaEnviar.Text = "...";
             this.btnProcuraPastaEnviar.UseVisualStyleBackColor = true;
@@ -206,41 +206,41 @@ namespace GarreNix.Forms.Coletores
             // lblSeparadorExportacao
             // 
             this.lblSeparadorExportacao.AutoSize = true;
-            this.lblSeparadorExportacao.Location = new System.Drawing.Point(10, 102);
+            this.lblSeparadorExportacao.Location = new System.Drawing.Point(10, 94);
             this.lblSeparadorExportacao.Name = "lblSeparadorExportacao";
-            this.lblSeparadorExportacao.Size = new System.Drawing.Size(150, 18);
+            this.lblSeparadorExportacao.Size = new System.Drawing.Size(130, 18);
             this.lblSeparadorExportacao.TabIndex = 7;
-            this.lblSeparadorExportacao.Text = "Separador exportação:";
+            this.lblSeparadorExportacao.Text = "Sep. exportação:";
             // 
             // txtSeparadorExportacao
             // 
             this.txtSeparadorExportacao.MaxLength = 1;
-            this.txtSeparadorExportacao.Location = new System.Drawing.Point(170, 99);
+            this.txtSeparadorExportacao.Location = new System.Drawing.Point(150, 91);
             this.txtSeparadorExportacao.Name = "txtSeparadorExportacao";
-            this.txtSeparadorExportacao.Size = new System.Drawing.Size(40, 26);
+            this.txtSeparadorExportacao.Size = new System.Drawing.Size(30, 26);
             this.txtSeparadorExportacao.TabIndex = 8;
             // 
             // lblSeparadorImportacao
             // 
             this.lblSeparadorImportacao.AutoSize = true;
-            this.lblSeparadorImportacao.Location = new System.Drawing.Point(230, 102);
+            this.lblSeparadorImportacao.Location = new System.Drawing.Point(200, 94);
             this.lblSeparadorImportacao.Name = "lblSeparadorImportacao";
-            this.lblSeparadorImportacao.Size = new System.Drawing.Size(150, 18);
+            this.lblSeparadorImportacao.Size = new System.Drawing.Size(130, 18);
             this.lblSeparadorImportacao.TabIndex = 9;
-            this.lblSeparadorImportacao.Text = "Separador importação:";
+            this.lblSeparadorImportacao.Text = "Sep. importação:";
             // 
             // txtSeparadorImportacao
             // 
             this.txtSeparadorImportacao.MaxLength = 1;
-            this.txtSeparadorImportacao.Location = new System.Drawing.Point(390, 99);
+            this.txtSeparadorImportacao.Location = new System.Drawing.Point(340, 91);
             this.txtSeparadorImportacao.Name = "txtSeparadorImportacao";
-            this.txtSeparadorImportacao.Size = new System.Drawing.Size(40, 26);
+            this.txtSeparadorImportacao.Size = new System.Drawing.Size(30, 26);
             this.txtSeparadorImportacao.TabIndex = 10;
             // 
             // chckBuscaInformacoesServidor
             // 
             this.chckBuscaInformacoesServidor.AutoSize = true;
-            this.chckBuscaInformacoesServidor.Location = new System.Drawing.Point(10, 136);
+            this.chckBuscaInformacoesServidor.Location = new System.Drawing.Point(10, 124);
             this.chckBuscaInformacoesServidor.Name = "chckBuscaInformacoesServidor";
             this.chckBuscaInformacoesServidor.Size = new System.Drawing.Size(300, 22);
             this.chckBuscaInformacoesServidor.TabIndex = 11;
@@ -250,7 +250,7 @@ namespace GarreNix.Forms.Coletores
             // chckDataValidade
             // 
             this.chckDataValidade.AutoSize = true;
-            this.chckDataValidade.Location = new System.Drawing.Point(10, 164);
+            this.chckDataValidade.Location = new System.Drawing.Point(10, 150);
             this.chckDataValidade.Name = "chckDataValidade";
             this.chckDataValidade.Size = new System.Drawing.Size(300, 22);
             this.chckDataValidade.TabIndex = 12;
@@ -260,7 +260,7 @@ namespace GarreNix.Forms.Coletores
             // chckValidaCodigo
             // 
             this.chckValidaCodigo.AutoSize = true;
-            this.chckValidaCodigo.Location = new System.Drawing.Point(10, 192);
+            this.chckValidaCodigo.Location = new System.Drawing.Point(10, 176);
             this.chckValidaCodigo.Name = "chckValidaCodigo";
             this.chckValidaCodigo.Size = new System.Drawing.Size(300, 22);
             this.chckValidaCodigo.TabIndex = 13;
@@ -270,16 +270,16 @@ namespace GarreNix.Forms.Coletores
             // lblModuloPadrao
             // 
             this.lblModuloPadrao.AutoSize = true;
-            this.lblModuloPadrao.Location = new System.Drawing.Point(10, 226);
+            this.lblModuloPadrao.Location = new System.Drawing.Point(10, 210);
             this.lblModuloPadrao.Name = "lblModuloPadrao";
-            this.lblModuloPadrao.Size = new System.Drawing.Size(150, 18);
+            this.lblModuloPadrao.Size = new System.Drawing.Size(130, 18);
             this.lblModuloPadrao.TabIndex = 14;
             this.lblModuloPadrao.Text = "Módulo padrão:";
             // 
             // comboModuloPadrao
             // 
             this.comboModuloPadrao.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.comboModuloPadrao.Location = new System.Drawing.Point(170, 223);
+            this.comboModuloPadrao.Location = new System.Drawing.Point(150, 207);
             this.comboModuloPadrao.Name = "comboModuloPadrao";
             this.comboModuloPadrao.Size = new System.Drawing.Size(220, 26);
             this.comboModuloPadrao.TabIndex = 15;
@@ -293,9 +293,9 @@ namespace GarreNix.Forms.Coletores
             this.gpBoxModulos.Controls.Add(this.pnlNota);
             this.gpBoxModulos.Controls.Add(this.chckModPrecos);
             this.gpBoxModulos.Controls.Add(this.pnlPreco);
-            this.gpBoxModulos.Location = new System.Drawing.Point(16, 350);
+            this.gpBoxModulos.Location = new System.Drawing.Point(470, 44);
             this.gpBoxModulos.Name = "gpBoxModulos";
-            this.gpBoxModulos.Size = new System.Drawing.Size(592, 150);
+            this.gpBoxModulos.Size = new System.Drawing.Size(310, 150);
             this.gpBoxModulos.TabIndex = 1;
             this.gpBoxModulos.TabStop = false;
             this.gpBoxModulos.Text = "Módulos";
@@ -305,7 +305,7 @@ namespace GarreNix.Forms.Coletores
             this.chckTodos.AutoSize = true;
             this.chckTodos.Location = new System.Drawing.Point(10, 26);
             this.chckTodos.Name = "chckTodos";
-            this.chckTodos.Size = new System.Drawing.Size(200, 22);
+            this.chckTodos.Size = new System.Drawing.Size(120, 22);
             this.chckTodos.TabIndex = 0;
             this.chckTodos.Text = "Todos";
             this.chckTodos.UseVisualStyleBackColor = true;
@@ -315,7 +315,7 @@ namespace GarreNix.Forms.Coletores
             this.chckModInventario.AutoSize = true;
             this.chckModInventario.Location = new System.Drawing.Point(10, 54);
             this.chckModInventario.Name = "chckModInventario";
-            this.chckModInventario.Size = new System.Drawing.Size(200, 22);
+            this.chckModInventario.Size = new System.Drawing.Size(120, 22);
             this.chckModInventario.TabIndex = 1;
             this.chckModInventario.Text = "Inventário";
             this.chckModInventario.UseVisualStyleBackColor = true;
@@ -324,9 +324,9 @@ namespace GarreNix.Forms.Coletores
             // 
             this.pnlInventario.Controls.Add(this.radioSomaInventario);
             this.pnlInventario.Controls.Add(this.radioSubstituiInventario);
-            this.pnlInventario.Location = new System.Drawing.Point(220, 50);
+            this.pnlInventario.Location = new System.Drawing.Point(130, 50);
             this.pnlInventario.Name = "pnlInventario";
-            this.pnlInventario.Size = new System.Drawing.Size(300, 28);
+            this.pnlInventario.Size = new System.Drawing.Size(175, 28);
             this.pnlInventario.TabIndex = 2;
             // 
             // radioSomaInventario
@@ -334,7 +334,7 @@ namespace GarreNix.Forms.Coletores
             this.radioSomaInventario.AutoSize = true;
             this.radioSomaInventario.Location = new System.Drawing.Point(0, 2);
             this.radioSomaInventario.Name = "radioSomaInventario";
-            this.radioSomaInventario.Size = new System.Drawing.Size(100, 22);
+            this.radioSomaInventario.Size = new System.Drawing.Size(70, 22);
             this.radioSomaInventario.TabIndex = 0;
             this.radioSomaInventario.Text = "Somar";
             this.radioSomaInventario.UseVisualStyleBackColor = true;
@@ -342,9 +342,9 @@ namespace GarreNix.Forms.Coletores
             // radioSubstituiInventario
             // 
             this.radioSubstituiInventario.AutoSize = true;
-            this.radioSubstituiInventario.Location = new System.Drawing.Point(110, 2);
+            this.radioSubstituiInventario.Location = new System.Drawing.Point(75, 2);
             this.radioSubstituiInventario.Name = "radioSubstituiInventario";
-            this.radioSubstituiInventario.Size = new System.Drawing.Size(120, 22);
+            this.radioSubstituiInventario.Size = new System.Drawing.Size(100, 22);
             this.radioSubstituiInventario.TabIndex = 1;
             this.radioSubstituiInventario.Text = "Substituir";
             this.radioSubstituiInventario.UseVisualStyleBackColor = true;
@@ -354,18 +354,18 @@ namespace GarreNix.Forms.Coletores
             this.chckModNotaFiscal.AutoSize = true;
             this.chckModNotaFiscal.Location = new System.Drawing.Point(10, 84);
             this.chckModNotaFiscal.Name = "chckModNotaFiscal";
-            this.chckModNotaFiscal.Size = new System.Drawing.Size(200, 22);
+            this.chckModNotaFiscal.Size = new System.Drawing.Size(120, 22);
             this.chckModNotaFiscal.TabIndex = 3;
-            this.chckModNotaFiscal.Text = "Notas fiscais";
+            this.chckModNotaFiscal.Text = "Notas";
             this.chckModNotaFiscal.UseVisualStyleBackColor = true;
             // 
             // pnlNota
             // 
             this.pnlNota.Controls.Add(this.radioSomaNota);
             this.pnlNota.Controls.Add(this.radioSubstituiNota);
-            this.pnlNota.Location = new System.Drawing.Point(220, 80);
+            this.pnlNota.Location = new System.Drawing.Point(130, 80);
             this.pnlNota.Name = "pnlNota";
-            this.pnlNota.Size = new System.Drawing.Size(300, 28);
+            this.pnlNota.Size = new System.Drawing.Size(175, 28);
             this.pnlNota.TabIndex = 4;
             // 
             // radioSomaNota
@@ -373,7 +373,7 @@ namespace GarreNix.Forms.Coletores
             this.radioSomaNota.AutoSize = true;
             this.radioSomaNota.Location = new System.Drawing.Point(0, 2);
             this.radioSomaNota.Name = "radioSomaNota";
-            this.radioSomaNota.Size = new System.Drawing.Size(100, 22);
+            this.radioSomaNota.Size = new System.Drawing.Size(70, 22);
             this.radioSomaNota.TabIndex = 0;
             this.radioSomaNota.Text = "Somar";
             this.radioSomaNota.UseVisualStyleBackColor = true;
@@ -381,9 +381,9 @@ namespace GarreNix.Forms.Coletores
             // radioSubstituiNota
             // 
             this.radioSubstituiNota.AutoSize = true;
-            this.radioSubstituiNota.Location = new System.Drawing.Point(110, 2);
+            this.radioSubstituiNota.Location = new System.Drawing.Point(75, 2);
             this.radioSubstituiNota.Name = "radioSubstituiNota";
-            this.radioSubstituiNota.Size = new System.Drawing.Size(120, 22);
+            this.radioSubstituiNota.Size = new System.Drawing.Size(100, 22);
             this.radioSubstituiNota.TabIndex = 1;
             this.radioSubstituiNota.Text = "Substituir";
             this.radioSubstituiNota.UseVisualStyleBackColor = true;
@@ -393,7 +393,7 @@ namespace GarreNix.Forms.Coletores
             this.chckModPrecos.AutoSize = true;
             this.chckModPrecos.Location = new System.Drawing.Point(10, 114);
             this.chckModPrecos.Name = "chckModPrecos";
-            this.chckModPrecos.Size = new System.Drawing.Size(200, 22);
+            this.chckModPrecos.Size = new System.Drawing.Size(120, 22);
             this.chckModPrecos.TabIndex = 5;
             this.chckModPrecos.Text = "Preços";
             this.chckModPrecos.UseVisualStyleBackColor = true;
@@ -402,9 +402,9 @@ namespace GarreNix.Forms.Coletores
             // 
             this.pnlPreco.Controls.Add(this.radioSomaPreco);
             this.pnlPreco.Controls.Add(this.radioSubstituiPreco);
-            this.pnlPreco.Location = new System.Drawing.Point(220, 110);
+            this.pnlPreco.Location = new System.Drawing.Point(130, 110);
             this.pnlPreco.Name = "pnlPreco";
-            this.pnlPreco.Size = new System.Drawing.Size(300, 28);
+            this.pnlPreco.Size = new System.Drawing.Size(175, 28);
             this.pnlPreco.TabIndex = 6;
             // 
             // radioSomaPreco
@@ -412,7 +412,7 @@ namespace GarreNix.Forms.Coletores
             this.radioSomaPreco.AutoSize = true;
             this.radioSomaPreco.Location = new System.Drawing.Point(0, 2);
             this.radioSomaPreco.Name = "radioSomaPreco";
-            this.radioSomaPreco.Size = new System.Drawing.Size(100, 22);
+            this.radioSomaPreco.Size = new System.Drawing.Size(70, 22);
             this.radioSomaPreco.TabIndex = 0;
             this.radioSomaPreco.Text = "Somar";
             this.radioSomaPreco.UseVisualStyleBackColor = true;
@@ -420,9 +420,9 @@ namespace GarreNix.Forms.Coletores
             // radioSubstituiPreco
             // 
             this.radioSubstituiPreco.AutoSize = true;
-            this.radioSubstituiPreco.Location = new System.Drawing.Point(110, 2);
+            this.radioSubstituiPreco.Location = new System.Drawing.Point(75, 2);
             this.radioSubstituiPreco.Name = "radioSubstituiPreco";
-            this.radioSubstituiPreco.Size = new System.Drawing.Size(120, 22);
+            this.radioSubstituiPreco.Size = new System.Drawing.Size(100, 22);
             this.radioSubstituiPreco.TabIndex = 1;
             this.radioSubstituiPreco.Text = "Substituir";
             this.radioSubstituiPreco.UseVisualStyleBackColor = true;
@@ -436,9 +436,9 @@ namespace GarreNix.Forms.Coletores
             this.gpImpressaoEtiquetas.Controls.Add(this.txtImpressoraWireless);
             this.gpImpressaoEtiquetas.Controls.Add(this.lblPortaImpressora);
             this.gpImpressaoEtiquetas.Controls.Add(this.txtPortaImpressora);
-            this.gpImpressaoEtiquetas.Location = new System.Drawing.Point(16, 506);
+            this.gpImpressaoEtiquetas.Location = new System.Drawing.Point(470, 200);
             this.gpImpressaoEtiquetas.Name = "gpImpressaoEtiquetas";
-            this.gpImpressaoEtiquetas.Size = new System.Drawing.Size(592, 120);
+            this.gpImpressaoEtiquetas.Size = new System.Drawing.Size(310, 134);
             this.gpImpressaoEtiquetas.TabIndex = 2;
             this.gpImpressaoEtiquetas.TabStop = false;
             this.gpImpressaoEtiquetas.Text = "Impressão de etiquetas";
@@ -448,7 +448,7 @@ namespace GarreNix.Forms.Coletores
             this.chckImpressoraServidor.AutoSize = true;
             this.chckImpressoraServidor.Location = new System.Drawing.Point(10, 26);
             this.chckImpressoraServidor.Name = "chckImpressoraServidor";
-            this.chckImpressoraServidor.Size = new System.Drawing.Size(200, 22);
+            this.chckImpressoraServidor.Size = new System.Drawing.Size(250, 22);
             this.chckImpressoraServidor.TabIndex = 0;
             this.chckImpressoraServidor.Text = "Impressora do servidor";
             this.chckImpressoraServidor.UseVisualStyleBackColor = true;
@@ -456,9 +456,9 @@ namespace GarreNix.Forms.Coletores
             // chckImpressoraPortatil
             // 
             this.chckImpressoraPortatil.AutoSize = true;
-            this.chckImpressoraPortatil.Location = new System.Drawing.Point(220, 26);
+            this.chckImpressoraPortatil.Location = new System.Drawing.Point(10, 52);
             this.chckImpressoraPortatil.Name = "chckImpressoraPortatil";
-            this.chckImpressoraPortatil.Size = new System.Drawing.Size(180, 22);
+            this.chckImpressoraPortatil.Size = new System.Drawing.Size(160, 22);
             this.chckImpressoraPortatil.TabIndex = 1;
             this.chckImpressoraPortatil.Text = "Impressora portátil";
             this.chckImpressoraPortatil.UseVisualStyleBackColor = true;
@@ -466,7 +466,7 @@ namespace GarreNix.Forms.Coletores
             // chckImpressoraWireless
             // 
             this.chckImpressoraWireless.AutoSize = true;
-            this.chckImpressoraWireless.Location = new System.Drawing.Point(410, 26);
+            this.chckImpressoraWireless.Location = new System.Drawing.Point(180, 52);
             this.chckImpressoraWireless.Name = "chckImpressoraWireless";
             this.chckImpressoraWireless.Size = new System.Drawing.Size(120, 22);
             this.chckImpressoraWireless.TabIndex = 2;
@@ -476,38 +476,38 @@ namespace GarreNix.Forms.Coletores
             // lblIpImpressora
             // 
             this.lblIpImpressora.AutoSize = true;
-            this.lblIpImpressora.Location = new System.Drawing.Point(10, 66);
+            this.lblIpImpressora.Location = new System.Drawing.Point(10, 92);
             this.lblIpImpressora.Name = "lblIpImpressora";
-            this.lblIpImpressora.Size = new System.Drawing.Size(80, 18);
+            this.lblIpImpressora.Size = new System.Drawing.Size(70, 18);
             this.lblIpImpressora.TabIndex = 3;
             this.lblIpImpressora.Text = "Endereço:";
             // 
             // txtImpressoraWireless
             // 
-            this.txtImpressoraWireless.Location = new System.Drawing.Point(100, 63);
+            this.txtImpressoraWireless.Location = new System.Drawing.Point(84, 89);
             this.txtImpressoraWireless.Name = "txtImpressoraWireless";
-            this.txtImpressoraWireless.Size = new System.Drawing.Size(200, 26);
+            this.txtImpressoraWireless.Size = new System.Drawing.Size(116, 26);
             this.txtImpressoraWireless.TabIndex = 4;
             // 
             // lblPortaImpressora
             // 
             this.lblPortaImpressora.AutoSize = true;
-            this.lblPortaImpressora.Location = new System.Drawing.Point(310, 66);
+            this.lblPortaImpressora.Location = new System.Drawing.Point(206, 92);
             this.lblPortaImpressora.Name = "lblPortaImpressora";
-            this.lblPortaImpressora.Size = new System.Drawing.Size(60, 18);
+            this.lblPortaImpressora.Size = new System.Drawing.Size(50, 18);
             this.lblPortaImpressora.TabIndex = 5;
             this.lblPortaImpressora.Text = "Porta:";
             // 
             // txtPortaImpressora
             // 
-            this.txtPortaImpressora.Location = new System.Drawing.Point(380, 63);
+            this.txtPortaImpressora.Location = new System.Drawing.Point(256, 89);
             this.txtPortaImpressora.Name = "txtPortaImpressora";
-            this.txtPortaImpressora.Size = new System.Drawing.Size(100, 26);
+            this.txtPortaImpressora.Size = new System.Drawing.Size(46, 26);
             this.txtPortaImpressora.TabIndex = 6;
             // 
             // btnSalvar
             // 
-            this.btnSalvar.Location = new System.Drawing.Point(488, 634);
+            this.btnSalvar.Location = new System.Drawing.Point(660, 342);
             this.btnSalvar.Name = "btnSalvar";
             this.btnSalvar.Size = new System.Drawing.Size(120, 34);
             this.btnSalvar.TabIndex = 3;
@@ -518,9 +518,8 @@ namespace GarreNix.Forms.Coletores
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 18F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.AutoScroll = true;
             this.BackColor = System.Drawing.Color.White;
-            this.ClientSize = new System.Drawing.Size(625, 680);
+            this.ClientSize = new System.Drawing.Size(800, 390);
             this.Controls.Add(this.btnSalvar);
             this.Controls.Add(this.gpImpressaoEtiquetas);
             this.Controls.Add(this.gpBoxModulos);

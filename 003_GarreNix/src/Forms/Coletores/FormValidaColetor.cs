@@ -104,10 +104,10 @@ namespace GarreNix.Forms.Coletores
             // 
             // txtChaveColetor
             // 
-            this.txtChaveColetor.Location = new System.Drawing.Point(160, 81);
+            this.txtChaveColetor.Location = new System.Drawing.Point(180, 81);
             this.txtChaveColetor.Name = "txtChaveColetor";
             this.txtChaveColetor.ReadOnly = true;
-            this.txtChaveColetor.Size = new System.Drawing.Size(320, 26);
+            this.txtChaveColetor.Size = new System.Drawing.Size(300, 26);
             this.txtChaveColetor.TabIndex = 3;
             // 
             // btnCopiar
@@ -130,16 +130,16 @@ namespace GarreNix.Forms.Coletores
             // 
             // txtChaveLiberacao
             // 
-            this.txtChaveLiberacao.Location = new System.Drawing.Point(160, 117);
+            this.txtChaveLiberacao.Location = new System.Drawing.Point(180, 117);
             this.txtChaveLiberacao.Name = "txtChaveLiberacao";
-            this.txtChaveLiberacao.Size = new System.Drawing.Size(320, 26);
+            this.txtChaveLiberacao.Size = new System.Drawing.Size(300, 26);
             this.txtChaveLiberacao.TabIndex = 6;
             // 
             // picValidacao
             // 
             this.picValidacao.Location = new System.Drawing.Point(488, 113);
             this.picValidacao.Name = "picValidacao";
-            this.picValidacao.Size = new System.Drawing.Size(60, 34);
+            this.picValidacao.Size = new System.Drawing.Size(80, 34);
             this.picValidacao.TabIndex = 7;
             this.picValidacao.TabStop = false;
             // 
