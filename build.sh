@@ -6,5 +6,5 @@ cd "$(dirname "$0")"
 dotnet build CysaVo.sln -nologo -v q
 if [ "${1:-}" = "test" ]; then
   runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-  MONO_IOMAP=all xvfb-run -a mono "$runner" tests/bin/Debug/Tests.dll -parallel none -noshadow
+  MONO_IOMAP=all timeout 1800 xvfb-run -a mono "$runner" tests/bin/Debug/Tests.dll -parallel none -noshadow
 fi

@@ -59,7 +59,7 @@ namespace Tests.Honeywell
         {
             Queue<string> statusReplies = new Queue<string>(new[] { "NNNNNNNN\r", "NYNNNNNN\r", "?\r" });
             using (FakePrinter printer = new FakePrinter(q =>
-                q == "\x01A" ? statusReplies.Dequeue() :
+                q == "\u0001A" ? statusReplies.Dequeue() :
                 q == "\x02KcQQQ\r\n" ? "BD:25;DK:15;pS:4.0D;SS:2.5S\r" : null))
             {
                 ConnectionBase conn = Connection_TCP.CreateClient("127.0.0.1", printer.Port, false);
@@ -114,7 +114,7 @@ namespace Tests.Honeywell
         public void BluetoothConnectionChecksStatusAndDeliversTheLabel()
         {
             byte[] label = PriceLabel().GetDocumentData();
-            using (FakePrinter printer = new FakePrinter(q => q == "\x01A" ? "NNNNNNNN\r" : null))
+            using (FakePrinter printer = new FakePrinter(q => q == "\u0001A" ? "NNNNNNNN\r" : null))
             {
                 Environment.SetEnvironmentVariable("BT_SPP_ENDPOINT", "127.0.0.1:" + printer.Port);
                 try
@@ -132,7 +132,7 @@ namespace Tests.Honeywell
                 {
                     Environment.SetEnvironmentVariable("BT_SPP_ENDPOINT", null);
                 }
-                Assert.Equal("\x01A" + PriceLabelText, printer.Received);
+                Assert.Equal("\u0001A" + PriceLabelText, printer.Received);
             }
         }
 

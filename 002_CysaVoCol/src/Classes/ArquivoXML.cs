@@ -31,6 +31,10 @@ namespace CysaVoCol.Classes
 
         private void InitComponents(string nomeArquivo)
         {
+            // The invoices' files go to the "enviados" folder, which a new installation lacks.
+            string pasta = Path.GetDirectoryName(nomeArquivo.Replace('\\', Path.DirectorySeparatorChar));
+            if (pasta != "" && !Directory.Exists(pasta))
+                Directory.CreateDirectory(pasta);
             FileInfo file = new FileInfo(nomeArquivo);
             if (!file.Exists)
             {

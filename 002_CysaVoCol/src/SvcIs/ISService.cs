@@ -1,7 +1,5 @@
 namespace CysaVoCol.SvcIs {
     using System.Diagnostics;
-    using System.Web.Services;
-    using System.Web.Services.Protocols;
     using System.Xml.Serialization;
 
     /// <summary>
@@ -30,10 +28,10 @@ namespace CysaVoCol.SvcIs {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/IISService/UpStream", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public void UpStream([System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string bloco, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string nomeArquivo, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string registro, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string tamanho, out bool UpStreamResult, [System.Xml.Serialization.XmlIgnoreAttribute()] out bool UpStreamResultSpecified) {
+        public void UpStream([System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string bloco, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string nome, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string registro, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string tamanho, out bool UpStreamResult, [System.Xml.Serialization.XmlIgnoreAttribute()] out bool UpStreamResultSpecified) {
             object[] results = this.Invoke("UpStream", new object[] {
                         bloco,
-                        nomeArquivo,
+                        nome,
                         registro,
                         tamanho});
             UpStreamResult = ((bool)(results[0]));
@@ -124,10 +122,10 @@ namespace CysaVoCol.SvcIs {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/IISService/SetItem", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public void SetItem(long id, [System.Xml.Serialization.XmlIgnoreAttribute()] bool idSpecified, long idnota, [System.Xml.Serialization.XmlIgnoreAttribute()] bool idnotaSpecified, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string ean, decimal qtde, [System.Xml.Serialization.XmlIgnoreAttribute()] bool qtdeSpecified, System.DateTime validade, [System.Xml.Serialization.XmlIgnoreAttribute()] bool validadeSpecified, short recebido, [System.Xml.Serialization.XmlIgnoreAttribute()] bool recebidoSpecified, long usercol, [System.Xml.Serialization.XmlIgnoreAttribute()] bool usercolSpecified, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string coletor, long idor, [System.Xml.Serialization.XmlIgnoreAttribute()] bool idorSpecified, out double SetItemResult, [System.Xml.Serialization.XmlIgnoreAttribute()] out bool SetItemResultSpecified) {
+        public void SetItem(long idprodcol, [System.Xml.Serialization.XmlIgnoreAttribute()] bool idprodcolSpecified, long idnota, [System.Xml.Serialization.XmlIgnoreAttribute()] bool idnotaSpecified, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string ean, decimal qtde, [System.Xml.Serialization.XmlIgnoreAttribute()] bool qtdeSpecified, System.DateTime validade, [System.Xml.Serialization.XmlIgnoreAttribute()] bool validadeSpecified, short recebido, [System.Xml.Serialization.XmlIgnoreAttribute()] bool recebidoSpecified, long usercol, [System.Xml.Serialization.XmlIgnoreAttribute()] bool usercolSpecified, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string coletor, long idor, [System.Xml.Serialization.XmlIgnoreAttribute()] bool idorSpecified, out double SetItemResult, [System.Xml.Serialization.XmlIgnoreAttribute()] out bool SetItemResultSpecified) {
             object[] results = this.Invoke("SetItem", new object[] {
-                        id,
-                        idSpecified,
+                        idprodcol,
+                        idprodcolSpecified,
                         idnota,
                         idnotaSpecified,
                         ean,

@@ -97,7 +97,8 @@ namespace GarreNix.Classes
 
         /// <summary>
         /// Imprime as etiquetas de um arquivo de etiquetas (#E) recebido do coletor:
-        /// uma linha por etiqueta, EAN e quantidade separados por Configs.separadorExportacao.
+        /// uma linha por etiqueta, EAN e quantidade separados por Configs.separadorExportacao;
+        /// IS$GETPRODEAN devolve EAN, descrição e preço.
         /// </summary>
         public static void PrintFile(string arquivo)
         {
@@ -123,7 +124,7 @@ namespace GarreNix.Classes
                         using (FbDataReader rs = cmd.ExecuteReader())
                         {
                             if (rs.Read())
-                                ImprimeEtiqueta(new StringBuilder(rs.GetString(0)), new StringBuilder(rs.GetString(1)),
+                                ImprimeEtiqueta(new StringBuilder(rs.GetString(1)), new StringBuilder(rs.GetString(0)),
                                     new StringBuilder("Printer"), new StringBuilder(Settings.Impressora),
                                     decimal.Parse(rs.GetString(2)), false, qtde);
                             else

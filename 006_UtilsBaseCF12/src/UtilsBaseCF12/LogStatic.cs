@@ -102,8 +102,22 @@ namespace UtilsBaseCF12
 			EscreveLog(temp + " = " + comando);
 		}
 
+        /// <summary>
+        /// Appends one line, "hh:mm:ss comando", to today's file in the log folder. A log that
+        /// cannot be written is skipped, so logging never stops the caller.
+        /// </summary>
         public void EscreveLog(string comando)
         {
+            lock (typeof(LogStatic))
+            {
+                try
+                {
+                    CriaArquivoCasoNaoExista();
+                    using (StreamWriter w = File.AppendText(path + nomeArquivo))
+                        w.WriteLine(getHora(false) + " " + comando);
+                }
+                catch { }
+            }
         }
 
         /// <summary>

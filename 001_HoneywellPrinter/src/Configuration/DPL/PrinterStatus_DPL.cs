@@ -33,7 +33,7 @@ namespace Honeywell.Printer.Configuration.DPL
         public PrinterStatus_DPL(ConnectionBase connection)
         {
             m_QueryDescription = "Printer Status";
-            m_Query = "\x01A";
+            m_Query = "\u0001A";
             m_QueryResponseFooter = "\r";
             m_Connection = connection;
 

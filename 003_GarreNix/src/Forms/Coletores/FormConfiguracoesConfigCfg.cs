@@ -215,7 +215,7 @@ namespace GarreNix.Forms.Coletores
             // txtSeparadorExportacao
             // 
             this.txtSeparadorExportacao.MaxLength = 1;
-            this.txtSeparadorExportacao.Location = new System.Drawing.Point(150, 91);
+            this.txtSeparadorExportacao.Location = new System.Drawing.Point(160, 91);
             this.txtSeparadorExportacao.Name = "txtSeparadorExportacao";
             this.txtSeparadorExportacao.Size = new System.Drawing.Size(30, 26);
             this.txtSeparadorExportacao.TabIndex = 8;
@@ -223,7 +223,7 @@ namespace GarreNix.Forms.Coletores
             // lblSeparadorImportacao
             // 
             this.lblSeparadorImportacao.AutoSize = true;
-            this.lblSeparadorImportacao.Location = new System.Drawing.Point(200, 94);
+            this.lblSeparadorImportacao.Location = new System.Drawing.Point(210, 94);
             this.lblSeparadorImportacao.Name = "lblSeparadorImportacao";
             this.lblSeparadorImportacao.Size = new System.Drawing.Size(130, 18);
             this.lblSeparadorImportacao.TabIndex = 9;
@@ -232,7 +232,7 @@ namespace GarreNix.Forms.Coletores
             // txtSeparadorImportacao
             // 
             this.txtSeparadorImportacao.MaxLength = 1;
-            this.txtSeparadorImportacao.Location = new System.Drawing.Point(340, 91);
+            this.txtSeparadorImportacao.Location = new System.Drawing.Point(370, 91);
             this.txtSeparadorImportacao.Name = "txtSeparadorImportacao";
             this.txtSeparadorImportacao.Size = new System.Drawing.Size(30, 26);
             this.txtSeparadorImportacao.TabIndex = 10;
@@ -342,9 +342,9 @@ namespace GarreNix.Forms.Coletores
             // radioSubstituiInventario
             // 
             this.radioSubstituiInventario.AutoSize = true;
-            this.radioSubstituiInventario.Location = new System.Drawing.Point(75, 2);
+            this.radioSubstituiInventario.Location = new System.Drawing.Point(84, 2);
             this.radioSubstituiInventario.Name = "radioSubstituiInventario";
-            this.radioSubstituiInventario.Size = new System.Drawing.Size(100, 22);
+            this.radioSubstituiInventario.Size = new System.Drawing.Size(90, 22);
             this.radioSubstituiInventario.TabIndex = 1;
             this.radioSubstituiInventario.Text = "Substituir";
             this.radioSubstituiInventario.UseVisualStyleBackColor = true;
@@ -381,9 +381,9 @@ namespace GarreNix.Forms.Coletores
             // radioSubstituiNota
             // 
             this.radioSubstituiNota.AutoSize = true;
-            this.radioSubstituiNota.Location = new System.Drawing.Point(75, 2);
+            this.radioSubstituiNota.Location = new System.Drawing.Point(84, 2);
             this.radioSubstituiNota.Name = "radioSubstituiNota";
-            this.radioSubstituiNota.Size = new System.Drawing.Size(100, 22);
+            this.radioSubstituiNota.Size = new System.Drawing.Size(90, 22);
             this.radioSubstituiNota.TabIndex = 1;
             this.radioSubstituiNota.Text = "Substituir";
             this.radioSubstituiNota.UseVisualStyleBackColor = true;
@@ -420,9 +420,9 @@ namespace GarreNix.Forms.Coletores
             // radioSubstituiPreco
             // 
             this.radioSubstituiPreco.AutoSize = true;
-            this.radioSubstituiPreco.Location = new System.Drawing.Point(75, 2);
+            this.radioSubstituiPreco.Location = new System.Drawing.Point(84, 2);
             this.radioSubstituiPreco.Name = "radioSubstituiPreco";
-            this.radioSubstituiPreco.Size = new System.Drawing.Size(100, 22);
+            this.radioSubstituiPreco.Size = new System.Drawing.Size(90, 22);
             this.radioSubstituiPreco.TabIndex = 1;
             this.radioSubstituiPreco.Text = "Substituir";
             this.radioSubstituiPreco.UseVisualStyleBackColor = true;
@@ -466,9 +466,9 @@ namespace GarreNix.Forms.Coletores
             // chckImpressoraWireless
             // 
             this.chckImpressoraWireless.AutoSize = true;
-            this.chckImpressoraWireless.Location = new System.Drawing.Point(180, 52);
+            this.chckImpressoraWireless.Location = new System.Drawing.Point(200, 52);
             this.chckImpressoraWireless.Name = "chckImpressoraWireless";
-            this.chckImpressoraWireless.Size = new System.Drawing.Size(120, 22);
+            this.chckImpressoraWireless.Size = new System.Drawing.Size(100, 22);
             this.chckImpressoraWireless.TabIndex = 2;
             this.chckImpressoraWireless.Text = "Wireless";
             this.chckImpressoraWireless.UseVisualStyleBackColor = true;
@@ -484,9 +484,9 @@ namespace GarreNix.Forms.Coletores
             // 
             // txtImpressoraWireless
             // 
-            this.txtImpressoraWireless.Location = new System.Drawing.Point(84, 89);
+            this.txtImpressoraWireless.Location = new System.Drawing.Point(96, 89);
             this.txtImpressoraWireless.Name = "txtImpressoraWireless";
-            this.txtImpressoraWireless.Size = new System.Drawing.Size(116, 26);
+            this.txtImpressoraWireless.Size = new System.Drawing.Size(104, 26);
             this.txtImpressoraWireless.TabIndex = 4;
             // 
             // lblPortaImpressora
@@ -500,9 +500,9 @@ namespace GarreNix.Forms.Coletores
             // 
             // txtPortaImpressora
             // 
-            this.txtPortaImpressora.Location = new System.Drawing.Point(256, 89);
+            this.txtPortaImpressora.Location = new System.Drawing.Point(260, 89);
             this.txtPortaImpressora.Name = "txtPortaImpressora";
-            this.txtPortaImpressora.Size = new System.Drawing.Size(46, 26);
+            this.txtPortaImpressora.Size = new System.Drawing.Size(42, 26);
             this.txtPortaImpressora.TabIndex = 6;
             // 
             // btnSalvar

@@ -224,7 +224,7 @@ namespace GarreNix.Forms.Coletores
             // txtSeparadorExportacao
             // 
             this.txtSeparadorExportacao.MaxLength = 1;
-            this.txtSeparadorExportacao.Location = new System.Drawing.Point(150, 91);
+            this.txtSeparadorExportacao.Location = new System.Drawing.Point(160, 91);
             this.txtSeparadorExportacao.Name = "txtSeparadorExportacao";
             this.txtSeparadorExportacao.Size = new System.Drawing.Size(30, 26);
             this.txtSeparadorExportacao.TabIndex = 8;
@@ -232,7 +232,7 @@ namespace GarreNix.Forms.Coletores
             // lblSeparadorImportacao
             // 
             this.lblSeparadorImportacao.AutoSize = true;
-            this.lblSeparadorImportacao.Location = new System.Drawing.Point(200, 94);
+            this.lblSeparadorImportacao.Location = new System.Drawing.Point(210, 94);
             this.lblSeparadorImportacao.Name = "lblSeparadorImportacao";
             this.lblSeparadorImportacao.Size = new System.Drawing.Size(130, 18);
             this.lblSeparadorImportacao.TabIndex = 9;
@@ -241,7 +241,7 @@ namespace GarreNix.Forms.Coletores
             // txtSeparadorImportacao
             // 
             this.txtSeparadorImportacao.MaxLength = 1;
-            this.txtSeparadorImportacao.Location = new System.Drawing.Point(340, 91);
+            this.txtSeparadorImportacao.Location = new System.Drawing.Point(370, 91);
             this.txtSeparadorImportacao.Name = "txtSeparadorImportacao";
             this.txtSeparadorImportacao.Size = new System.Drawing.Size(30, 26);
             this.txtSeparadorImportacao.TabIndex = 10;
@@ -300,7 +300,7 @@ namespace GarreNix.Forms.Coletores
             this.lblCaminhoInstalacao.Name = "lblCaminhoInstalacao";
             this.lblCaminhoInstalacao.Size = new System.Drawing.Size(130, 18);
             this.lblCaminhoInstalacao.TabIndex = 16;
-            this.lblCaminhoInstalacao.Text = "Pasta no coletor:";
+            this.lblCaminhoInstalacao.Text = "Pasta coletor:";
             // 
             // txtCaminhoInstalacao
             // 
@@ -377,9 +377,9 @@ namespace GarreNix.Forms.Coletores
             // radioSubstituiInventario
             // 
             this.radioSubstituiInventario.AutoSize = true;
-            this.radioSubstituiInventario.Location = new System.Drawing.Point(75, 2);
+            this.radioSubstituiInventario.Location = new System.Drawing.Point(84, 2);
             this.radioSubstituiInventario.Name = "radioSubstituiInventario";
-            this.radioSubstituiInventario.Size = new System.Drawing.Size(100, 22);
+            this.radioSubstituiInventario.Size = new System.Drawing.Size(90, 22);
             this.radioSubstituiInventario.TabIndex = 1;
             this.radioSubstituiInventario.Text = "Substituir";
             this.radioSubstituiInventario.UseVisualStyleBackColor = true;
@@ -416,9 +416,9 @@ namespace GarreNix.Forms.Coletores
             // radioSubstituiNota
             // 
             this.radioSubstituiNota.AutoSize = true;
-            this.radioSubstituiNota.Location = new System.Drawing.Point(75, 2);
+            this.radioSubstituiNota.Location = new System.Drawing.Point(84, 2);
             this.radioSubstituiNota.Name = "radioSubstituiNota";
-            this.radioSubstituiNota.Size = new System.Drawing.Size(100, 22);
+            this.radioSubstituiNota.Size = new System.Drawing.Size(90, 22);
             this.radioSubstituiNota.TabIndex = 1;
             this.radioSubstituiNota.Text = "Substituir";
             this.radioSubstituiNota.UseVisualStyleBackColor = true;
@@ -455,9 +455,9 @@ namespace GarreNix.Forms.Coletores
             // radioSubstituiPreco
             // 
             this.radioSubstituiPreco.AutoSize = true;
-            this.radioSubstituiPreco.Location = new System.Drawing.Point(75, 2);
+            this.radioSubstituiPreco.Location = new System.Drawing.Point(84, 2);
             this.radioSubstituiPreco.Name = "radioSubstituiPreco";
-            this.radioSubstituiPreco.Size = new System.Drawing.Size(100, 22);
+            this.radioSubstituiPreco.Size = new System.Drawing.Size(90, 22);
             this.radioSubstituiPreco.TabIndex = 1;
             this.radioSubstituiPreco.Text = "Substituir";
             this.radioSubstituiPreco.UseVisualStyleBackColor = true;
@@ -501,9 +501,9 @@ namespace GarreNix.Forms.Coletores
             // chckImpressoraWireless
             // 
             this.chckImpressoraWireless.AutoSize = true;
-            this.chckImpressoraWireless.Location = new System.Drawing.Point(180, 52);
+            this.chckImpressoraWireless.Location = new System.Drawing.Point(200, 52);
             this.chckImpressoraWireless.Name = "chckImpressoraWireless";
-            this.chckImpressoraWireless.Size = new System.Drawing.Size(120, 22);
+            this.chckImpressoraWireless.Size = new System.Drawing.Size(100, 22);
             this.chckImpressoraWireless.TabIndex = 2;
             this.chckImpressoraWireless.Text = "Wireless";
             this.chckImpressoraWireless.UseVisualStyleBackColor = true;
@@ -519,9 +519,9 @@ namespace GarreNix.Forms.Coletores
             // 
             // txtImpressoraWireless
             // 
-            this.txtImpressoraWireless.Location = new System.Drawing.Point(84, 89);
+            this.txtImpressoraWireless.Location = new System.Drawing.Point(96, 89);
             this.txtImpressoraWireless.Name = "txtImpressoraWireless";
-            this.txtImpressoraWireless.Size = new System.Drawing.Size(116, 26);
+            this.txtImpressoraWireless.Size = new System.Drawing.Size(104, 26);
             this.txtImpressoraWireless.TabIndex = 4;
             // 
             // lblPortaImpressora
@@ -535,9 +535,9 @@ namespace GarreNix.Forms.Coletores
             // 
             // txtPortaImpressora
             // 
-            this.txtPortaImpressora.Location = new System.Drawing.Point(256, 89);
+            this.txtPortaImpressora.Location = new System.Drawing.Point(260, 89);
             this.txtPortaImpressora.Name = "txtPortaImpressora";
-            this.txtPortaImpressora.Size = new System.Drawing.Size(46, 26);
+            this.txtPortaImpressora.Size = new System.Drawing.Size(42, 26);
             this.txtPortaImpressora.TabIndex = 6;
             // 
             // btnInstalar

@@ -126,7 +126,7 @@ namespace GarreNix.Forms.Principal
 
                 }
 
-                FormConnection conn = new FormConnection();
+                FormConfig conn = new FormConfig();
                 conn.BtnReconectar.Enabled = true;
                 conn.ShowDialog();
             }

@@ -101,7 +101,11 @@ namespace UtilsBaseCF12.CtrlBanco
 
                 ExecuteNonQuery(Statics.TBL_PRECOCONCORRENCIA);
                 ExecuteNonQuery(Statics.TBL_PRODNOTA);
+                ExecuteNonQuery(Statics.TBL_ORDEM_RECEBIMENTO);
+                ExecuteNonQuery(Statics.TBL_NOTA_CEGA);
+                ExecuteNonQuery(Statics.TBL_PRODUTOS_NOTA_CEGA);
                 ExecuteNonQuery(Statics.TBL_PRODUTOS);
+                ExecuteNonQuery(Statics.TBL_SUGESTAOPRECO);
                 ExecuteNonQuery(Statics.TBL_USUARIOS);
                 ExecuteNonQuery(Statics.TBL_VALIDACAO);
 

@@ -205,7 +205,11 @@ namespace UtilsBaseCF12.Sockets
                 if (sender != null)
                 {
                     if (!sender.Connected)
+                    {
+                        // A socket whose connection failed cannot connect again: the next send makes a new one.
+                        sender = null;
                         return ArquivoEnviado;
+                    }
                     else
                     {
 
@@ -414,7 +418,9 @@ namespace UtilsBaseCF12.Sockets
                         /**CONSULTA NOTAS*/
                         case "NOTAE":
                             hashNotas = new List<String>();
-                            // Notes arrive in the third field separated by "(".
+                            // The notes ("tipo{numero{cnpj") arrive in the second field and their
+                            // items ("ean,descricao,qtde") in the third, each list separated by "(".
+                            arrayNotas = stArrayResult[1].Split('(');
                             String[] stArray = stArrayResult[2].Split('(');
                             foreach (String s in stArray)
                             {

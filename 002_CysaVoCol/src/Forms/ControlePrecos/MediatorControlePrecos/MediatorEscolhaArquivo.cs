@@ -189,9 +189,12 @@ namespace CysaVoCol.Forms.ControlePrecos.MediatorControlePrecos
             if (enviaServidor)
             {
                 if (UploadFile.EnviaArquivo(nomeArquivo))
+                {
                     formEscolha.DialogResult = DialogResult.OK;
-
-                MessageBox.Show("Arquivo " + nomeArquivo + " enviado!", "Oba!", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+                    MessageBox.Show("Arquivo " + nomeArquivo + " enviado!", "Oba!", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+                }
+                else
+                    MessageBox.Show("Falha ao enviar arquivo " + nomeArquivo + ".\nDescarregue via USB.", "Atenção!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
             }
             else
             {
@@ -324,9 +327,8 @@ namespace CysaVoCol.Forms.ControlePrecos.MediatorControlePrecos
                     {
                         string tmp = ((List<object>)tabela[i])[0].ToString() + Configs.separadorExportacao;
                         tmp += ((List<object>)tabela[i])[1].ToString().Replace(',', '.') + Configs.separadorExportacao;
-                        // The date is rewritten as dd.MM.yyyy; "hh" is the 12-hour clock, so 14:30
-                        // comes out as 02:30.
-                        tmp += String.Format("{0:dd.MM.yyyy hh:mm:ss}", DateTime.Parse(((List<object>)tabela[i])[2].ToString()))
+                        // The date is rewritten as dd.MM.yyyy HH:mm:ss (24-hour clock).
+                        tmp += String.Format("{0:dd.MM.yyyy HH:mm:ss}", DateTime.Parse(((List<object>)tabela[i])[2].ToString()))
                                                     + Configs.separadorExportacao;
                         tmp += ((List<object>)tabela[i])[3].ToString() + Configs.separadorExportacao;
                         tmp += ((List<object>)tabela[i])[4].ToString();

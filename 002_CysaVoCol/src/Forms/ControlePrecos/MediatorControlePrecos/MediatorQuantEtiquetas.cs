@@ -150,7 +150,7 @@ namespace CysaVoCol.Forms.ControlePrecos.MediatorControlePrecos
 				if(result.Count <= 0)
 					return;
 				valor=0;
-				if(UtilsBaseCF12.Configs.somasubstituiPreco == UtilsBaseCF12.Statics.SOMA)
+				if(UtilsBaseCF12.Configs.somasubstituiPreco == 1)
 				{
 					if(System.Windows.Forms.MessageBox.Show("Produto já inserido, deseja continuar?\nA quantidade será somada!","ATENÇÃO",System.Windows.Forms.MessageBoxButtons.OKCancel,System.Windows.Forms.MessageBoxIcon.Question,System.Windows.Forms.MessageBoxDefaultButton.Button1)== System.Windows.Forms.DialogResult.OK)
 						valor = (int.Parse(spinQuantidades.Value.ToString()) + int.Parse(((System.Collections.Generic.List<object>)result[0])[0].ToString()));

@@ -202,7 +202,7 @@ namespace CysaVoCol.Panels.ControleConfereNotas.MediatorConfereNotas
                                 if (this.txtCnpj.Text != "")
                                 {
                                     if (this.txtNumero.Text != "")
-                                        Buscar(new String[] { this.txtNumero.Text, this.txtCnpj.Text });
+                                        Buscar(new String[] { this.txtCnpj.Text, this.txtNumero.Text });
                                     else
                                         Buscar(new String[] { this.txtCnpj.Text });
                                 }
@@ -257,7 +257,7 @@ namespace CysaVoCol.Panels.ControleConfereNotas.MediatorConfereNotas
                             if (this.txtCnpj.Text != "")
                             {
                                 if (this.txtNumero.Text != "")
-                                    Buscar(new String[] { this.txtNumero.Text, this.txtCnpj.Text });
+                                    Buscar(new String[] { this.txtCnpj.Text, this.txtNumero.Text });
                                 else
                                     Buscar(new String[] { this.txtCnpj.Text });
                             }
@@ -409,7 +409,7 @@ namespace CysaVoCol.Panels.ControleConfereNotas.MediatorConfereNotas
             // treated as no result.
             Thread.Sleep(400); // espera para haver tempo de mandar as mensagens
             
-            if (syncClientSocket.hashNotas.Count != 0)
+            if (syncClientSocket.hashNotas != null && syncClientSocket.hashNotas.Count != 0)
             {
                 List<Nota> notasWeb = new List<Nota>();
 
@@ -466,10 +466,9 @@ namespace CysaVoCol.Panels.ControleConfereNotas.MediatorConfereNotas
                 for (int i = 0; i < table.Count; i++)
                 {
                     Nota nota = new Nota();
-                    // Column 0 is read as the tax ID and column 1 as the number, so the column
-                    // order of notas_saida matters for SELECT *.
-                    nota.cnpj = ((List<object>)table[i])[0].ToString();
-                    nota.numero = ((List<object>)table[i])[1].ToString();
+                    // SELECT * reads notas_saida's columns in order: numero, cnpj, ...
+                    nota.numero = ((List<object>)table[i])[0].ToString();
+                    nota.cnpj = ((List<object>)table[i])[1].ToString();
                     this.BuscaItensNotaLocal(nota);
                     notas.Add(nota);
                 }
@@ -479,20 +478,25 @@ namespace CysaVoCol.Panels.ControleConfereNotas.MediatorConfereNotas
         private void BuscaItensNotaLocal(Nota nota)
         {
             string sql;
-            sql = "SELECT * FROM itens_notas_saida WHERE numero_nota_saida = '" + EscapaSql(nota.numero) + "'";
+            sql = "SELECT I.ean, I.qtde, I.QTDE_lida, P.DESCR FROM itens_notas_saida I LEFT JOIN produtos P ON P.EAN = I.ean WHERE I.numeronota = '" + EscapaSql(nota.numero) + "' ORDER BY I.id";
 
             Hashtable table = new Hashtable();
+            List<Item> itens = new List<Item>();
             if (ControladoraBanco.ExecuteQuery(sql, table))
             {
                 for (int i = 0; i < table.Count; i++)
                 {
-                    // Items built here are not added to the invoice, so local invoices keep their
-                    // itens unset.
                     Item itensNota = new Item();
                     itensNota.ean = ((List<object>)table[i])[0].ToString();
                     itensNota.qtde = decimal.Parse(((List<object>)table[i])[1].ToString());
+                    // The quantity already read (NULL before the first count) carries on.
+                    if (((List<object>)table[i])[2].ToString() != "")
+                        itensNota.qtdeConferida = decimal.Parse(((List<object>)table[i])[2].ToString());
+                    itensNota.descricao = ((List<object>)table[i])[3].ToString();
+                    itens.Add(itensNota);
                 }
             }
+            nota.itens = itens.ToArray();
         }
 
         private void InsertNotasBuscaServidor(List<Nota> notas)

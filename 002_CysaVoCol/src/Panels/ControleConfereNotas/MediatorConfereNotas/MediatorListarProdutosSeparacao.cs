@@ -132,10 +132,13 @@ namespace CysaVoCol.Panels.ControleConfereNotas.MediatorConfereNotas
 
         public void OnClickButton(Object obj, EventArgs e)
         {
-            // Only the back button reacts here; the other buttons are wired but fall through
-            // without action.
+            // Editar and Buscar do what their keys do (SetButton labels them avancar and acao).
             if (obj.Equals(btnVoltar))
                 Voltar();
+            else if (obj.Equals(btnEditar))
+                Avancar();
+            else if (obj.Equals(btnBuscar))
+                Buscar();
         }
 
         public void OnDoubleClickDataGrid(object obj, EventArgs e)

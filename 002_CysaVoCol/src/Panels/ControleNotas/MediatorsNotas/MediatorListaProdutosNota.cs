@@ -352,7 +352,7 @@ namespace CysaVoCol.Panels.ControleNotas.MediatorsNotas
                   id_ordem = Constantes.ordemAtual.id;
                 Item item_antigo = ModelNota.getItemEan(_nota, item.ean, id_ordem);
                 item.qtde = item_antigo.qtde - item.qtde;
-                ControladoraBanco.ExecuteNonQuery("UPDATE PRODUTOSNOTA SET QUANT = " + item.qtde.ToString() + " WHERE ID = " + item.id);
+                ControladoraBanco.ExecuteNonQuery("UPDATE PRODUTOSNOTA SET QUANT = " + item.qtde.ToString(System.Globalization.CultureInfo.InvariantCulture) + " WHERE ID = " + item.id);
                 if (qtd_lote > 0)
                 {
                     Hashtable aux = new Hashtable();

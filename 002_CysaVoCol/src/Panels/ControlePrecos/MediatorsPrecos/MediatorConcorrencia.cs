@@ -37,7 +37,6 @@ namespace CysaVoCol.Panels.ControlePrecos.MediatorsPrecos
             lbxConcorrentes.KeyDown += new KeyEventHandler(OnKeyDown);
             lbxConcorrentes.KeyPress += new KeyPressEventHandler(OnKeyPress);
             lbxConcorrentes.Focus();
-            lbxConcorrentes.SelectedIndex = 0;
         }
 
         #endregion
@@ -93,6 +92,7 @@ namespace CysaVoCol.Panels.ControlePrecos.MediatorsPrecos
                     lbxConcorrentes.Items.Add(c.Nome + "-" + c.Endereco + "(" + c.Obs + ")");
                     lConc.Add(c);
                 }
+                lbxConcorrentes.SelectedIndex = 0;
             }
             else
             {

@@ -434,9 +434,8 @@ namespace CysaVoCol.Panels.ControlePrecos.MediatorsPrecos
                             if (dic.Count > 1)
                             {
                                 btnEnderecos.Visible = true;
-                                // The address array is written by index, so it must hold at least
-                                // dic.Count entries. SetValue throws otherwise, and the inner
-                                // catch only logs it.
+                                // One entry per address row, listed by FormEnderecos.
+                                syncClientSocket.enderecos = new string[dic.Count];
                                 for (int i = 0; i < dic.Count; i++)
                                     syncClientSocket.enderecos.SetValue(((System.Collections.Generic.List<object>)dic[i])[1].ToString(), i);
 

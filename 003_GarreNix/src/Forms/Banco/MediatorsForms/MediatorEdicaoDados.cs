@@ -443,7 +443,7 @@ namespace GarreNix.Forms.Banco.MediatorsForms
             List<string> insrt = new List<string>();
             prods = new List<Produto>();
             char separador;
-            if (!Char.TryParse(Configs.separadorExportacao, out separador))
+            if (!Char.TryParse(Configs.separadorImportacao, out separador))
                 separador = '|';
             foreach (StringBuilder s in str)
             {
@@ -543,7 +543,7 @@ namespace GarreNix.Forms.Banco.MediatorsForms
             }
             if (Statics.bancoColetor.ExecuteBlockNonQuery(updt))
                 sucessoInsert = true;
-            if (!Statics.bancoColetor.ExecuteBlockNonQuery(insrt))
+            if (Statics.bancoColetor.ExecuteBlockNonQuery(insrt))
                 sucessoInsert = true;
             Cursor.Current = Cursors.Default;
             MessageBox.Show("Total de produtos\nInseridos: " + ins +

@@ -91,6 +91,7 @@ namespace GarreNix.Forms.Banco.MediatorsForms
         private void Limpar()
         {
             var sql = "DELETE FROM ";
+            Statics.bancoColetor.ConectaBancoUltralite(Statics.pastaDesktop + "tempbd/prod.s3db");
 
             // Invoice items are deleted before the invoice header, and the header only when the
             // item delete succeeded, so a header is never removed while its items remain.
@@ -165,7 +166,7 @@ namespace GarreNix.Forms.Banco.MediatorsForms
                         // Status is stored only when its numeric value is above zero, and
                         // char.Parse needs it to be a single character.
                         if (int.Parse(row[3].ToString()) > 0) nota.status = char.Parse(row[3].ToString());
-                        if (row[4].ToString() != "") nota.data = DateTime.Parse(row[4].ToString());
+                        if (row[4].ToString() != "") nota.data = row[4] is DateTime ? (DateTime)row[4] : DateTime.FromOADate(double.Parse(row[4].ToString()));
                         if (row[5].ToString() != "") nota.id = row[5].ToString();
                         nota.itens = new List<Item>();
                         if (row[6].ToString() != "") nota.usercol = row[6].ToString();
@@ -236,9 +237,8 @@ namespace GarreNix.Forms.Banco.MediatorsForms
         public static List<Nota> GetNotas(DateTime data)
         {
             List<Nota> lstNotas = null;
-            // The date is written as an unquoted yyyyMMdd number, e.g. 5 March 2024 becomes
-            // 20240305, so DATA must be stored in that numeric form.
-            var sql = "SELECT CHAVE, NUMERO, CNPJ, DATA from notas WHERE DATA = " + data.ToString("yyyyMMdd");
+            // The collector stores DATA as an OLE Automation date; its whole part is the day.
+            var sql = "SELECT CHAVE, NUMERO, CNPJ, DATA from notas WHERE CAST(DATA AS INTEGER) = " + (long)data.Date.ToOADate();
             try
             {
                 var registros = new Hashtable();

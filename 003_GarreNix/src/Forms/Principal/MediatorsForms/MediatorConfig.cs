@@ -252,7 +252,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms
             {
                 Cursor.Current = Cursors.WaitCursor;
 
-                Settings.Impressora = comboImpressoras.SelectedItem.ToString();
+                Settings.Impressora = comboImpressoras.SelectedItem == null ? "" : comboImpressoras.SelectedItem.ToString();
 
                 Settings.Imprime = checkImprimeEtiquetas.Checked.ToString();
 
@@ -307,7 +307,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms
 
             System.Threading.Thread.Sleep(350);
 
-            if (ControladoraBancoFirebird.Conn.State == ConnectionState.Open)
+            if (ControladoraBancoFirebird.Reconnect())
             {
                 lblStatus.Text = "Status da conexão: CONECTADO";
                 form.Refresh();

@@ -325,8 +325,8 @@ namespace GarreNix.Forms.Principal.MediatorsForms
                                 if (rs.Read())
                                 {
                                     eans.Add(ean + Configs.separadorExportacao + qtde);
-                                    var descricao = new StringBuilder(rs.GetString(0));
-                                    StringBuilder placa = new StringBuilder(rs.GetString(1));
+                                    var descricao = new StringBuilder(rs.GetString(1));
+                                    StringBuilder placa = new StringBuilder(rs.GetString(0));
                                     decimal preco = decimal.Parse(rs.GetString(2));
                                     StringBuilder nomeImp = new StringBuilder("Printer");
                                     StringBuilder enderecoImp = new StringBuilder(Settings.Impressora);
@@ -813,7 +813,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms
         {
             try
             {
-                var sql = "SELECT ID FROM INVENTARIO WHERE EAN = " + it.ean + " AND IDLISTA = " + it.idnota;
+                var sql = "SELECT ID FROM INVENTARIO WHERE EAN = '" + ("" + it.ean).Replace("'", "''") + "' AND IDLISTA = " + it.idnota;
                 var eqpt = new Hashtable();
                 if (!Statics.bancoColetor.ExecuteQuery(sql, eqpt, false))
                 {
@@ -822,7 +822,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms
                           + ("" + it.ean).Replace("'", "''") + "',"
                           + it.qtde + ",'"
                           + DateTime.Now.ToString("yyyyMMdd") + "',0,' - ','"
-                          + DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss") + "',"
+                          + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + "',"
                           + it.idnota + ")";
                     if (!Statics.bancoColetor.ExecuteNonQuery(sql))
                         MessageBox.Show("Erro!");
@@ -871,7 +871,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms
 
                 List<RcbOR> nfsCega = NotaModel.getNotasCegas(Statics.chaveColetor);
                 var insertsNfcegaItemsDatabaseStatusOnly = new List<string>();
-                if (nfsCega.Count > 0)
+                if (nfsCega != null && nfsCega.Count > 0)
                 {
                     try
                     {
@@ -881,9 +881,12 @@ namespace GarreNix.Forms.Principal.MediatorsForms
                         foreach (RcbOR nc in nfsCega)
                         {
                             clearNFDatabase.Add(nc.insertString);
+                            nc.notas = NotaModel.GetNotasOR(nc.id) ?? new List<Nota>();
 
                             foreach (var nf in nc.notas)
                             {
+                                if (nf.itens == null)
+                                    nf.itens = NotaModel.getItensNfOR(double.Parse(nf.id)) ?? new List<Model.Item>();
                                 var clearStr = "";
                                 try
                                 {
@@ -951,7 +954,8 @@ namespace GarreNix.Forms.Principal.MediatorsForms
                                         {
                                             string str = it.InsertString.Replace("$idnf", nf.id.ToString())
                                                 .Replace("$chave", ("" + chave).Replace("'", "''"))
-                                                .Replace("$data", "'" + validade + "'");
+                                                .Replace("$data", "'" + validade + "'")
+                                                .Replace("$idor", nc.id.ToString());
                                             insertsNfcegaItemsDatabaseStatusOnly.Add(str);
                                         }
                                         

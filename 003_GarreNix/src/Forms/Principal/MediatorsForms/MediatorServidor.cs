@@ -13,6 +13,7 @@ using GarreNix.Classes;
 using ISService;
 using Utils12.Classes;
 using Utils12.ServiceModel;
+using UtilsBaseCF12.Sockets;
 
 namespace GarreNix.Forms.Principal.MediatorsForms {
     [ServiceBehavior(
@@ -38,6 +39,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms {
             InitComponents();
 
             Emodel.Changed += WcfService_Changed;
+            EtiquetaModel.Changed += WcfService_Changed;
         }
 
         private void WcfService_Changed(object sender, EventArgs e) {

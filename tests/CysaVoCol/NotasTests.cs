@@ -1,0 +1,496 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CysaVoCol.Classes;
+using CysaVoCol.Classes.ConfereNotas;
+using CysaVoCol.Forms;
+using CysaVoCol.Panels.ControleNotas.Models;
+using FirebirdSql.Data.FirebirdClient;
+using SocketServer;
+using UtilsBaseCF12;
+using UtilsBaseCF12.CtrlBanco;
+using UtilsBaseCF12.Forms;
+using UtilsBaseCF12.Panels;
+using UtilsBaseCF12.Sockets;
+using Xunit;
+
+namespace Tests.CysaVoCol
+{
+    /// <summary>
+    /// The collector's invoice jobs from the notes menu (1) and the invoice check menu (4) as
+    /// MediatorPrincipal builds them, on a prod.s3db the program makes and the test fills. Message
+    /// boxes are answered by a timer while the job runs.
+    /// </summary>
+    public abstract class NotasBase : IDisposable
+    {
+        protected const string CNPJ = "11222333000181";
+        protected string dir;
+        protected Form principal;
+
+        protected void Entra(bool online)
+        {
+            dir = TestDirs.New() + "/";
+            Statics.endereco = dir;
+            Constantes.EnderecoPrograma = dir;
+            File.WriteAllLines(dir + "config.cfg", new[] { "ipServidor=127.0.0.1", "porta=11001", "exibir_validade=N", "modulo_inventario=False",
+                "modulo_precos=False", "modulo_notas=True", "modulo_confere_notas=True", "modulo_rede=False", "somasubstituiNota=1",
+                "validaean13=False", "cfgean=13", "modulo_padrao=Nenhum", "empresa=1" });
+            File.WriteAllText(dir + "configkeys.cfg", "");
+            Assert.True(ControladoraBanco.ConectaBancoUltralite(dir + "prod.s3db"));
+            Statics.userid = "7";
+            Statics.REGISTRO = "REGNOTAS";
+            Constantes.Nota_cega = false;
+            Constantes.splashScreen = new SplashScreen();
+            // The previous test's item panel, losing the focus to the new window, may report its
+            // code box blank (answered OK).
+            Dialogos(() => principal = new FormPrincipal());
+            if (!online)
+                Constantes.sv.Url = "http://127.0.0.1:1/ISService";
+            // ModelNota keeps the invoice panel it first saw; each test builds a new main form.
+            typeof(ModelNota).GetField("painel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Constantes.PanelInsercaoNF);
+        }
+
+        public void Dispose()
+        {
+            // The order list reloads whenever it is enabled again (under Mono each modal window
+            // disables and re-enables the others): the hidden form's list is switched off.
+            if (Constantes.PanelORsNFs != null)
+                Constantes.PanelORsNFs.Enabled = false;
+            // Closing FormPrincipal ends the process: it is only hidden (the item panel's code box,
+            // losing the focus, may report itself blank).
+            Dialogos(() => principal.Visible = false);
+            ControladoraBanco.FechaConexaoBanco();
+        }
+
+        protected static void Opcao(PanelMenuPai menu, string opcao)
+        {
+            menu.TxtOpcao.Text = opcao;
+            menu.BtnOk.PerformClick();
+        }
+
+        protected static void Evento(Control c, string metodo, EventArgs e)
+        {
+            typeof(Control).GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
+        }
+
+        protected static void Enter(Control c)
+        {
+            Evento(c, "OnKeyPress", new KeyPressEventArgs('\r'));
+        }
+
+        protected static List<List<object>> Linhas(string sql, params object[] valores)
+        {
+            Hashtable ht = new Hashtable();
+            ControladoraBanco.ExecuteQuery(sql, ht, valores.Select((v, i) => (object)new SQLiteParameter("@p" + i, v)).ToArray());
+            return Enumerable.Range(0, ht.Count).Select(i => (List<object>)ht[i]).ToList();
+        }
+
+        protected static void Exec(string sql, params object[] valores)
+        {
+            Assert.True(ControladoraBanco.ExecuteNonQuery(sql, valores.Select((v, i) => (object)new SQLiteParameter("@p" + i, v)).ToArray()));
+        }
+
+        /// <summary>
+        /// Runs acao while a timer answers the modal windows it opens: a message box gets the
+        /// answer responde gives for its text (OK when null), a window the handler trata takes is
+        /// handled once and closed when it is topmost again. Returns the texts of the message boxes.
+        /// </summary>
+        protected static List<string> Dialogos(Action acao, Func<string, DialogResult?> responde = null, Func<Form, bool> trata = null)
+        {
+            var textos = new List<string>();
+            var tratados = new HashSet<Form>();
+            var t = new Timer { Interval = 100 };
+            t.Tick += (s, e) => {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
+                if (f == null) return;
+                if (tratados.Contains(f)) { f.Close(); return; }
+                t.Stop();
+                try {
+                    if (trata != null && trata(f)) { tratados.Add(f); return; }
+                    string texto = f.Text + "|" + string.Join("|", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Where(c => c.FieldType == typeof(string)).Select(c => (string)c.GetValue(f)).Where(v => !string.IsNullOrEmpty(v)));
+                    textos.Add(texto);
+                    f.DialogResult = (responde == null ? null : responde(texto)) ?? DialogResult.OK;
+                } finally { t.Start(); }
+            };
+            t.Start();
+            try { acao(); } finally { t.Stop(); t.Dispose(); }
+            return textos;
+        }
+
+        /// <summary>A valid 44-digit access key with the test CNPJ and the given number.</summary>
+        protected static string Chave(string numero)
+        {
+            return Statics.ValidaChaveNfe("352401" + CNPJ + "55001" + numero.PadLeft(9, '0') + "1" + "12345678");
+        }
+
+        /// <summary>Menu 1, option 1: the invoice header by access key.</summary>
+        protected void NovaNota(string chave)
+        {
+            Opcao(Constantes.PanelMenu, "1");
+            Opcao(Constantes.PanelMenuNotasEntrada, "1");
+            var nf = Constantes.PanelInsercaoNF;
+            Assert.True(nf.Visible);
+            nf.TxtCodBarras.Text = chave;
+            Enter(nf.TxtCodBarras);
+            nf.BtnAvancar.PerformClick();
+        }
+
+        /// <summary>A code read in the item panel (leaving the code box) and a quantity with Enter.</summary>
+        protected static void Conta(string ean, string qtde)
+        {
+            var p = Constantes.PanelInsercaoProduto;
+            p.TxtCodigo.Text = ean;
+            Evento(p.TxtCodigo, "OnLostFocus", EventArgs.Empty);
+            if (qtde == null) return;
+            p.TxtQuant.Text = qtde;
+            Enter(p.TxtQuant);
+        }
+
+        protected static string Unico()
+        {
+            return DateTime.Now.Ticks.ToString().Substring(8);
+        }
+    }
+
+    /// <summary>The invoice jobs that run without the service (the program is offline).</summary>
+    [Collection("Statics")]
+    public class NotasLocaisTests : NotasBase
+    {
+        const string ARROZ = "7891000100103", FEIJAO = "7896006716112";
+
+        public NotasLocaisTests()
+        {
+            Entra(false);
+            Exec("INSERT INTO produtos (EAN, DESCR, DECIMAIS) VALUES (@p0, 'ARROZ 5KG', 0)", ARROZ);
+            Exec("INSERT INTO produtos (EAN, DESCR, DECIMAIS) VALUES (@p0, 'FEIJAO 1KG', 0)", FEIJAO);
+        }
+
+        [Fact]
+        public void NotaPelaChaveDeAcessoFicaGravadaEAbreOsItens()
+        {
+            string chave = Chave("1234");
+            NovaNota(chave);
+
+            var nota = Linhas("SELECT CHAVE, CNPJ, NUMERO, USERCOL FROM notas").Single();
+            Assert.Equal(new object[] { chave, CNPJ, "000001234", "7" }, nota.Select(c => c.ToString()).ToArray());
+            Assert.True(Constantes.PanelInsercaoProduto.Visible);
+            Assert.Equal("Nota: 000001234", Constantes.FormPrincipal.Text);
+        }
+
+        [Fact]
+        public void ChaveDeTamanhoErradoEhRecusadaENadaEhGravado()
+        {
+            Opcao(Constantes.PanelMenu, "1");
+            Opcao(Constantes.PanelMenuNotasEntrada, "1");
+            var nf = Constantes.PanelInsercaoNF;
+            nf.TxtCodBarras.Text = Chave("55").Substring(1);
+
+            var textos = Dialogos(() => Enter(nf.TxtCodBarras));
+
+            Assert.Contains(textos, t => t.Contains("tamanho incorreto"));
+            Assert.Equal("", nf.TxtCnpj.Text);
+            Assert.Empty(Linhas("SELECT * FROM notas"));
+            Assert.True(nf.Visible);
+        }
+
+        [Fact]
+        public void ItemSubstituidoEItemApagadoNaListaDaNota()
+        {
+            NovaNota(Chave("77"));
+            Conta(ARROZ, "5");
+            Conta(FEIJAO, "2");
+            Assert.Equal(2, Linhas("SELECT * FROM produtosNota").Count);
+
+            // Under Mono the empty code box, losing the focus, still reports itself blank (answered OK).
+            Dialogos(() => Constantes.PanelInsercaoProduto.BtnProdutosNota.PerformClick());
+            var lista = Constantes.PanelListaProdutosNota;
+            Assert.True(lista.Visible);
+            Assert.Equal(2, lista.Nota.itens.Length);
+
+            // Replace the rice's 5 by 3: the item panel opens in edit mode and saving goes back to the list.
+            lista.DtProdutos.CurrentRowIndex = 0;
+            lista.BtnSubstituir.PerformClick();
+            var p = Constantes.PanelInsercaoProduto;
+            Assert.Equal("Substituir", p.BtnAvancar.Text);
+            p.TxtQuant.Text = "3";
+            Enter(p.TxtQuant);
+            Assert.True(lista.Visible);
+            Assert.Equal(3m, Convert.ToDecimal(Linhas("SELECT QUANT FROM produtosNota WHERE EAN = @p0", ARROZ).Single()[0]));
+
+            // Delete the beans, confirming the question.
+            lista.DtProdutos.CurrentRowIndex = 1;
+            var textos = Dialogos(() => lista.BtnCancelar.PerformClick(), t => t.Contains("excluir") ? DialogResult.Yes : (DialogResult?)null);
+            Assert.Contains(textos, t => t.Contains("excluir") && t.Contains(FEIJAO));
+
+            Assert.Equal(new[] { ARROZ }, Linhas("SELECT EAN FROM produtosNota").Select(l => l[0].ToString()).ToArray());
+            Assert.Equal(new[] { ARROZ }, lista.Nota.itens.Select(i => i.ean).ToArray());
+        }
+
+        [Fact]
+        public void CodigoNaoCadastradoPedeNovaLeituraENaoContaONovo()
+        {
+            NovaNota(Chave("88"));
+            var p = Constantes.PanelInsercaoProduto;
+
+            var textos = Dialogos(() => Conta("7890000000009", null));
+
+            Assert.Contains(textos, t => t.Contains("não cadastrado"));
+            Assert.Equal("", p.TxtCodigo.Text);
+            Assert.Equal("não cadastrado", p.LblDescricao.Text);
+            Assert.Empty(Linhas("SELECT * FROM produtosNota"));
+        }
+    }
+
+#if NOTAS_ONLINE
+    /// <summary>
+    /// The jobs that talk to GarreNix's service (opened as the desktop program opens it, on the test
+    /// Firebird database) at 127.0.0.1.
+    /// </summary>
+    [Collection("Statics")]
+    public class NotasOnlineTests : NotasBase, IClassFixture<Tests.GarreNix.ServicoWifiTests.Servidor>
+    {
+        readonly Tests.GarreNix.ServicoWifiTests.Servidor servidor;
+
+        public NotasOnlineTests(Tests.GarreNix.ServicoWifiTests.Servidor servidor)
+        {
+            this.servidor = servidor;
+            Entra(true);
+            Assert.True(Constantes.online);
+        }
+
+        static object Valor(string sql, params object[] valores)
+        {
+            using (var con = new FbConnection(BancoTeste.ConnectionString))
+            {
+                con.Open();
+                using (var cmd = new FbCommand(sql, con))
+                {
+                    for (int i = 0; i < valores.Length; i++)
+                        cmd.Parameters.AddWithValue("@p" + i, valores[i]);
+                    return cmd.ExecuteScalar();
+                }
+            }
+        }
+
+        string Produto(string descricao)
+        {
+            string ean = "789" + Unico().PadLeft(10, '0');
+            BancoTeste.Executa("INSERT INTO PRODUTO (IDPROD, EAN, DESCRICAO, PRECO, QTDE, DECIMAIS, EMPRESA) VALUES (@p0, @p1, @p2, 1, 1, 0, 1)",
+                long.Parse(Unico()), ean, descricao);
+            return ean;
+        }
+
+        string Recebido(string nome)
+        {
+            return Path.Combine(servidor.Pasta, Statics.REGISTRO, "Notas", nome);
+        }
+
+        [Fact]
+        public void DoisItensContadosEFinalizadosChegamAoServicoNumXml()
+        {
+            string arroz = Produto("ARROZ ONLINE"), feijao = Produto("FEIJAO ONLINE");
+            string chave = Chave(Unico().Substring(1));
+            NovaNota(chave);
+            Conta(arroz, "4");
+            Conta(feijao, "6");
+
+            var textos = Dialogos(() => Constantes.PanelInsercaoProduto.BtnVoltar.PerformClick(),
+                t => t.Contains("enviar a nota") ? DialogResult.Yes : (DialogResult?)null);
+
+            Assert.Contains("Enviado com sucesso", textos.Last());
+            List<Model.Nota> notas = (List<Model.Nota>)new System.Xml.Serialization.XmlSerializer(typeof(List<Model.Nota>))
+                .Deserialize(new StringReader(File.ReadAllText(Recebido(chave + ".xml"))));
+            Assert.Equal(chave, notas.Single().chave);
+            Assert.Equal(new[] { arroz + "=4", feijao + "=6" }, notas.Single().itens.Select(i => i.ean + "=" + (int)i.qtde).OrderBy(x => x).ToArray());
+            Assert.True(Constantes.PanelInsercaoNF.Visible);
+        }
+
+        [Fact]
+        public void OrdemDeRecebimentoListadaEscolhidaContadaEEncerrada()
+        {
+            string ean = Produto("OLEO OR");
+            string numor = Unico().Substring(2);
+            BancoTeste.Executa("INSERT INTO RCB$ORDEMRECEBIMENTO (NUMOR, STATUS, FORNECEDOR) VALUES (@p0, 0, 'FORNECEDOR OR')", numor);
+            long idor = Convert.ToInt64(Valor("SELECT ID FROM RCB$ORDEMRECEBIMENTO WHERE NUMOR = @p0", numor));
+            string chave = Chave(numor);
+            BancoTeste.Executa("INSERT INTO NF_ENTRADA (CHAVE, DOC, NUMERO, SERIE, DTENTRADA, IDOR) VALUES (@p0, @p1, @p2, '1', CURRENT_DATE, @p3)", chave, CNPJ, numor, idor);
+            long idnf = Convert.ToInt64(Valor("SELECT ID FROM NF_ENTRADA WHERE CHAVE = @p0", chave));
+            BancoTeste.Executa("INSERT INTO NF_ENTRADA_ITEM (IDNF, EAN, QTDE) VALUES (@p0, @p1, 10)", idnf, ean);
+            // Another open order keeps the list from coming back empty after the close (an empty
+            // list's message box would come back at every re-enable under Mono).
+            BancoTeste.Executa("INSERT INTO RCB$ORDEMRECEBIMENTO (NUMOR, STATUS, FORNECEDOR, COLETOR) VALUES (@p0, 0, 'OUTRO', @p1)", "9" + numor.Substring(1), RegGuid.MachineKey());
+
+            Opcao(Constantes.PanelMenu, "1");
+            Opcao(Constantes.PanelMenuNotasEntrada, "2");
+            var ors = Constantes.PanelORsNFs;
+            Assert.True(ors.Visible);
+            Assert.Equal(numor, Linhas("SELECT NUMERO FROM ORDEM_RECEBIMENTO WHERE ID = @p0", idor).Single()[0].ToString());
+            int indice = ors.Panel1.Controls.Cast<Control>().ToList().FindIndex(c => ((global::CysaVoCol.Panels.ItemListPanel)c).Text1.StartsWith(numor + " "));
+            ors.SelectIndex(indice);
+
+            ors.BtnEscolher.PerformClick();
+
+            Assert.True(Constantes.PanelInsercaoProduto.Visible);
+            Assert.True(Constantes.Nota_cega);
+            Assert.Equal(1, Convert.ToInt32(Valor("SELECT STATUS FROM RCB$ORDEMRECEBIMENTO WHERE ID = @p0", idor)));
+            Assert.Equal("10", Linhas("SELECT QTDE_NF FROM PRODUTOS_NOTA_CEGA WHERE IDOR = @p0 AND EAN_NF = @p1", idor, ean).Single()[0].ToString());
+
+            Conta(ean, "10");
+            Assert.Equal(10m, Convert.ToDecimal(Linhas("SELECT QUANT FROM produtosNota WHERE IDOR = @p0 AND EAN = @p1", idor, ean).Single()[0]));
+
+            var textos = Dialogos(() => Constantes.PanelInsercaoProduto.BtnVoltar.PerformClick(),
+                t => t.Contains("encerrar") ? DialogResult.Yes : (DialogResult?)null);
+
+            Assert.Contains(textos, t => t.Contains("O.R. Finalizada"));
+            Assert.Equal(2, Convert.ToInt32(Valor("SELECT STATUS FROM RCB$ORDEMRECEBIMENTO WHERE ID = @p0", idor)));
+            // The order's counts go up as OR<number>(n).xml.
+            Assert.Contains(Directory.GetFiles(Recebido("")), f => Path.GetFileName(f).StartsWith("OR" + numor));
+            Assert.False(Constantes.Nota_cega);
+        }
+
+        [Fact]
+        public void NotasDoDiaEnviadasPeloFormularioDeData()
+        {
+            string ean = Produto("CAFE DIA");
+            string chave = Chave(Unico().Substring(1));
+            NovaNota(chave);
+            Conta(ean, "1");
+            // Finished without sending, back to the notes menu.
+            Dialogos(() => Constantes.PanelInsercaoProduto.BtnVoltar.PerformClick(), t => t.Contains("enviar a nota") ? DialogResult.No : (DialogResult?)null);
+            Constantes.PanelInsercaoNF.BtnVoltar.PerformClick();
+            Assert.True(Constantes.PanelMenuNotasEntrada.Visible);
+
+            var textos = Dialogos(() => Opcao(Constantes.PanelMenuNotasEntrada, "3"), null, f => {
+                var data = f as FormDataSelecao;
+                if (data == null) return false;
+                // Clicked from the window's own loop, so its message boxes are answered too.
+                data.BeginInvoke(new Action(data.BtnEnviar.PerformClick));
+                return true;
+            });
+
+            Assert.Contains(textos, t => t.Contains("1 Notas Enviadas"));
+            string arquivo = Recebido(DateTime.Now.ToString("yyyyMMdd") + ".xml");
+            Assert.Contains(chave, File.ReadAllText(arquivo));
+            Assert.Contains(ean, File.ReadAllText(arquivo));
+        }
+    }
+
+#endif
+
+    /// <summary>The outgoing invoice check (menu 4): choosing the invoice locally or through the socket server, and checking its items.</summary>
+    [Collection("Statics")]
+    public class ConfereNotasTests : NotasBase
+    {
+        const string ARROZ = "7891000100103", FEIJAO = "7896006716112";
+
+        public ConfereNotasTests()
+        {
+            Entra(false);
+            Exec("INSERT INTO produtos (EAN, DESCR, DECIMAIS) VALUES (@p0, 'ARROZ 5KG', 0)", ARROZ);
+            Exec("INSERT INTO notas_saida (numero, cnpj, temporaria, tipo_registro) VALUES ('500', @p0, 'FALSE', @p1)", CNPJ, ConstantesConfereNota.TIPO_JANELA);
+            Exec("INSERT INTO itens_notas_saida (numeronota, ean, qtde) VALUES ('500', @p0, 2)", ARROZ);
+            Exec("INSERT INTO itens_notas_saida (numeronota, ean, qtde) VALUES ('500', @p0, 1)", FEIJAO);
+            Opcao(Constantes.PanelMenu, "4");
+            Opcao(Constantes.PanelMenuConfereNotas, "1");
+            Assert.True(Constantes.PanelEscolherNotasSeparacao.Visible);
+        }
+
+        void Escolhe500()
+        {
+            var escolhe = Constantes.PanelEscolherNotasSeparacao;
+            escolhe.TxtNumero.Text = "500";
+            escolhe.BtnBuscar.PerformClick();
+            escolhe.BtnSelecionar.PerformClick();
+            Assert.True(Constantes.PanelSepararItensNota.Visible);
+        }
+
+        static List<string> Separa(string ean, string qtde)
+        {
+            var p = Constantes.PanelSepararItensNota;
+            p.TxtCodigo.Text = ean;
+            p.TxtQtd.Text = qtde;
+            return Dialogos(() => Enter(p.TxtQtd));
+        }
+
+        [Fact]
+        public void NotaDeSaidaLocalEscolhidaComSeusItens()
+        {
+            Escolhe500();
+
+            Assert.Equal("500", ConstantesConfereNota.notaAtual.numero);
+            Assert.Equal(CNPJ, ConstantesConfereNota.notaAtual.cnpj);
+            Assert.Equal(new[] { ARROZ + ":ARROZ 5KG:2", FEIJAO + "::1" },
+                ConstantesConfereNota.notaAtual.itens.Select(i => i.ean + ":" + i.descricao + ":" + i.qtde).ToArray());
+            Assert.Equal("3", Constantes.PanelSepararItensNota.LblTotal.Text);
+        }
+
+        [Fact]
+        public void NotaDeSaidaAchadaPeloServidorDeSocket()
+        {
+            string dados = TestDirs.New() + "/servidor.s3db";
+            using (var con = new SQLiteConnection("Data Source=" + dados + ";Version=3;"))
+            {
+                con.Open();
+                foreach (string sql in new[] { Statics.TBL_PRODUTOS, Statics.TBL_NOTAS_SAIDA, Statics.TBL_ITENS_NOTAS_SAIDA,
+                    "INSERT INTO produtos (EAN, DESCR) VALUES ('" + FEIJAO + "', 'FEIJAO 1KG')",
+                    "INSERT INTO notas_saida (numero, cnpj, temporaria, tipo_registro) VALUES ('900', '" + CNPJ + "', 'FALSE', " + ConstantesConfereNota.TIPO_JANELA + ")",
+                    "INSERT INTO itens_notas_saida (numeronota, ean, qtde) VALUES ('900', '" + FEIJAO + "', 4)" })
+                    new SQLiteCommand(sql, con).ExecuteNonQuery();
+            }
+            var servidorSocket = new ServidorSocket(0, dados, TestDirs.New());
+            servidorSocket.Start();
+            Configs.modulo_rede = true;
+            syncClientSocket.ipServer = "127.0.0.1";
+            syncClientSocket.port = servidorSocket.Porta;
+            try
+            {
+                var escolhe = Constantes.PanelEscolherNotasSeparacao;
+                escolhe.TxtPedido.Text = "900";
+                escolhe.BtnBuscar.PerformClick();
+            }
+            finally
+            {
+                Configs.modulo_rede = false;
+                servidorSocket.Stop();
+            }
+
+            Assert.True(Constantes.PanelSepararItensNota.Visible);
+            Assert.Equal("900", ConstantesConfereNota.notaAtual.numero);
+            Assert.Equal(CNPJ, ConstantesConfereNota.notaAtual.cnpj);
+            Assert.Equal(FEIJAO + ":FEIJAO 1KG:4", string.Join(";", ConstantesConfereNota.notaAtual.itens.Select(i => i.ean + ":" + i.descricao + ":" + i.qtde)));
+            Assert.True(Convert.ToBoolean(Linhas("SELECT temporaria FROM notas_saida WHERE numero = '900'").Single()[0]));
+        }
+
+        [Fact]
+        public void ItensConferidosAteCompletarANota()
+        {
+            Escolhe500();
+
+            Assert.DoesNotContain(Separa(ARROZ, "1").Concat(Separa(ARROZ, "1")), t => t.Contains("conferida") || t.Contains("maior"));
+            var textos = Separa(FEIJAO, "1");
+
+            Assert.Contains(textos, t => t.Contains("Nota 500 conferida"));
+            Assert.Equal(new[] { "2", "1" }, Linhas("SELECT QTDE_lida FROM itens_notas_saida ORDER BY id").Select(l => Convert.ToDecimal(l[0]).ToString()).ToArray());
+            Assert.True(Constantes.PanelEscolherNotasSeparacao.Visible);
+        }
+
+        [Fact]
+        public void QuantidadeAlemDaNotaEhRecusada()
+        {
+            Escolhe500();
+
+            var textos = Separa(ARROZ, "3");
+
+            Assert.Contains(textos, t => t.Contains("maior que a da nota"));
+            Assert.Equal(0m, ConstantesConfereNota.notaAtual.itens[0].qtdeConferida);
+            Assert.Equal("", Linhas("SELECT QTDE_lida FROM itens_notas_saida WHERE ean = @p0", ARROZ).Single()[0].ToString());
+            Assert.True(Constantes.PanelSepararItensNota.Visible);
+        }
+    }
+}

@@ -1,0 +1,381 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using FirebirdSql.Data.FirebirdClient;
+using GarreNix.Classes;
+using GarreNix.Forms.Banco;
+using GarreNix.Forms.Principal;
+using Utils12;
+using Xunit;
+
+namespace Tests.GarreNixTests
+{
+    /// <summary>
+    /// The data jobs between the database and the collector, as FormPrincipal's menu and the device's
+    /// connection run them (MediatorPrincipal and the Banco mediators). The collector is the RAPI
+    /// stand-in's folder (RAPI_DEVICE_DIR) with its program folder \CysaVo\ registered in IS$COLETORES;
+    /// the database is the Firebird test server.
+    /// </summary>
+    [Collection("Statics")]
+    public class DadosColetorTests : IDisposable
+    {
+        /// <summary>
+        /// Answers the message boxes the jobs show on any thread (Mono's MessageBox blocks): keeps each
+        /// text and closes the box with Yes / OK.
+        /// </summary>
+        private sealed class Mensagens : IDisposable
+        {
+            private readonly List<string> textos = new List<string>();
+            private volatile bool ativo = true;
+
+            public Mensagens()
+            {
+                var t = new Thread(() =>
+                {
+                    var vistas = new HashSet<Form>();
+                    while (ativo)
+                    {
+                        Thread.Sleep(30);
+                        Form[] abertas;
+                        try
+                        {
+                            abertas = new Form[Application.OpenForms.Count];
+                            ((System.Collections.ICollection)Application.OpenForms).CopyTo(abertas, 0);
+                        }
+                        catch { continue; }
+                        foreach (Form f in abertas)
+                        {
+                            if (f == null || f.GetType().Name != "MessageBoxForm" || !vistas.Add(f)) continue;
+                            var tipo = f.GetType();
+                            string texto = (string)tipo.GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                            var botoes = (MessageBoxButtons)tipo.GetField("msgbox_buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                            lock (textos) textos.Add(texto);
+                            var resposta = botoes == MessageBoxButtons.YesNo || botoes == MessageBoxButtons.YesNoCancel ? DialogResult.Yes : DialogResult.OK;
+                            try { f.BeginInvoke((MethodInvoker)(() => f.DialogResult = resposta)); } catch { vistas.Remove(f); }
+                        }
+                    }
+                });
+                t.IsBackground = true;
+                t.Start();
+            }
+
+            public List<string> Textos
+            {
+                get { lock (textos) return textos.ToList(); }
+            }
+
+            public void Dispose()
+            {
+                ativo = false;
+            }
+        }
+
+        private readonly string local;
+        private readonly string coletor;
+        private readonly string pastaPrograma;
+        private readonly string guid = Guid.NewGuid().ToString();
+        private readonly long id = DateTime.Now.Ticks % 1000000000L;
+        private readonly Mensagens mensagens = new Mensagens();
+        private FormPrincipal principal;
+
+        public DadosColetorTests()
+        {
+            Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", null);
+            local = BancoTeste.ConfiguraSettings();
+            Directory.CreateDirectory(local + "coletas");
+            Configs.separadorImportacao = ";";
+            Configs.separadorExportacao = ";";
+            Settings.QtdColetores = "10";
+            Settings.QtdColetoresUtilizado = "0";
+
+            // A collector with the program installed in \CysaVo\ and registered on this desktop.
+            coletor = TestDirs.New();
+            pastaPrograma = Path.Combine(coletor, "CysaVo");
+            Directory.CreateDirectory(pastaPrograma);
+            File.WriteAllText(Path.Combine(pastaPrograma, "config.cfg"), "separadorImportacao=;\nseparadorExportacao=;\n");
+            File.WriteAllLines(coletor + ".reg", new[] { "RegistryCysavo", "RegistryCysavo\\GUIDIWS=" + guid });
+            BancoTeste.Executa("INSERT INTO IS$COLETORES (DISPOSITIVO, PASTA, REG, APELIDO) VALUES ('PocketPC', '\\CysaVo\\', @p0, @p1)",
+                guid, "COL" + id);
+            Statics.chaveColetor = "";
+            Statics.caminhoDispositivo = "";
+            Constantes.ControladoraRapi = new Utils12.Classes.Coletor.ControladoraRapi();
+        }
+
+        public void Dispose()
+        {
+            if (principal != null) principal.Dispose();
+            Statics.bancoColetor.FechaConexaoBanco();
+            Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", null);
+            Environment.SetEnvironmentVariable("PRINTDLL_RB_ARQUIVO", null);
+            Constantes.form = null;
+            Statics.dispositivoConectado = "";
+            Statics.caminhoDispositivo = "";
+            mensagens.Dispose();
+        }
+
+        /// <summary>The collector's own database, made the way the collector program makes it.</summary>
+        private string BancoDoColetor(params string[] comandos)
+        {
+            string banco = Path.Combine(pastaPrograma, "prod.s3db");
+            global::UtilsBaseCF12.CtrlBanco.ControladoraBanco.ConectaBancoUltralite(banco);
+            global::UtilsBaseCF12.CtrlBanco.ControladoraBanco.FechaConexaoBanco();
+            foreach (string comando in comandos)
+                Sqlite(banco, comando);
+            return banco;
+        }
+
+        private static List<object[]> Sqlite(string banco, string sql)
+        {
+            var linhas = new List<object[]>();
+            using (var con = new SQLiteConnection("Data Source=" + banco))
+            {
+                con.Open();
+                using (var cmd = new SQLiteCommand(sql, con))
+                using (var r = cmd.ExecuteReader())
+                    while (r.Read())
+                    {
+                        var linha = new object[r.FieldCount];
+                        r.GetValues(linha);
+                        linhas.Add(linha);
+                    }
+            }
+            return linhas;
+        }
+
+        private static List<object[]> Firebird(string sql, params object[] valores)
+        {
+            var linhas = new List<object[]>();
+            using (var con = new FbConnection(BancoTeste.ConnectionString))
+            {
+                con.Open();
+                using (var cmd = new FbCommand(sql, con))
+                {
+                    for (int i = 0; i < valores.Length; i++)
+                        cmd.Parameters.AddWithValue("@p" + i, valores[i]);
+                    using (var r = cmd.ExecuteReader())
+                        while (r.Read())
+                        {
+                            var linha = new object[r.FieldCount];
+                            r.GetValues(linha);
+                            linhas.Add(linha);
+                        }
+                }
+            }
+            return linhas;
+        }
+
+        private static void Espera(Func<bool> condicao, int segundos = 20)
+        {
+            var fim = DateTime.Now.AddSeconds(segundos);
+            while (!condicao() && DateTime.Now < fim)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
+        /// Starts the main window, then plugs the collector in: the connection (SetaColetorConectado,
+        /// as the device's connected event runs it) ends with the "received"/"nothing to download" message.
+        /// </summary>
+        private void Conecta()
+        {
+            principal = new FormPrincipal();
+            Constantes.form = principal;
+            principal.Show();
+            Thread.Sleep(500);
+            Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", coletor);
+            Constantes.ControladoraRapi.SetaColetorConectado();
+            Assert.Contains(mensagens.Textos, t => t.StartsWith("Recebido") || t.StartsWith("Nenhum arquivo"));
+            Assert.Equal("PocketPC", Constantes.ControladoraRapi.Dispositivo);
+        }
+
+        private void Menu(string item)
+        {
+            var campo = typeof(FormPrincipal).GetField(item, BindingFlags.NonPublic | BindingFlags.Instance);
+            ((ToolStripMenuItem)campo.GetValue(principal)).PerformClick();
+            Application.DoEvents();
+        }
+
+        private T Janela<T>() where T : Form
+        {
+            return principal.PnlDesk.Controls.OfType<T>().Single();
+        }
+
+        [Fact]
+        public void ColetorConectadoTemInventarioImportadoNoFirebird()
+        {
+            string ean = "77" + id;
+            File.WriteAllLines(Path.Combine(pastaPrograma, "inv" + id + ".txt"), new[] {
+                ean + "1;2;13/12/2026;5;" + guid + ";14.05",
+                ean + "2;3,5;13/12/2026;5;" + guid + ";14.06" });
+
+            Conecta();
+
+            Espera(() => Firebird("SELECT COUNT(*) FROM COLETA_INVENTARIO_ITENS WHERE EAN STARTING WITH @p0", ean)[0][0].ToString() == "2");
+            var itens = Firebird("SELECT I.EAN, I.QTDE, I.USERCOLETOR, C.COLETOR FROM COLETA_INVENTARIO_ITENS I " +
+                "JOIN COLETA_INVENTARIO C ON C.ID = I.IDCOLETA WHERE I.EAN STARTING WITH @p0 ORDER BY I.EAN", ean);
+            Assert.Equal(2, itens.Count);
+            Assert.Equal(3.5m, (decimal)itens[1][1]);
+            Assert.Equal(5L, (long)itens[0][2]);
+            Assert.Equal(guid, itens[0][3]);
+            Assert.True(File.Exists(Path.Combine(pastaPrograma, "enviados", "inv" + id + ".txt")));
+            Assert.False(File.Exists(Path.Combine(pastaPrograma, "inv" + id + ".txt")));
+        }
+
+        [Fact]
+        public void LinhaDeInventarioMalFormadaParaAImportacao()
+        {
+            string ean = "78" + id;
+            File.WriteAllLines(Path.Combine(pastaPrograma, "inv" + id + ".txt"), new[] {
+                ean + "1;2;13/12/2026;5;" + guid + ";14.05",
+                ean + "2;dois;13/12/2026;5;" + guid + ";14.06",
+                ean + "3;4;13/12/2026;5;" + guid + ";14.07" });
+
+            Conecta();
+
+            Espera(() => Firebird("SELECT COUNT(*) FROM COLETA_INVENTARIO_ITENS WHERE EAN = @p0", ean + "1")[0][0].ToString() == "1");
+            Thread.Sleep(1000);
+            Assert.Equal(new[] { ean + "1" }, Firebird("SELECT EAN FROM COLETA_INVENTARIO_ITENS WHERE EAN STARTING WITH @p0", ean)
+                .Select(l => (string)l[0]).ToArray());
+        }
+
+        [Fact]
+        public void ProdutosDoBancoChegamAoProdS3dbDoColetor()
+        {
+            string ean = "79" + id;
+            BancoTeste.Executa("INSERT INTO PRODUTO (IDPROD, EAN, DESCRICAO, PRECO, QTDE, DECIMAIS, LOTE) VALUES (@p0, @p1, 'ARROZ 5KG', 21.90, 3, 0, 1)", id, ean);
+            string banco = BancoDoColetor();
+            Conecta();
+
+            Menu("edicaoToolStripMenuItem");
+            var janela = Janela<FormEdicaoDados>();
+            janela.BtnDbAll.PerformClick();
+
+            Espera(() => { try { return Sqlite(banco, "SELECT COUNT(*) FROM produtos WHERE EAN = '" + ean + "'")[0][0].ToString() == "1"; } catch { return false; } });
+            var produto = Sqlite(banco, "SELECT DESCR, PRECO, LOTE, IDPROD FROM produtos WHERE EAN = '" + ean + "'").Single();
+            Assert.Equal("ARROZ 5KG", produto[0]);
+            Assert.Equal(21.9, Convert.ToDouble(produto[1]), 3);
+            Assert.Equal(1L, Convert.ToInt64(produto[2]));
+            Assert.Equal(id, Convert.ToInt64(produto[3]));
+        }
+
+        [Fact]
+        public void ArquivoDeProdutosComSeparadorDeImportacaoChegaAoColetor()
+        {
+            string ean = "80" + id;
+            string arquivo = local + "produtos.txt";
+            File.WriteAllLines(arquivo, new[] { ean + ";FEIJAO 1KG;8,49", "81" + id + ";OLEO 900ML;6,10" });
+            string banco = BancoDoColetor();
+            Conecta();
+
+            Menu("edicaoToolStripMenuItem");
+            var janela = Janela<FormEdicaoDados>();
+            janela.TxtArquivo.Text = arquivo;
+            janela.BtnExecutar.PerformClick();
+
+            Espera(() => { try { return Sqlite(banco, "SELECT COUNT(*) FROM produtos WHERE EAN IN ('" + ean + "', '81" + id + "')")[0][0].ToString() == "2"; } catch { return false; } });
+            Assert.Equal("FEIJAO 1KG", Sqlite(banco, "SELECT DESCR FROM produtos WHERE EAN = '" + ean + "'").Single()[0]);
+            Assert.Contains("Registros inseridos/atualizados: 2", janela.LblQtdRegistros.Text);
+        }
+
+        [Fact]
+        public void ExibirDadosListaEBuscaOsProdutosDoColetor()
+        {
+            BancoDoColetor("INSERT INTO produtos (EAN, DESCR, PRECO) VALUES ('111', 'CAFE 500G', 15.5)",
+                "INSERT INTO produtos (EAN, DESCR, PRECO) VALUES ('222', 'ACUCAR 1KG', 4.2)");
+            Conecta();
+
+            Menu("exibirDadosToolStripMenuItem");
+            var janela = Janela<FormExibicaoInformacoesBanco>();
+            janela.BtnBusca.PerformClick();
+            Assert.Equal(2, ((DataTable)janela.dtDados.DataSource).Rows.Count);
+
+            janela.TxtBusca.Text = "CAFE";
+            janela.BtnBusca.PerformClick();
+            var linhas = ((DataTable)janela.dtDados.DataSource).Rows;
+            Assert.Equal(1, linhas.Count);
+            Assert.Equal("111", linhas[0]["Ean"]);
+            Assert.Equal(15.5m.ToString("0.00"), linhas[0]["Preco"]);
+        }
+
+        [Fact]
+        public void LimparDadosApagaProdutosENotasDoPeriodo()
+        {
+            double hoje = DateTime.Today.ToOADate(), antes = DateTime.Today.AddDays(-10).ToOADate();
+            string banco = BancoDoColetor(
+                "INSERT INTO produtos (EAN, DESCR, PRECO) VALUES ('111', 'CAFE 500G', 15.5)",
+                "INSERT INTO notas (IDNFCOL, NUMERO, CNPJ, CHAVE, STATUS, DATA) VALUES ('1', '100', '11', 'CHAVEHOJE', 1, '" + (hoje + 0.5) + "')",
+                "INSERT INTO produtosNota (IDNFCOL, CHAVENOTA, EAN, QUANT) VALUES ('1', 'CHAVEHOJE', '111', 2)",
+                "INSERT INTO notas (IDNFCOL, NUMERO, CNPJ, CHAVE, STATUS, DATA) VALUES ('2', '200', '11', 'CHAVEANTES', 1, '" + antes + "')",
+                "INSERT INTO produtosNota (IDNFCOL, CHAVENOTA, EAN, QUANT) VALUES ('2', 'CHAVEANTES', '111', 3)");
+            Conecta();
+
+            Menu("limparDadosToolStripMenuItem");
+            var janela = Janela<FormLimpaDados>();
+            janela.ChckNotasEntrada.Checked = true;
+            janela.ChckProdutos.Checked = true;
+            janela.DtInicio.Value = DateTime.Today.AddDays(-1);
+            janela.DtFim.Value = DateTime.Today;
+            janela.BtnLimpar.PerformClick();
+
+            Assert.Empty(Sqlite(banco, "SELECT * FROM produtos"));
+            Assert.Equal(new[] { "CHAVEANTES" }, Sqlite(banco, "SELECT CHAVE FROM notas").Select(l => (string)l[0]).ToArray());
+            Assert.Equal(new[] { "CHAVEANTES" }, Sqlite(banco, "SELECT CHAVENOTA FROM produtosNota").Select(l => (string)l[0]).ToArray());
+        }
+
+        [Fact]
+        public void InventariosAbertosChegamAoColetorComSeusItens()
+        {
+            string ean = "82" + id;
+            BancoTeste.Executa("INSERT INTO PRODUTO (IDPROD, EAN, DESCRICAO, PRECO) VALUES (@p0, @p1, 'SABAO', 2.5)", id + 1, ean);
+            BancoTeste.Executa("INSERT INTO INVENTARIO (ID, DESCRICAO, STATUS) VALUES (@p0, 'GONDOLA 3', 1)", id);
+            BancoTeste.Executa("INSERT INTO INVENTARIO_ITENS (ID, IDINVENTARIO, EAN) VALUES (@p0, @p0, @p1)", id, ean);
+            string banco = BancoDoColetor();
+            Conecta();
+
+            Menu("inventariosToolStripMenuItem");
+
+            Assert.Equal("GONDOLA 3", Sqlite(banco, "SELECT NOME FROM LISTAINVENTARIO WHERE ID = " + (-id)).Single()[0]);
+            var item = Sqlite(banco, "SELECT EAN, IDLISTA FROM inventario WHERE ID = " + id).Single();
+            Assert.Equal(ean, item[0]);
+            Assert.Equal(-id, Convert.ToInt64(item[1]));
+        }
+
+        [Fact]
+        public void EtiquetasColetadasSaoImpressasPelaDllDeEtiquetas()
+        {
+            string ean = "83" + id;
+            string saida = local + "impressora.txt";
+            Environment.SetEnvironmentVariable("PRINTDLL_RB_ARQUIVO", saida);
+            BancoTeste.Executa("INSERT INTO PRODUTO (IDPROD, EAN, DESCRICAO, PRECO) VALUES (@p0, @p1, 'LEITE 1L', 4.99)", id + 2, ean);
+            string banco = BancoDoColetor("INSERT INTO etiquetas (EAN, QTDE, USUARIO, HORA) VALUES ('" + ean + "', 2, 7, '13/12/2026 10:00')");
+            Conecta();
+
+            Menu("imprimeEtiquetasToolStripMenuItem");
+
+            Assert.Contains("PrintLabel;" + ean + ";LEITE 1L;4.99;2;Printer;", File.ReadAllText(saida));
+            Assert.Single(Firebird("SELECT ID FROM ETIQUETAS_IMPRESSAS WHERE DESCRICAO = 'LEITE 1L' AND COLETOR = @p0 AND USUARIO = 7", guid));
+            Assert.Empty(Sqlite(banco, "SELECT * FROM etiquetas"));
+        }
+
+        [Fact]
+        public void SemColetorConectadoTelaRemotaAvisaENadaInicia()
+        {
+            principal = new FormPrincipal();
+            Constantes.form = principal;
+            principal.Show();
+
+            Menu("telaRemotaToolStripMenuItem");
+
+            Espera(() => mensagens.Textos.Any(t => t.Contains("Coletor  não encontrado")), 5);
+            Assert.Contains(mensagens.Textos, t => t.Contains("Coletor  não encontrado"));
+        }
+    }
+}

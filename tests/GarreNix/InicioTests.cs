@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using FirebirdSql.Data.FirebirdClient;
+using GarreNix.Classes;
+using GarreNix.Forms.Principal;
+using Utils12;
+using Utils12.Classes.Banco;
+using Xunit;
+
+namespace Tests.GarreNixTests
+{
+    /// <summary>
+    /// GarreNix's start behind the licence check, the settings window, the release key and About.
+    /// The database is the Firebird test server; no test writes a release record that passes.
+    /// </summary>
+    [Collection("Statics")]
+    public class InicioTests
+    {
+        /// <summary>
+        /// Closes, from a timer on the test's thread, the message boxes (keeping their text) and the
+        /// modal windows of type T (keeping them) that the code under test opens.
+        /// </summary>
+        private sealed class Fechador<T> : IDisposable where T : Form
+        {
+            public readonly List<string> Mensagens = new List<string>();
+            public readonly List<T> Janelas = new List<T>();
+            public readonly List<bool> ReconectarHabilitado = new List<bool>();
+            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+
+            public Fechador(Func<T, bool> antesDeFechar = null)
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (!f.Visible || !f.Modal || f.DialogResult != DialogResult.None) continue;
+                        if (f.GetType().Name == "MessageBoxForm")
+                            Mensagens.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                        else if (f is T)
+                        {
+                            Janelas.Add((T)f);
+                            if (antesDeFechar != null) antesDeFechar((T)f);
+                        }
+                        else continue;
+                        f.DialogResult = DialogResult.Cancel;
+                    }
+                };
+                timer.Start();
+            }
+
+            public void Dispose()
+            {
+                timer.Dispose();
+            }
+        }
+
+        private static string CnpjDaEmpresa()
+        {
+            BancoTeste.Executa("UPDATE OR INSERT INTO EMPRESA (ID, FANTASIA, DOC) VALUES (1, 'Loja 1', '11222333000181') MATCHING (ID)");
+            using (var con = new FbConnection(BancoTeste.ConnectionString))
+            {
+                con.Open();
+                using (var cmd = new FbCommand("SELECT CNPJ FROM IS$GETCNPJEMPRESA", con))
+                    return (string)cmd.ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void InicioSemLiberacaoAbreJanelaDeConexao()
+        {
+            BancoTeste.ConfiguraSettings();
+            BancoTeste.Executa("DELETE FROM IBE$LIBIW");
+            Statics.Key = "";
+            bool reconectar = false;
+
+            FormNotify notify;
+            using (var fechador = new Fechador<FormConfig>(f => reconectar = f.BtnReconectar.Enabled))
+            {
+                notify = new FormNotify();
+                Assert.Single(fechador.Janelas);
+                Assert.Empty(fechador.Mensagens);
+            }
+            Assert.True(reconectar);
+            notify.NotifyDesktop.Visible = false;
+            notify.Dispose();
+        }
+
+        [Fact]
+        public void ConfigLeEmpresasESalvaConfiguracoes()
+        {
+            BancoTeste.ConfiguraSettings();
+            BancoTeste.Executa("UPDATE OR INSERT INTO EMPRESA (ID, FANTASIA, DOC) VALUES (9102, 'Loja Teste B', '') MATCHING (ID)");
+            var form = new FormConfig();
+            try
+            {
+                form.Show();
+                Assert.Contains("Loja Teste B", form.cbxEmpresas.Items.Cast<string>());
+                form.cbxEmpresas.SelectedItem = "Loja Teste B";
+                form.CkbValidadeProd.Checked = true;
+
+                using (var fechador = new Fechador<Form>())
+                {
+                    form.BtnSalvarConfiguracoes.PerformClick();
+                    Assert.Equal(new[] { "Configurações salvas com sucesso!" }, fechador.Mensagens);
+                }
+                Assert.Contains("empresa=9102", File.ReadAllLines(Settings.Arquivo));
+                Assert.Contains("banco=" + BancoTeste.Banco, File.ReadAllLines(Settings.Arquivo));
+                Assert.Equal("1", ControladoraBancoFirebird.GetConfigEspecifica("validadeProd"));
+            }
+            finally
+            {
+                Settings.ValidadeProd = false;
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ChaveErradaNaoLiberaOSistema()
+        {
+            BancoTeste.ConfiguraSettings();
+            Settings.Chave = "";
+            var form = new FormChaveLiberacao();
+            try
+            {
+                form.Show();
+                Assert.NotEqual("", form.TxtChave1.Text);
+
+                form.TxtChave.Text = "0123456789ABCDEF";
+                typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form.TxtChave, new object[] { new KeyEventArgs(Keys.F) });
+                Assert.Equal("Sistema não liberado!", form.LblLiberacaoSistema.Text);
+                Assert.Equal("", Settings.Chave);
+
+                using (var fechador = new Fechador<Form>())
+                {
+                    form.BtnSalvar.PerformClick();
+                    Assert.Equal(new[] { "Sistema não liberado!" }, fechador.Mensagens);
+                }
+                Assert.False(form.IsDisposed);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SobreMostraVersaoPeloMenuDaJanelaPrincipal()
+        {
+            Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", null);
+            BancoTeste.ConfiguraSettings();
+            Statics.Key = "chave em uso";
+            var principal = new FormPrincipal();
+            Constantes.form = principal;
+            principal.Show();
+
+            principal.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.Cast<ToolStripItem>())
+                .Single(i => i.Text == "Sobre").PerformClick();
+
+            FormSobre sobre = principal.PnlDesk.Controls.OfType<FormSobre>().Single();
+            Assert.True(sobre.Visible);
+            Assert.Equal(Statics.Vers, sobre.LblDescrversao.Text);
+            Assert.Equal("chave em uso", sobre.TxtLiberacao.Text);
+            // Closing FormPrincipal asks whether to end the program: the test disposes it instead.
+            principal.Dispose();
+            Statics.Key = "";
+        }
+
+        [Fact]
+        public void LiberacaoRecusaValidadeVencidaCnpjDeOutraEmpresaESemAuditoria()
+        {
+            BancoTeste.ConfiguraSettings();
+            string cnpj = CnpjDaEmpresa();
+            var qbch = new QuebraChave();
+            // Not Base64: no saved date to compare with.
+            Constantes.auditoria = "-";
+            Func<string, string, string> chave = (c, validade) =>
+                "{\"result\":{\"hkey\":\"\",\"cnpj\":\"" + c + "\",\"iwstock\":\"1\",\"validade\":\"" + validade + "\",\"created\":\"\"}}";
+
+            Assert.False(qbch.VerificaLiberacao(chave(cnpj, "2000-01-01")));
+            Assert.Equal("\nValidade expirada;", qbch.msg);
+
+            Assert.False(qbch.VerificaLiberacao(chave("99888777000166", "2999-01-01")));
+            Assert.Equal("\nCNPJ inválido;", qbch.msg);
+
+            Assert.False(qbch.VerificaLiberacao(chave(cnpj, "2999-01-01")));
+            Assert.Equal("", qbch.msg);
+        }
+    }
+}
