@@ -61,9 +61,9 @@ namespace Tests.CysaVoCol
             // disables and re-enables the others): the hidden form's list is switched off.
             if (Constantes.PanelORsNFs != null)
                 Constantes.PanelORsNFs.Enabled = false;
-            // Closing FormPrincipal ends the process: it is only hidden (the item panel's code box,
-            // losing the focus, may report itself blank).
-            Dialogos(() => principal.Visible = false);
+            // Closing FormPrincipal ends the process: it is hidden and disposed (the item panel's
+            // code box, losing the focus, may report itself blank; disposed, it cannot do so later).
+            Dialogos(() => { principal.Visible = false; principal.Dispose(); });
             ControladoraBanco.FechaConexaoBanco();
         }
 
@@ -322,9 +322,6 @@ namespace Tests.CysaVoCol
             BancoTeste.Executa("INSERT INTO NF_ENTRADA (CHAVE, DOC, NUMERO, SERIE, DTENTRADA, IDOR) VALUES (@p0, @p1, @p2, '1', CURRENT_DATE, @p3)", chave, CNPJ, numor, idor);
             long idnf = Convert.ToInt64(Valor("SELECT ID FROM NF_ENTRADA WHERE CHAVE = @p0", chave));
             BancoTeste.Executa("INSERT INTO NF_ENTRADA_ITEM (IDNF, EAN, QTDE) VALUES (@p0, @p1, 10)", idnf, ean);
-            // Another open order keeps the list from coming back empty after the close (an empty
-            // list's message box would come back at every re-enable under Mono).
-            BancoTeste.Executa("INSERT INTO RCB$ORDEMRECEBIMENTO (NUMOR, STATUS, FORNECEDOR, COLETOR) VALUES (@p0, 0, 'OUTRO', @p1)", "9" + numor.Substring(1), RegGuid.MachineKey());
 
             Opcao(Constantes.PanelMenu, "1");
             Opcao(Constantes.PanelMenuNotasEntrada, "2");
@@ -478,6 +475,27 @@ namespace Tests.CysaVoCol
             Assert.Contains(textos, t => t.Contains("Nota 500 conferida"));
             Assert.Equal(new[] { "2", "1" }, Linhas("SELECT QTDE_lida FROM itens_notas_saida ORDER BY id").Select(l => Convert.ToDecimal(l[0]).ToString()).ToArray());
             Assert.True(Constantes.PanelEscolherNotasSeparacao.Visible);
+        }
+
+        [Fact]
+        public void ItemEditadoPelaListaTemAContagemSubstituida()
+        {
+            Escolhe500();
+            Separa(ARROZ, "1");
+
+            Constantes.PanelSepararItensNota.BtnItensNota.PerformClick();
+            var lista = Constantes.PanelListarProdutosSeparacao;
+            Assert.True(lista.Visible);
+            Assert.Equal("1", lista.DtProdutos[0, 2].ToString());
+            lista.DtProdutos.CurrentRowIndex = 0;
+            lista.BtnEditar.PerformClick();
+            Assert.True(Constantes.PanelSepararItensNota.Visible);
+            Assert.Equal(ARROZ, Constantes.PanelSepararItensNota.TxtCodigo.Text);
+
+            Constantes.PanelSepararItensNota.TxtQtd.Text = "2";
+            Enter(Constantes.PanelSepararItensNota.TxtQtd);
+
+            Assert.Equal(2m, Convert.ToDecimal(Linhas("SELECT QTDE_lida FROM itens_notas_saida WHERE ean = @p0", ARROZ).Single()[0]));
         }
 
         [Fact]

@@ -190,8 +190,8 @@ namespace Tests.GarreNixTests
             string[] config = File.ReadAllLines(NoColetor("config.cfg"));
             Assert.Contains("ipServidor=127.0.0.1", config);
             Assert.Contains("separadorImportacao=|", config);
-            if (File.Exists(local + "coletor/CysaVoCol.exe"))
-                Assert.True(File.Exists(Path.Combine(coletor, "Windows", "Start Menu", "Programs", "Cysavo.lnk")));
+            Assert.True(File.Exists(NoColetor("CysaVoCol.exe")));
+            Assert.True(File.Exists(Path.Combine(coletor, "Windows", "Start Menu", "Programs", "Cysavo.lnk")));
             Assert.Contains("RegistryCysavo\\GUIDIWS=" + Statics.chaveColetor, File.ReadAllLines(coletor + ".reg"));
         }
 

@@ -196,6 +196,16 @@ namespace Tests.GarreNixTests
             Assert.Equal("PocketPC", Constantes.ControladoraRapi.Dispositivo);
         }
 
+        /// <summary>The sends that run on their own thread (EnviaBanco) are over when their progress window is gone.</summary>
+        private static void EsperaEnvio()
+        {
+            Espera(() =>
+            {
+                try { return !Application.OpenForms.OfType<Utils12.Forms.Transferencia>().Any(f => !f.IsDisposed && f.Visible); }
+                catch (InvalidOperationException) { return false; }
+            }, 10);
+        }
+
         private void Menu(string item)
         {
             var campo = typeof(FormPrincipal).GetField(item, BindingFlags.NonPublic | BindingFlags.Instance);
@@ -259,6 +269,7 @@ namespace Tests.GarreNixTests
             janela.BtnDbAll.PerformClick();
 
             Espera(() => { try { return Sqlite(banco, "SELECT COUNT(*) FROM produtos WHERE EAN = '" + ean + "'")[0][0].ToString() == "1"; } catch { return false; } });
+            EsperaEnvio();
             var produto = Sqlite(banco, "SELECT DESCR, PRECO, LOTE, IDPROD FROM produtos WHERE EAN = '" + ean + "'").Single();
             Assert.Equal("ARROZ 5KG", produto[0]);
             Assert.Equal(21.9, Convert.ToDouble(produto[1]), 3);
@@ -272,6 +283,7 @@ namespace Tests.GarreNixTests
             string ean = "80" + id;
             string arquivo = local + "produtos.txt";
             File.WriteAllLines(arquivo, new[] { ean + ";FEIJAO 1KG;8,49", "81" + id + ";OLEO 900ML;6,10" });
+            File.WriteAllText(Path.Combine(pastaPrograma, "config.cfg"), "separadorImportacao=;\nseparadorExportacao=|\n");
             string banco = BancoDoColetor();
             Conecta();
 
@@ -281,6 +293,7 @@ namespace Tests.GarreNixTests
             janela.BtnExecutar.PerformClick();
 
             Espera(() => { try { return Sqlite(banco, "SELECT COUNT(*) FROM produtos WHERE EAN IN ('" + ean + "', '81" + id + "')")[0][0].ToString() == "2"; } catch { return false; } });
+            EsperaEnvio();
             Assert.Equal("FEIJAO 1KG", Sqlite(banco, "SELECT DESCR FROM produtos WHERE EAN = '" + ean + "'").Single()[0]);
             Assert.Contains("Registros inseridos/atualizados: 2", janela.LblQtdRegistros.Text);
         }
@@ -346,6 +359,26 @@ namespace Tests.GarreNixTests
             var item = Sqlite(banco, "SELECT EAN, IDLISTA FROM inventario WHERE ID = " + id).Single();
             Assert.Equal(ean, item[0]);
             Assert.Equal(-id, Convert.ToInt64(item[1]));
+        }
+
+        [Fact]
+        public void OrdemDeRecebimentoChegaAoColetorComNotasEItens()
+        {
+            string ean = "84" + id, chave = "351212" + id;
+            BancoTeste.Executa("INSERT INTO RCB$ORDEMRECEBIMENTO (ID, NUMOR, STATUS, FORNECEDOR) VALUES (@p0, @p1, 1, 'DISTRIBUIDORA X')", id, "OR" + (id % 100000000));
+            BancoTeste.Executa("INSERT INTO NF_ENTRADA (ID, CHAVE, DOC, NUMERO, SERIE, IDOR) VALUES (@p0, @p1, '11222333000144', '4567', '1', @p0)", id, chave);
+            BancoTeste.Executa("INSERT INTO NF_ENTRADA_ITEM (ID, IDNF, EAN, QTDE) VALUES (@p0, @p0, @p1, 12)", id, ean);
+            string banco = BancoDoColetor();
+            Conecta();
+
+            Menu("notasToolStripMenuItem");
+
+            Assert.Equal("DISTRIBUIDORA X", Sqlite(banco, "SELECT FORNECEDOR FROM ORDEM_RECEBIMENTO WHERE ID = " + id).Single()[0]);
+            Assert.Equal(id, Convert.ToInt64(Sqlite(banco, "SELECT IDOR FROM NOTA_CEGA WHERE IDNOTA = " + id).Single()[0]));
+            Assert.Equal("4567", Sqlite(banco, "SELECT NUMERO FROM notas WHERE IDNFCOL = '" + id + "'").Single()[0]);
+            var item = Sqlite(banco, "SELECT CHAVENOTA, IDOR FROM produtosNota WHERE EAN = '" + ean + "'").Single();
+            Assert.Equal(chave, item[0]);
+            Assert.Equal(id, Convert.ToInt64(item[1]));
         }
 
         [Fact]

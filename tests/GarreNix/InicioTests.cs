@@ -28,7 +28,6 @@ namespace Tests.GarreNixTests
         {
             public readonly List<string> Mensagens = new List<string>();
             public readonly List<T> Janelas = new List<T>();
-            public readonly List<bool> ReconectarHabilitado = new List<bool>();
             private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
 
             public Fechador(Func<T, bool> antesDeFechar = null)
@@ -154,6 +153,7 @@ namespace Tests.GarreNixTests
             Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", null);
             BancoTeste.ConfiguraSettings();
             Statics.Key = "chave em uso";
+            FormPrincipal antes = Constantes.form;
             var principal = new FormPrincipal();
             Constantes.form = principal;
             principal.Show();
@@ -167,6 +167,7 @@ namespace Tests.GarreNixTests
             Assert.Equal("chave em uso", sobre.TxtLiberacao.Text);
             // Closing FormPrincipal asks whether to end the program: the test disposes it instead.
             principal.Dispose();
+            Constantes.form = antes;
             Statics.Key = "";
         }
 

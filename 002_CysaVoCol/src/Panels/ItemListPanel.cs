@@ -62,6 +62,8 @@ namespace CysaVoCol.Panels
             this.Scale(new SizeF(this.text.Length * 0.5f, 0.5f));
             scaleFont(label1);
             label1.ForeColor = Color.Black;
+            // The label covers the row: a tap on it is a tap on the row (a device label takes no taps).
+            label1.Click += (sender, e) => this.OnClick(e);
             this.Controls.Add(label1);
         }
         private void scaleFont(Label lab)

@@ -312,7 +312,7 @@ namespace CysaVoCol.Panels.ControleInventario
 		{
 			DialogResult res = MessageBox.Show("Tem certeza que deseja APAGAR este item?","Atenção!",MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 			
-			if (res == DialogResult.Yes && dtProdutos.CurrentRowIndex >= 0)
+			if (res == DialogResult.Yes && dtProdutos.CurrentRowIndex >= 0 && dtProdutos.CurrentRowIndex < itens.Length)
 			{
 				selected = dtProdutos.CurrentRowIndex;
 				

@@ -23,6 +23,7 @@ namespace CysaVoCol.Panels.ControleNotas
         string s = "";
         readonly string coletor = RegGuid.MachineKey();
         private bool loading = true;
+        private bool carregando = false;
         private List<RcbOR> lli = null;
 
         //---------------------------------------------------------------------
@@ -55,7 +56,11 @@ namespace CysaVoCol.Panels.ControleNotas
                 // panels do not react to list changes. Each time the panel is enabled, the list is
                 // reloaded from the server.
                 changedEvent += PainelListaORs_changedEvent;
-                LoadOrs();
+                // Under Mono a message box disables and re-enables the window: a box shown by the
+                // load itself must not start another load (it would show the box again forever).
+                if (carregando) return;
+                carregando = true;
+                try { LoadOrs(); } finally { carregando = false; }
             }
             else
             {
