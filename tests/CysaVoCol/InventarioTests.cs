@@ -163,20 +163,24 @@ namespace Tests.CysaVoCol
         [Fact]
         public void ListaExistenteEscolhidaVoltaALeitura()
         {
-            long primeira = NovoInventario("PRIMEIRA");
-            Conta(ARROZ, "4");
+            NovoInventario("PRIMEIRA");
             Constantes.PanelLeitura.BtnVoltar.PerformClick();
-            NovoInventario("SEGUNDA");
+            long segunda = NovoInventario("SEGUNDA");
+            Conta(ARROZ, "4");
             Constantes.PanelLeitura.BtnVoltar.PerformClick();
 
             Opcao(Constantes.PanelMenuInventario, "3");
             var listas = Constantes.PanelListas;
             Assert.True(listas.Visible);
-            listas.SelectIndex(listas.Lli.FindIndex(l => l.id == primeira));
+            // A tap on the row's text chooses it; a message box over the form (which disables and
+            // re-enables it under Mono) keeps the choice.
+            Evento(listas.Panel1.Controls[listas.Lli.FindIndex(l => l.id == segunda)].Controls[0], "OnClick", EventArgs.Empty);
+            principal.Enabled = false;
+            principal.Enabled = true;
             listas.BtnEscolher.PerformClick();
 
             Assert.True(Constantes.PanelLeitura.Visible);
-            Assert.Equal(primeira, Constantes.idLista);
+            Assert.Equal(segunda, Constantes.idLista);
             Assert.Equal(ARROZ, Constantes.PanelLeitura.getInventario().itens.Single().ean);
         }
 

@@ -106,8 +106,17 @@ namespace CysaVoCol.Panels.ControleInventario
             btnUpdt.Click += btnUpdt_Click;
         }
 
+        /// <summary>
+        /// Set when the panel went disabled with its whole form (a modal message box does that under
+        /// Mono): the form coming back is not the panel being opened, and the list keeps its selection.
+        /// </summary>
+        private bool desabilitadoComOForm;
+
         void PanelListas_EnabledChanged(object sender, EventArgs e)
         {
+            Form form = FindForm();
+            if (!Enabled) { desabilitadoComOForm = form != null && !form.Enabled; return; }
+            if (desabilitadoComOForm) { desabilitadoComOForm = false; return; }
             if (Enabled)
             {
                 // Reset the chosen list id before reloading, so no id from an earlier choice
