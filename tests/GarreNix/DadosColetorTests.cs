@@ -410,5 +410,22 @@ namespace Tests.GarreNixTests
             Espera(() => mensagens.Textos.Any(t => t.Contains("Coletor  não encontrado")), 5);
             Assert.Contains(mensagens.Textos, t => t.Contains("Coletor  não encontrado"));
         }
+
+        [Fact]
+        public void RestaurarGuardaOBancoDoColetorEEnviaOBancoEmBranco()
+        {
+            string banco = BancoDoColetor("INSERT INTO produtos (EAN, DESCR, PRECO) VALUES ('111', 'CAFE 500G', 15.5)");
+            // The blank collector database that GarreNix ships in its coletor folder.
+            Directory.CreateDirectory(local + "coletor");
+            File.Copy(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../003_GarreNix/coletor/prod.s3db")), local + "coletor/prod.s3db");
+            Conecta();
+
+            Menu("restauraBancoToolStripMenuItem");
+            EsperaEnvio();
+
+            Assert.Empty(Sqlite(banco, "SELECT * FROM produtos"));
+            string copia = Directory.GetFiles(Path.Combine(local + "tempbd", "COL" + id), "prod.s3db_*").Single();
+            Assert.Equal("CAFE 500G", Sqlite(copia, "SELECT DESCR FROM produtos WHERE EAN = '111'").Single()[0]);
+        }
     }
 }
