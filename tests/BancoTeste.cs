@@ -41,6 +41,17 @@ namespace Tests
         /// <summary>Runs one statement on its own connection; values go in as @p0, @p1, ...</summary>
         public static void Executa(string sql, params object[] valores)
         {
+            Comando(sql, valores, cmd => cmd.ExecuteNonQuery());
+        }
+
+        /// <summary>The first column of the first row of a query with @p0, @p1... parameters.</summary>
+        public static object Valor(string sql, params object[] valores)
+        {
+            return Comando(sql, valores, cmd => cmd.ExecuteScalar());
+        }
+
+        private static T Comando<T>(string sql, object[] valores, Func<FbCommand, T> executa)
+        {
             using (var con = new FbConnection(ConnectionString))
             {
                 con.Open();
@@ -48,7 +59,7 @@ namespace Tests
                 {
                     for (int i = 0; i < valores.Length; i++)
                         cmd.Parameters.AddWithValue("@p" + i, valores[i]);
-                    cmd.ExecuteNonQuery();
+                    return executa(cmd);
                 }
             }
         }

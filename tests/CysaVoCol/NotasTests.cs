@@ -264,20 +264,6 @@ namespace Tests.CysaVoCol
             Assert.True(Constantes.online);
         }
 
-        static object Valor(string sql, params object[] valores)
-        {
-            using (var con = new FbConnection(BancoTeste.ConnectionString))
-            {
-                con.Open();
-                using (var cmd = new FbCommand(sql, con))
-                {
-                    for (int i = 0; i < valores.Length; i++)
-                        cmd.Parameters.AddWithValue("@p" + i, valores[i]);
-                    return cmd.ExecuteScalar();
-                }
-            }
-        }
-
         string Produto(string descricao)
         {
             string ean = "789" + Unico().PadLeft(10, '0');
@@ -317,10 +303,10 @@ namespace Tests.CysaVoCol
             string ean = Produto("OLEO OR");
             string numor = Unico().Substring(2);
             BancoTeste.Executa("INSERT INTO RCB$ORDEMRECEBIMENTO (NUMOR, STATUS, FORNECEDOR) VALUES (@p0, 0, 'FORNECEDOR OR')", numor);
-            long idor = Convert.ToInt64(Valor("SELECT ID FROM RCB$ORDEMRECEBIMENTO WHERE NUMOR = @p0", numor));
+            long idor = Convert.ToInt64(BancoTeste.Valor("SELECT ID FROM RCB$ORDEMRECEBIMENTO WHERE NUMOR = @p0", numor));
             string chave = Chave(numor);
             BancoTeste.Executa("INSERT INTO NF_ENTRADA (CHAVE, DOC, NUMERO, SERIE, DTENTRADA, IDOR) VALUES (@p0, @p1, @p2, '1', CURRENT_DATE, @p3)", chave, CNPJ, numor, idor);
-            long idnf = Convert.ToInt64(Valor("SELECT ID FROM NF_ENTRADA WHERE CHAVE = @p0", chave));
+            long idnf = Convert.ToInt64(BancoTeste.Valor("SELECT ID FROM NF_ENTRADA WHERE CHAVE = @p0", chave));
             BancoTeste.Executa("INSERT INTO NF_ENTRADA_ITEM (IDNF, EAN, QTDE) VALUES (@p0, @p1, 10)", idnf, ean);
 
             Opcao(Constantes.PanelMenu, "1");
@@ -335,7 +321,7 @@ namespace Tests.CysaVoCol
 
             Assert.True(Constantes.PanelInsercaoProduto.Visible);
             Assert.True(Constantes.Nota_cega);
-            Assert.Equal(1, Convert.ToInt32(Valor("SELECT STATUS FROM RCB$ORDEMRECEBIMENTO WHERE ID = @p0", idor)));
+            Assert.Equal(1, Convert.ToInt32(BancoTeste.Valor("SELECT STATUS FROM RCB$ORDEMRECEBIMENTO WHERE ID = @p0", idor)));
             Assert.Equal("10", Linhas("SELECT QTDE_NF FROM PRODUTOS_NOTA_CEGA WHERE IDOR = @p0 AND EAN_NF = @p1", idor, ean).Single()[0].ToString());
 
             Conta(ean, "10");
@@ -345,7 +331,7 @@ namespace Tests.CysaVoCol
                 t => t.Contains("encerrar") ? DialogResult.Yes : (DialogResult?)null);
 
             Assert.Contains(textos, t => t.Contains("O.R. Finalizada"));
-            Assert.Equal(2, Convert.ToInt32(Valor("SELECT STATUS FROM RCB$ORDEMRECEBIMENTO WHERE ID = @p0", idor)));
+            Assert.Equal(2, Convert.ToInt32(BancoTeste.Valor("SELECT STATUS FROM RCB$ORDEMRECEBIMENTO WHERE ID = @p0", idor)));
             // The order's counts go up as OR<number>(n).xml.
             Assert.Contains(Directory.GetFiles(Recebido("")), f => Path.GetFileName(f).StartsWith("OR" + numor));
             Assert.False(Constantes.Nota_cega);

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using FirebirdSql.Data.FirebirdClient;
 using GarreNix.Forms.Principal;
 using Xunit;
 using Svc = CysaVoCol.SvcIs;
@@ -80,20 +79,6 @@ namespace Tests.GarreNix
             }
         }
 
-        static object Valor(string sql, params object[] valores)
-        {
-            using (var con = new FbConnection(BancoTeste.ConnectionString))
-            {
-                con.Open();
-                using (var cmd = new FbCommand(sql, con))
-                {
-                    for (int i = 0; i < valores.Length; i++)
-                        cmd.Parameters.AddWithValue("@p" + i, valores[i]);
-                    return cmd.ExecuteScalar();
-                }
-            }
-        }
-
         static string Unico()
         {
             return DateTime.Now.Ticks.ToString().Substring(6);
@@ -146,14 +131,14 @@ namespace Tests.GarreNix
 
             Svc.Nota nota = notas.Single(n => n.chave == chave);
             Assert.Equal("987", nota.numero);
-            Assert.Equal(chave, Valor("SELECT CHAVE FROM NF_COLETOR WHERE ID = @p0 AND COLETOR = 'COLTESTE'", long.Parse(nota.id)));
+            Assert.Equal(chave, BancoTeste.Valor("SELECT CHAVE FROM NF_COLETOR WHERE ID = @p0 AND COLETOR = 'COLTESTE'", long.Parse(nota.id)));
 
             double indice; bool indiceInformado;
             sv.SetItem(0, true, long.Parse(nota.id), true, "7891234567895", 3, true, new DateTime(2027, 5, 6), true,
                 1, true, 7, true, "COLTESTE", 0, true, out indice, out indiceInformado);
 
-            Assert.Equal(3m, Convert.ToDecimal(Valor("SELECT QTDE FROM R54_COLETOR WHERE IDNF_COLETOR = @p0 AND EAN = '7891234567895'", long.Parse(nota.id))));
-            Assert.Equal(new DateTime(2027, 5, 6), Valor("SELECT VALIDADE FROM R54_COLETOR WHERE IDNF_COLETOR = @p0", long.Parse(nota.id)));
+            Assert.Equal(3m, Convert.ToDecimal(BancoTeste.Valor("SELECT QTDE FROM R54_COLETOR WHERE IDNF_COLETOR = @p0 AND EAN = '7891234567895'", long.Parse(nota.id))));
+            Assert.Equal(new DateTime(2027, 5, 6), BancoTeste.Valor("SELECT VALIDADE FROM R54_COLETOR WHERE IDNF_COLETOR = @p0", long.Parse(nota.id)));
         }
 
         [Fact]
@@ -161,7 +146,7 @@ namespace Tests.GarreNix
         {
             string numor = "00" + Unico().PadLeft(8, '0').Substring(0, 8);
             BancoTeste.Executa("INSERT INTO RCB$ORDEMRECEBIMENTO (NUMOR, STATUS) VALUES (@p0, 1)", numor);
-            long idor = Convert.ToInt64(Valor("SELECT ID FROM RCB$ORDEMRECEBIMENTO WHERE NUMOR = @p0", numor));
+            long idor = Convert.ToInt64(BancoTeste.Valor("SELECT ID FROM RCB$ORDEMRECEBIMENTO WHERE NUMOR = @p0", numor));
             string chave = "3526" + Unico();
 
             // The collector's note file (ArquivoXml, as EnviaNotasOnline.SincronizaDados writes it),
@@ -182,8 +167,8 @@ namespace Tests.GarreNix
             Assert.True(await envio);
 
             Assert.Equal(original, File.ReadAllBytes(Path.Combine(servidor.Pasta, "REGTESTE", "Notas", "OR" + numor + ".xml")));
-            Assert.Equal(60, Convert.ToInt32(Valor("SELECT COUNT(*) FROM R54_COLETOR R JOIN NF_COLETOR C ON C.ID = R.IDNF_COLETOR WHERE C.CHAVE = @p0", chave)));
-            Assert.Equal(3, Convert.ToInt32(Valor("SELECT STATUS FROM RCB$ORDEMRECEBIMENTO WHERE ID = @p0", idor)));
+            Assert.Equal(60, Convert.ToInt32(BancoTeste.Valor("SELECT COUNT(*) FROM R54_COLETOR R JOIN NF_COLETOR C ON C.ID = R.IDNF_COLETOR WHERE C.CHAVE = @p0", chave)));
+            Assert.Equal(3, Convert.ToInt32(BancoTeste.Valor("SELECT STATUS FROM RCB$ORDEMRECEBIMENTO WHERE ID = @p0", idor)));
         }
 
         [Fact]
