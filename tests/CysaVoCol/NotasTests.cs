@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
@@ -247,17 +248,42 @@ namespace Tests.CysaVoCol
         }
     }
 
-#if NOTAS_ONLINE
     /// <summary>
-    /// The jobs that talk to GarreNix's service (opened as the desktop program opens it, on the test
-    /// Firebird database) at 127.0.0.1.
+    /// The jobs that talk to GarreNix's service (its FormServidor, on the test Firebird database) at
+    /// 127.0.0.1.
     /// </summary>
     [Collection("Statics")]
-    public class NotasOnlineTests : NotasBase, IClassFixture<Tests.GarreNix.ServicoWifiTests.Servidor>
+    public class NotasOnlineTests : NotasBase, IClassFixture<NotasOnlineTests.Servidor>
     {
-        readonly Tests.GarreNix.ServicoWifiTests.Servidor servidor;
+        /// <summary>The service window in a process of its own (tests/ServidorTeste), up when it answers Test().</summary>
+        public class Servidor : IDisposable
+        {
+            public readonly string Pasta = BancoTeste.ConfiguraSettings();
+            readonly Process processo;
 
-        public NotasOnlineTests(Tests.GarreNix.ServicoWifiTests.Servidor servidor)
+            public Servidor()
+            {
+                string programa = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServidorTeste.exe");
+                processo = Process.Start(new ProcessStartInfo("mono", "\"" + programa + "\" \"" + Pasta + "\"") { UseShellExecute = false });
+                var sv = new global::CysaVoCol.SvcIs.ISService { Timeout = 3000 };
+                sv.Url = sv.Url.Replace("localhost", "127.0.0.1");
+                for (DateTime fim = DateTime.Now.AddSeconds(60); ; System.Threading.Thread.Sleep(500))
+                {
+                    try { if (sv.Test() == "200") break; } catch (System.Net.WebException) { }
+                    Assert.True(DateTime.Now < fim && !processo.HasExited, "o serviço não abriu");
+                }
+            }
+
+            public void Dispose()
+            {
+                processo.Kill();
+                processo.WaitForExit();
+            }
+        }
+
+        readonly Servidor servidor;
+
+        public NotasOnlineTests(Servidor servidor)
         {
             this.servidor = servidor;
             Entra(true);
@@ -283,8 +309,8 @@ namespace Tests.CysaVoCol
             string arroz = Produto("ARROZ ONLINE"), feijao = Produto("FEIJAO ONLINE");
             string chave = Chave(Unico().Substring(1));
             NovaNota(chave);
-            Conta(arroz, "4");
-            Conta(feijao, "6");
+            Assert.Empty(Dialogos(() => Conta(arroz, "4")));
+            Assert.Empty(Dialogos(() => Conta(feijao, "6")));
 
             var textos = Dialogos(() => Constantes.PanelInsercaoProduto.BtnVoltar.PerformClick(),
                 t => t.Contains("enviar a nota") ? DialogResult.Yes : (DialogResult?)null);
@@ -324,7 +350,7 @@ namespace Tests.CysaVoCol
             Assert.Equal(1, Convert.ToInt32(BancoTeste.Valor("SELECT STATUS FROM RCB$ORDEMRECEBIMENTO WHERE ID = @p0", idor)));
             Assert.Equal("10", Linhas("SELECT QTDE_NF FROM PRODUTOS_NOTA_CEGA WHERE IDOR = @p0 AND EAN_NF = @p1", idor, ean).Single()[0].ToString());
 
-            Conta(ean, "10");
+            Assert.Empty(Dialogos(() => Conta(ean, "10")));
             Assert.Equal(10m, Convert.ToDecimal(Linhas("SELECT QUANT FROM produtosNota WHERE IDOR = @p0 AND EAN = @p1", idor, ean).Single()[0]));
 
             var textos = Dialogos(() => Constantes.PanelInsercaoProduto.BtnVoltar.PerformClick(),
@@ -343,7 +369,7 @@ namespace Tests.CysaVoCol
             string ean = Produto("CAFE DIA");
             string chave = Chave(Unico().Substring(1));
             NovaNota(chave);
-            Conta(ean, "1");
+            Assert.Empty(Dialogos(() => Conta(ean, "1")));
             // Finished without sending, back to the notes menu.
             Dialogos(() => Constantes.PanelInsercaoProduto.BtnVoltar.PerformClick(), t => t.Contains("enviar a nota") ? DialogResult.No : (DialogResult?)null);
             Constantes.PanelInsercaoNF.BtnVoltar.PerformClick();
@@ -363,8 +389,6 @@ namespace Tests.CysaVoCol
             Assert.Contains(ean, File.ReadAllText(arquivo));
         }
     }
-
-#endif
 
     /// <summary>The outgoing invoice check (menu 4): choosing the invoice locally or through the socket server, and checking its items.</summary>
     [Collection("Statics")]
