@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using FirebirdSql.Data.FirebirdClient;
 using Utils12;
@@ -48,6 +50,26 @@ namespace Tests
         public static object Valor(string sql, params object[] valores)
         {
             return Comando(sql, valores, cmd => cmd.ExecuteScalar());
+        }
+
+        /// <summary>The rows of a query with @p0, @p1... parameters, each as its column values.</summary>
+        public static List<object[]> Linhas(string sql, params object[] valores)
+        {
+            return Comando(sql, valores, cmd => LinhasDe(cmd.ExecuteReader()));
+        }
+
+        /// <summary>Every row a reader gives (Firebird or SQLite), each as its column values.</summary>
+        public static List<object[]> LinhasDe(IDataReader r)
+        {
+            var linhas = new List<object[]>();
+            using (r)
+                while (r.Read())
+                {
+                    var linha = new object[r.FieldCount];
+                    r.GetValues(linha);
+                    linhas.Add(linha);
+                }
+            return linhas;
         }
 
         private static T Comando<T>(string sql, object[] valores, Func<FbCommand, T> executa)

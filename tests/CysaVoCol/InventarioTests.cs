@@ -13,7 +13,6 @@ using CysaVoCol.SvcIs;
 using UtilsBaseCF12;
 using UtilsBaseCF12.CtrlBanco;
 using UtilsBaseCF12.Forms;
-using FirebirdSql.Data.FirebirdClient;
 using Utils12.Classes.Coletor;
 using Xunit;
 
@@ -210,17 +209,8 @@ namespace Tests.CysaVoCol
             try { Assert.True(rapi.AddUpdtInventarioFB(arquivo)); }
             finally { Thread.CurrentThread.CurrentCulture = cultura; }
 
-            var importados = new List<Tuple<string, decimal, string>>();
-            using (var con = new FbConnection(BancoTeste.ConnectionString))
-            {
-                con.Open();
-                using (var cmd = new FbCommand("SELECT I.EAN, I.QTDE, I.USERCOLETOR FROM COLETA_INVENTARIO_ITENS I JOIN COLETA_INVENTARIO C ON C.ID = I.IDCOLETA WHERE C.NOMEARQUIVO = @p0 ORDER BY I.ID", con))
-                {
-                    cmd.Parameters.AddWithValue("@p0", nome + ".txt");
-                    using (var r = cmd.ExecuteReader())
-                        while (r.Read()) importados.Add(Tuple.Create(r.GetString(0), r.GetDecimal(1), r.GetValue(2).ToString()));
-                }
-            }
+            var importados = BancoTeste.Linhas("SELECT I.EAN, I.QTDE, I.USERCOLETOR FROM COLETA_INVENTARIO_ITENS I JOIN COLETA_INVENTARIO C ON C.ID = I.IDCOLETA WHERE C.NOMEARQUIVO = @p0 ORDER BY I.ID", nome + ".txt")
+                .Select(l => Tuple.Create((string)l[0], (decimal)l[1], l[2].ToString())).ToList();
             Assert.Equal(new[] { Tuple.Create(ARROZ, 3m, "5"), Tuple.Create(QUEIJO, 2.5m, "5") }, importados);
         }
 

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using FirebirdSql.Data.FirebirdClient;
 using GarreNix.Classes;
 using GarreNix.Forms.Banco;
 using GarreNix.Forms.Principal;
@@ -132,42 +131,12 @@ namespace Tests.GarreNixTests
 
         private static List<object[]> Sqlite(string banco, string sql)
         {
-            var linhas = new List<object[]>();
             using (var con = new SQLiteConnection("Data Source=" + banco))
             {
                 con.Open();
                 using (var cmd = new SQLiteCommand(sql, con))
-                using (var r = cmd.ExecuteReader())
-                    while (r.Read())
-                    {
-                        var linha = new object[r.FieldCount];
-                        r.GetValues(linha);
-                        linhas.Add(linha);
-                    }
+                    return BancoTeste.LinhasDe(cmd.ExecuteReader());
             }
-            return linhas;
-        }
-
-        private static List<object[]> Firebird(string sql, params object[] valores)
-        {
-            var linhas = new List<object[]>();
-            using (var con = new FbConnection(BancoTeste.ConnectionString))
-            {
-                con.Open();
-                using (var cmd = new FbCommand(sql, con))
-                {
-                    for (int i = 0; i < valores.Length; i++)
-                        cmd.Parameters.AddWithValue("@p" + i, valores[i]);
-                    using (var r = cmd.ExecuteReader())
-                        while (r.Read())
-                        {
-                            var linha = new object[r.FieldCount];
-                            r.GetValues(linha);
-                            linhas.Add(linha);
-                        }
-                }
-            }
-            return linhas;
         }
 
         private static void Espera(Func<bool> condicao, int segundos = 20)
@@ -228,8 +197,8 @@ namespace Tests.GarreNixTests
 
             Conecta();
 
-            Espera(() => Firebird("SELECT COUNT(*) FROM COLETA_INVENTARIO_ITENS WHERE EAN STARTING WITH @p0", ean)[0][0].ToString() == "2");
-            var itens = Firebird("SELECT I.EAN, I.QTDE, I.USERCOLETOR, C.COLETOR FROM COLETA_INVENTARIO_ITENS I " +
+            Espera(() => BancoTeste.Linhas("SELECT COUNT(*) FROM COLETA_INVENTARIO_ITENS WHERE EAN STARTING WITH @p0", ean)[0][0].ToString() == "2");
+            var itens = BancoTeste.Linhas("SELECT I.EAN, I.QTDE, I.USERCOLETOR, C.COLETOR FROM COLETA_INVENTARIO_ITENS I " +
                 "JOIN COLETA_INVENTARIO C ON C.ID = I.IDCOLETA WHERE I.EAN STARTING WITH @p0 ORDER BY I.EAN", ean);
             Assert.Equal(2, itens.Count);
             Assert.Equal(3.5m, (decimal)itens[1][1]);
@@ -250,9 +219,9 @@ namespace Tests.GarreNixTests
 
             Conecta();
 
-            Espera(() => Firebird("SELECT COUNT(*) FROM COLETA_INVENTARIO_ITENS WHERE EAN = @p0", ean + "1")[0][0].ToString() == "1");
+            Espera(() => BancoTeste.Linhas("SELECT COUNT(*) FROM COLETA_INVENTARIO_ITENS WHERE EAN = @p0", ean + "1")[0][0].ToString() == "1");
             Thread.Sleep(1000);
-            Assert.Equal(new[] { ean + "1" }, Firebird("SELECT EAN FROM COLETA_INVENTARIO_ITENS WHERE EAN STARTING WITH @p0", ean)
+            Assert.Equal(new[] { ean + "1" }, BancoTeste.Linhas("SELECT EAN FROM COLETA_INVENTARIO_ITENS WHERE EAN STARTING WITH @p0", ean)
                 .Select(l => (string)l[0]).ToArray());
         }
 
@@ -394,7 +363,7 @@ namespace Tests.GarreNixTests
             Menu("imprimeEtiquetasToolStripMenuItem");
 
             Assert.Contains("PrintLabel;" + ean + ";LEITE 1L;4.99;2;Printer;", File.ReadAllText(saida));
-            Assert.Single(Firebird("SELECT ID FROM ETIQUETAS_IMPRESSAS WHERE DESCRICAO = 'LEITE 1L' AND COLETOR = @p0 AND USUARIO = 7", guid));
+            Assert.Single(BancoTeste.Linhas("SELECT ID FROM ETIQUETAS_IMPRESSAS WHERE DESCRICAO = 'LEITE 1L' AND COLETOR = @p0 AND USUARIO = 7", guid));
             Assert.Empty(Sqlite(banco, "SELECT * FROM etiquetas"));
         }
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using FirebirdSql.Data.FirebirdClient;
 using GarreNix.Classes;
 using GarreNix.Forms.Principal;
 using Utils12;
@@ -60,12 +59,7 @@ namespace Tests.GarreNixTests
         private static string CnpjDaEmpresa()
         {
             BancoTeste.Executa("UPDATE OR INSERT INTO EMPRESA (ID, FANTASIA, DOC) VALUES (1, 'Loja 1', '11222333000181') MATCHING (ID)");
-            using (var con = new FbConnection(BancoTeste.ConnectionString))
-            {
-                con.Open();
-                using (var cmd = new FbCommand("SELECT CNPJ FROM IS$GETCNPJEMPRESA", con))
-                    return (string)cmd.ExecuteScalar();
-            }
+            return (string)BancoTeste.Valor("SELECT CNPJ FROM IS$GETCNPJEMPRESA");
         }
 
         [Fact]
