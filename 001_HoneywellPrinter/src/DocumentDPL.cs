@@ -137,6 +137,7 @@ namespace Honeywell.Printer
             base.Clear();
             m_DownloadImageStream.Seek(0, System.IO.SeekOrigin.Begin);
             m_DownloadImageStream.SetLength(0);
+            m_ImageNameList.Clear();
         }
 
         public void WriteTextInternalBitmapped(string textString, int fontID, int row, int col)

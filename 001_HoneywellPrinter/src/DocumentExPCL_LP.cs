@@ -1223,9 +1223,9 @@ parameters.VerticalMultiplier == 2)
                 {
                     data = new Byte[2] { 0x0F, 0x1D };
 
-                    data[0] |= parameters.HorizontalMultiplier == 2 ? (byte)0x0E :
+                    data[0] = parameters.HorizontalMultiplier == 2 ? (byte)0x0E :
 (byte)0x0F;
-                    data[1] |= parameters.VerticalMultiplier == 2 ? (byte)0x1C :
+                    data[1] = parameters.VerticalMultiplier == 2 ? (byte)0x1C :
 (byte)0x1D;
 
                     documentData.Write(data, 0, data.Length);

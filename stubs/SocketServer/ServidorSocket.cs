@@ -65,8 +65,9 @@ namespace SocketServer
                 }
                 try
                 {
+                    // No read timeout: like the collector's own client, the message is awaited for as
+                    // long as the user takes (e.g. to answer "Pressione OK para realizar o envio!").
                     NetworkStream stream = cliente.GetStream();
-                    stream.ReadTimeout = 10000;
                     string mensagem = LeMensagem(stream);
                     byte[] resposta = Encoding.ASCII.GetBytes(Responde(mensagem));
                     stream.Write(resposta, 0, resposta.Length);

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using CysaVoCol.Classes;
 using CysaVoCol.Forms;
@@ -84,10 +82,16 @@ namespace Tests.CysaVoCol
         static long NovoInventario(string nome)
         {
             Opcao(Constantes.PanelMenuInventario, "1");
+            Nomeia(nome);
+            return Constantes.PanelLeitura.getInventario().id;
+        }
+
+        /// <summary>The name typed in the open name dialog, and OK.</summary>
+        static void Nomeia(string nome)
+        {
             FormGetText nomeForm = Aberto<FormGetText>();
             Campo(nomeForm, "txtTexto").Text = nome;
             ((Button)Campo(nomeForm, "btnOk")).PerformClick();
-            return Constantes.PanelLeitura.getInventario().id;
         }
 
         /// <summary>A scanned code leaving the code field, then a typed quantity and Enter.</summary>
@@ -146,6 +150,23 @@ namespace Tests.CysaVoCol
         }
 
         [Fact]
+        public void ContagemUnitariaDepoisDeUmaTrocaNaoEhTroca()
+        {
+            Opcao(Constantes.PanelMenuInventario, "2");
+            Nomeia("TROCA A");
+            Assert.NotEqual("", InventarioController.GetLista(Constantes.idLista).DocTroca);
+            Constantes.PanelLeitura.BtnVoltar.PerformClick();
+
+            NotasBase.Dialogos(() => Opcao(Constantes.PanelMenuInventario, "4"), t => t.Contains("nova contagem") ? DialogResult.Yes : (DialogResult?)null);
+            Nomeia("UNIT A");
+
+            Assert.True(Constantes.PanelLeitura.unitario);
+            ListaInventario unitaria = InventarioController.GetLista(Constantes.idLista);
+            Assert.Equal("UNIT A", unitaria.nome);
+            Assert.Equal("", unitaria.DocTroca);
+        }
+
+        [Fact]
         public void ItemApagadoSaiDaLista()
         {
             long id = NovoInventario("APAGAR");
@@ -190,6 +211,8 @@ namespace Tests.CysaVoCol
             long id = NovoInventario(nome);
             Conta(ARROZ, "3");
             Conta(QUEIJO, "2,5");
+            // Counted on a day whose number could also be a month.
+            ControladoraBanco.ExecuteNonQuery("UPDATE inventario SET DIA = '2026-12-05' WHERE IDLISTA = " + id);
             Constantes.PanelLeitura.BtnVoltar.PerformClick();
             Opcao(Constantes.PanelMenuInventario, "3");
             // "Encerrar" as PanelListas runs it once the closing is confirmed.
@@ -202,16 +225,13 @@ namespace Tests.CysaVoCol
             string arquivo = dir + nome + ".txt";
             var rapi = new ControladoraRapi();
             Assert.Equal("Inventarios/", rapi.GetTipoArquivo(Path.GetFileName(arquivo)));
+            Assert.All(File.ReadAllLines(arquivo), l => Assert.Equal("05/12/2026", l.Split(';')[2]));
             BancoTeste.ConfiguraSettings();
-            // The desktop program runs on a pt-BR machine: its importer hands dates to Firebird as dd.MM.yyyy text.
-            var cultura = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
-            try { Assert.True(rapi.AddUpdtInventarioFB(arquivo)); }
-            finally { Thread.CurrentThread.CurrentCulture = cultura; }
+            Assert.True(rapi.AddUpdtInventarioFB(arquivo));
 
-            var importados = BancoTeste.Linhas("SELECT I.EAN, I.QTDE, I.USERCOLETOR FROM COLETA_INVENTARIO_ITENS I JOIN COLETA_INVENTARIO C ON C.ID = I.IDCOLETA WHERE C.NOMEARQUIVO = @p0 ORDER BY I.ID", nome + ".txt")
-                .Select(l => Tuple.Create((string)l[0], (decimal)l[1], l[2].ToString())).ToList();
-            Assert.Equal(new[] { Tuple.Create(ARROZ, 3m, "5"), Tuple.Create(QUEIJO, 2.5m, "5") }, importados);
+            var importados = BancoTeste.Linhas("SELECT I.EAN, I.QTDE, I.USERCOLETOR, I.DATAHORA FROM COLETA_INVENTARIO_ITENS I JOIN COLETA_INVENTARIO C ON C.ID = I.IDCOLETA WHERE C.NOMEARQUIVO = @p0 ORDER BY I.ID", nome + ".txt")
+                .Select(l => Tuple.Create((string)l[0], (decimal)l[1], l[2].ToString(), ((DateTime)l[3]).Date)).ToList();
+            Assert.Equal(new[] { Tuple.Create(ARROZ, 3m, "5", new DateTime(2026, 12, 5)), Tuple.Create(QUEIJO, 2.5m, "5", new DateTime(2026, 12, 5)) }, importados);
         }
 
         [Fact]

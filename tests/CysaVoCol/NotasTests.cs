@@ -101,7 +101,7 @@ namespace Tests.CysaVoCol
         /// answer responde gives for its text (OK when null), a window the handler trata takes is
         /// handled once and closed when it is topmost again. Returns the texts of the message boxes.
         /// </summary>
-        protected static List<string> Dialogos(Action acao, Func<string, DialogResult?> responde = null, Func<Form, bool> trata = null)
+        internal static List<string> Dialogos(Action acao, Func<string, DialogResult?> responde = null, Func<Form, bool> trata = null)
         {
             var textos = new List<string>();
             var tratados = new HashSet<Form>();

@@ -21,7 +21,8 @@ namespace Tests.GarreNixTests
     {
         /// <summary>
         /// Closes, from a timer on the test's thread, the message boxes (keeping their text) and the
-        /// modal windows of type T (keeping them) that the code under test opens.
+        /// modal windows of type T (keeping them) that the code under test opens; a window of type T
+        /// stays open while antesDeFechar returns false.
         /// </summary>
         private sealed class Fechador<T> : IDisposable where T : Form
         {
@@ -40,8 +41,8 @@ namespace Tests.GarreNixTests
                             Mensagens.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
                         else if (f is T)
                         {
-                            Janelas.Add((T)f);
-                            if (antesDeFechar != null) antesDeFechar((T)f);
+                            if (!Janelas.Contains((T)f)) Janelas.Add((T)f);
+                            if (antesDeFechar != null && !antesDeFechar((T)f)) continue;
                         }
                         else continue;
                         f.DialogResult = DialogResult.Cancel;
@@ -71,7 +72,7 @@ namespace Tests.GarreNixTests
             bool reconectar = false;
 
             FormNotify notify;
-            using (var fechador = new Fechador<FormConfig>(f => reconectar = f.BtnReconectar.Enabled))
+            using (var fechador = new Fechador<FormConfig>(f => { reconectar = f.BtnReconectar.Enabled; return true; }))
             {
                 notify = new FormNotify();
                 Assert.Single(fechador.Janelas);
@@ -116,28 +117,44 @@ namespace Tests.GarreNixTests
         {
             BancoTeste.ConfiguraSettings();
             Settings.Chave = "";
-            var form = new FormChaveLiberacao();
+            string maquina = null, liberacao = null;
+            bool abertaDepoisDeSalvar = false;
+            var config = new FormConfig();
+            Fechador<FormChaveLiberacao> fechador = null;
+            // First tick: types a wrong key and clicks Salvar from the window's own loop; the
+            // window is closed once that click's message box has been answered.
+            fechador = new Fechador<FormChaveLiberacao>(form =>
+            {
+                if (maquina == null)
+                {
+                    maquina = form.TxtChave1.Text;
+                    form.TxtChave.Text = "0123456789ABCDEF";
+                    typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(form.TxtChave, new object[] { new KeyEventArgs(Keys.F) });
+                    liberacao = form.LblLiberacaoSistema.Text;
+                    form.BeginInvoke(new MethodInvoker(form.BtnSalvar.PerformClick));
+                    return false;
+                }
+                abertaDepoisDeSalvar = !form.IsDisposed && form.Visible;
+                return fechador.Mensagens.Count > 0;
+            });
             try
             {
-                form.Show();
-                Assert.NotEqual("", form.TxtChave1.Text);
-
-                form.TxtChave.Text = "0123456789ABCDEF";
-                typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(form.TxtChave, new object[] { new KeyEventArgs(Keys.F) });
-                Assert.Equal("Sistema não liberado!", form.LblLiberacaoSistema.Text);
-                Assert.Equal("", Settings.Chave);
-
-                using (var fechador = new Fechador<Form>())
+                config.Show();
+                using (fechador)
                 {
-                    form.BtnSalvar.PerformClick();
+                    config.BtnChaveLiberacao.PerformClick();
+                    Assert.Single(fechador.Janelas);
                     Assert.Equal(new[] { "Sistema não liberado!" }, fechador.Mensagens);
                 }
-                Assert.False(form.IsDisposed);
+                Assert.NotEqual("", maquina);
+                Assert.Equal("Sistema não liberado!", liberacao);
+                Assert.True(abertaDepoisDeSalvar);
+                Assert.Equal("", Settings.Chave);
             }
             finally
             {
-                form.Dispose();
+                config.Dispose();
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using Honeywell.Connection;
 using Honeywell.Printer;
@@ -147,6 +148,35 @@ namespace Tests.Honeywell
             ParametersExPCL_LP lp = new ParametersExPCL_LP();
             Assert.Throws<ArgumentException>(() => lp.VerticalMultiplier = 3);
             Assert.Equal(1, lp.VerticalMultiplier);
+        }
+
+        [Fact]
+        public void ExPclDoubleWidthAndHeightAreSwitchedOnAndOff()
+        {
+            foreach (int[] caso in new[] { new[] { 2, 1 }, new[] { 1, 2 }, new[] { 2, 2 } })
+            {
+                DocumentExPCL_LP doc = new DocumentExPCL_LP(1);
+                ParametersExPCL_LP param = new ParametersExPCL_LP();
+                param.FontIndex = 1;
+                param.HorizontalMultiplier = caso[0];
+                param.VerticalMultiplier = caso[1];
+                doc.WriteText("A", param);
+
+                string inicio = (caso[0] == 2 ? "\x0E" : "\x0F") + (caso[1] == 2 ? "\x1C" : "\x1D");
+                Assert.EndsWith("\x1bK1\r" + inicio + "\x1bM000\rA\x0F\x1D\r\n", Encoding.ASCII.GetString(doc.GetDocumentData()));
+            }
+        }
+
+        [Fact]
+        public void DplLabelAfterClearNamesOnlyItsOwnImage()
+        {
+            DocumentDPL doc = new DocumentDPL();
+            doc.WriteImage(new byte[] { 1, 2, 3 }, DocumentDPL.ImageType.BMP_8Bit, 10, 10, new ParametersDPL());
+            doc.Clear();
+            doc.WriteImage(new byte[] { 4, 5, 6 }, DocumentDPL.ImageType.BMP_8Bit, 10, 10, new ParametersDPL());
+
+            string text = Encoding.ASCII.GetString(doc.GetDocumentData());
+            Assert.Single(text.Split(new[] { "~EF:/rdsk/D/" }, StringSplitOptions.None).Skip(1));
         }
 
         [Fact]

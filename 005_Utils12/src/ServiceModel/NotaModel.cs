@@ -77,35 +77,36 @@ namespace Utils12.ServiceModel
         {
             Classes.Emodel.OnChanged("----------- RECEBENDO NOTAS ------------");
             List<Model.Nota> result = new List<Model.Nota>();
-            Model.Nota nt = notas[0];
-
-            try
+            foreach (Model.Nota nt in notas)
             {
-                if (nt.serie == null)
-                    nt.serie = "";
-                Model.Nota ret = SetNota(nt.chave, nt.cnpj, nt.numero, nt.serie, long.Parse(nt.usercol), nt.coletor);
-                nt.id = ret.id;
-                result.Add(nt);
-
-                foreach (Model.Item item in nt.itens)
+                try
                 {
-                    try
+                    if (nt.serie == null)
+                        nt.serie = "";
+                    Model.Nota ret = SetNota(nt.chave, nt.cnpj, nt.numero, nt.serie, long.Parse(nt.usercol), nt.coletor);
+                    nt.id = ret.id;
+                    result.Add(nt);
+
+                    foreach (Model.Item item in nt.itens)
                     {
-                        string qry = string.Format(@"EXECUTE PROCEDURE ADD2R54_COLETOR({0},'{1}',{2},'{3}','{4}','{5}',{6},{7},'{8}',{9})", nt.id, (item.ean ?? "").Replace("'", "''"), item.qtde.ToString().Replace(',', '.'), item.validade.ToString("ddMMyyyy"), "null", "null", 0, 1, "CYSAVO", 1);
-                        Classes.Emodel.OnChanged(qry);
-                        Classes.Banco.ControladoraBancoFirebird.ExecuteNonQuery(qry);
-                    }
-                    catch (Exception e)
-                    {
-                        Classes.TraceLog.Trace(e.Message + "\n" + e.StackTrace);
-                        Classes.Emodel.OnChanged(e.Message + "\n" + e.StackTrace);
+                        try
+                        {
+                            string qry = string.Format(@"EXECUTE PROCEDURE ADD2R54_COLETOR({0},'{1}',{2},'{3}','{4}','{5}',{6},{7},'{8}',{9})", nt.id, (item.ean ?? "").Replace("'", "''"), item.qtde.ToString().Replace(',', '.'), item.validade.ToString("ddMMyyyy"), "null", "null", 0, 1, "CYSAVO", 1);
+                            Classes.Emodel.OnChanged(qry);
+                            Classes.Banco.ControladoraBancoFirebird.ExecuteNonQuery(qry);
+                        }
+                        catch (Exception e)
+                        {
+                            Classes.TraceLog.Trace(e.Message + "\n" + e.StackTrace);
+                            Classes.Emodel.OnChanged(e.Message + "\n" + e.StackTrace);
+                        }
                     }
                 }
-            }
-            catch (Exception e)
-            {
-                Classes.TraceLog.Trace(e.StackTrace);
-                Classes.Emodel.OnChanged(e.Message);
+                catch (Exception e)
+                {
+                    Classes.TraceLog.Trace(e.StackTrace);
+                    Classes.Emodel.OnChanged(e.Message);
+                }
             }
             return result;
         }
@@ -350,6 +351,7 @@ namespace Utils12.ServiceModel
                         Model.Item it = new Model.Item();
                         try
                         {
+                            it.id = data.GetDouble(0);
                             it.qtdeConferida = data.GetDecimal(1);
                             if (data.GetString(2) != "")
                                 it.status = data.GetInt16(2);

@@ -67,6 +67,7 @@ namespace CysaVoCol.Panels.MediatorsPanels {
                     break;
                 case "4":
                     Constantes.PanelLeitura.unitario = true;
+                    this.isTroca = false;
                     // Yes starts a new single-item count through the same name dialog; No goes to
                     // the saved lists instead.
                     if (MessageBox.Show("Abrir nova contagem?", "Unitário", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes) {

@@ -32,6 +32,7 @@ namespace GarreNix.Forms.Principal
         private CheckBox checkImprimeEtiquetas;
         private ComboBox comboImpressoras;
         private Button btnSalvarConfiguracoes;
+        private Button btnChaveLiberacao;
 
         public FormConfig()
         {
@@ -79,6 +80,7 @@ namespace GarreNix.Forms.Principal
             this.checkImprimeEtiquetas = new System.Windows.Forms.CheckBox();
             this.comboImpressoras = new System.Windows.Forms.ComboBox();
             this.btnSalvarConfiguracoes = new System.Windows.Forms.Button();
+            this.btnChaveLiberacao = new System.Windows.Forms.Button();
             this.gpFirebird.SuspendLayout();
             this.gpBoxEtiquetas.SuspendLayout();
             this.SuspendLayout();
@@ -266,6 +268,15 @@ namespace GarreNix.Forms.Principal
             this.btnSalvarConfiguracoes.TabIndex = 19;
             this.btnSalvarConfiguracoes.Text = "Salvar";
             // 
+            // btnChaveLiberacao
+            // 
+            this.btnChaveLiberacao.UseVisualStyleBackColor = true;
+            this.btnChaveLiberacao.Location = new System.Drawing.Point(122, 390);
+            this.btnChaveLiberacao.Name = "btnChaveLiberacao";
+            this.btnChaveLiberacao.Size = new System.Drawing.Size(180, 34);
+            this.btnChaveLiberacao.TabIndex = 20;
+            this.btnChaveLiberacao.Text = "Chave de liberação";
+            // 
             // FormConfig
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 18F);
@@ -273,6 +284,7 @@ namespace GarreNix.Forms.Principal
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(625, 440);
             this.Controls.Add(this.btnSalvarConfiguracoes);
+            this.Controls.Add(this.btnChaveLiberacao);
             this.Controls.Add(this.gpBoxEtiquetas);
             this.Controls.Add(this.ckbValidadeProd);
             this.Controls.Add(this.cbxEmpresas);
@@ -302,6 +314,11 @@ namespace GarreNix.Forms.Principal
         {
             get { return btnSalvarConfiguracoes; }
             set { btnSalvarConfiguracoes = value; }
+        }
+
+        public Button BtnChaveLiberacao
+        {
+            get { return btnChaveLiberacao; }
         }
 
         public ComboBox ComboImpressoras

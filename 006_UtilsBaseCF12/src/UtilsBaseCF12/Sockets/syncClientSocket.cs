@@ -260,6 +260,7 @@ namespace UtilsBaseCF12.Sockets
                         catch (Exception e)
                         {
                             log.EscreveLog(DateTime.Now.ToShortTimeString() + " : " + e.Message, 0);
+                            sender = null;
                         }
                         return ArquivoEnviado;
                     }

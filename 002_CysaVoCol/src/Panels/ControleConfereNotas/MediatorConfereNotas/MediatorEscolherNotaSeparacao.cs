@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Threading;
 using System.Collections;
+using System.Data.SQLite;
 
 using UtilsBaseCF12;
 using UtilsBaseCF12.Classes;
@@ -505,11 +506,20 @@ namespace CysaVoCol.Panels.ControleConfereNotas.MediatorConfereNotas
             
             foreach (Nota nota in notas)
             {
+                // An invoice stored by an earlier search carries on with the counts kept for it.
+                if (ControladoraBanco.ExecuteQuery("SELECT numero FROM notas_saida WHERE numero = @numero", new Hashtable(), new SQLiteParameter("@numero", nota.numero)))
+                {
+                    BuscaItensNotaLocal(nota);
+                    continue;
+                }
                 // Server invoices are stored with temporaria TRUE, which the local listing query
                 // excludes.
                 sql = "INSERT INTO notas_saida (cnpj, numero, temporaria,tipo_registro) VALUES ('" + EscapaSql(nota.cnpj) + "','" + EscapaSql(nota.numero) + "','TRUE','" + ConstantesConfereNota.TIPO_JANELA + "')";
                 if (ControladoraBanco.ExecuteNonQuery(sql))
                 {
+                    foreach (Item item in nota.itens)
+                        ControladoraBanco.ExecuteNonQuery("INSERT INTO itens_notas_saida (numeronota, ean, qtde) VALUES (@numero, @ean, @qtde)",
+                            new object[] { new SQLiteParameter("@numero", nota.numero), new SQLiteParameter("@ean", item.ean), new SQLiteParameter("@qtde", item.qtde) });
                 }
             }
         }

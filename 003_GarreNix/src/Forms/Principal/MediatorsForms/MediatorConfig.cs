@@ -98,6 +98,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms
             this.btnBancoFirebird.Click += new EventHandler(OnClickButton);
             this.chckBancoFirebird.Click += new EventHandler(OnClickButton);
             this.btnReconectar.Click += new EventHandler(OnClickButton);
+            this.form.BtnChaveLiberacao.Click += new EventHandler(OnClickButton);
 
             foreach (var item in PrinterSettings.InstalledPrinters)
             {
@@ -203,6 +204,10 @@ namespace GarreNix.Forms.Principal.MediatorsForms
                         break;
                     case "btnReconectar":
                         ReconectarBancoFirebird();
+                        break;
+                    case "btnChaveLiberacao":
+                        using (FormChaveLiberacao chave = new FormChaveLiberacao())
+                            chave.ShowDialog();
                         break;
                 }
             }
