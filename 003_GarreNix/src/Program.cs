@@ -17,6 +17,8 @@ namespace GarreNix
             System.Threading.Mutex firstIsUnique = new System.Threading.Mutex(true, "GarreNix", out firstInstance);
 
             TraceLog.Trace("------*** Início do Programa ***-------");
+            // 006's logs (e.g. the service window's ping log) go into the program's folder.
+            UtilsBaseCF12.Statics.endereco = AppDomain.CurrentDomain.BaseDirectory;
 
             if (!firstInstance) return; //abortar o programa caso exista outra aplicação aberta.
             

@@ -114,7 +114,7 @@ namespace Model
             {               
                 return "INSERT OR REPLACE INTO produtosNota (ID, IDNFCOL, IDPRODCOL, CHAVENOTA, EAN, QUANT, STATUS, IDOR, DATAHORA)" +
                               "VALUES (" + (this.id == 0 ? "null" : this.id.ToString()) + ",'$idnf', '" + this.idprodcol +
-                              "', '$chave', '" + EscapeSql(this.ean != "" ? this.ean : this.eannf) + "', " + this.qtde + ", '" + this.recebido +
+                              "', '$chave', '" + EscapeSql(this.ean != "" ? this.ean : this.eannf) + "', " + this.qtde.ToString(CultureInfo.InvariantCulture) + ", '" + this.recebido +
                               "', $idor," + this.data.ToOADate() + ")";
             }
             // The setter stores the value, but the getter never uses it.

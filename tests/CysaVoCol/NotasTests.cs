@@ -367,13 +367,18 @@ namespace Tests.CysaVoCol
         public void NotasDoDiaEnviadasPeloFormularioDeData()
         {
             string ean = Produto("CAFE DIA");
-            string chave = Chave(Unico().Substring(1));
-            NovaNota(chave);
-            Assert.Empty(Dialogos(() => Conta(ean, "1")));
-            // Finished without sending, back to the notes menu.
-            Dialogos(() => Constantes.PanelInsercaoProduto.BtnVoltar.PerformClick(), t => t.Contains("enviar a nota") ? DialogResult.No : (DialogResult?)null);
-            Constantes.PanelInsercaoNF.BtnVoltar.PerformClick();
-            Assert.True(Constantes.PanelMenuNotasEntrada.Visible);
+            var chaves = new List<string>();
+            foreach (string qtde in new[] { "1", "2" })
+            {
+                string chave = Chave(Unico().Substring(1));
+                chaves.Add(chave);
+                NovaNota(chave);
+                Assert.Empty(Dialogos(() => Conta(ean, qtde)));
+                // Finished without sending, back to the notes menu.
+                Dialogos(() => Constantes.PanelInsercaoProduto.BtnVoltar.PerformClick(), t => t.Contains("enviar a nota") ? DialogResult.No : (DialogResult?)null);
+                Constantes.PanelInsercaoNF.BtnVoltar.PerformClick();
+                Assert.True(Constantes.PanelMenuNotasEntrada.Visible);
+            }
 
             var textos = Dialogos(() => Opcao(Constantes.PanelMenuNotasEntrada, "3"), null, f => {
                 var data = f as FormDataSelecao;
@@ -383,10 +388,12 @@ namespace Tests.CysaVoCol
                 return true;
             });
 
-            Assert.Contains(textos, t => t.Contains("1 Notas Enviadas"));
-            string arquivo = Recebido(DateTime.Now.ToString("yyyyMMdd") + ".xml");
-            Assert.Contains(chave, File.ReadAllText(arquivo));
-            Assert.Contains(ean, File.ReadAllText(arquivo));
+            Assert.Contains(textos, t => t.Contains("2 Notas Enviadas"));
+            Assert.Contains(ean, File.ReadAllText(Recebido(DateTime.Now.ToString("yyyyMMdd") + ".xml")));
+            // Each invoice of the day's file is imported with its item.
+            var importadas = BancoTeste.Linhas("SELECT N.CHAVE, R.EAN, R.QTDE FROM NF_COLETOR N JOIN R54_COLETOR R ON R.IDNF_COLETOR = N.ID WHERE N.CHAVE IN (@p0, @p1) ORDER BY R.QTDE", chaves[0], chaves[1]);
+            Assert.Equal(new[] { chaves[0] + ";" + ean + ";1", chaves[1] + ";" + ean + ";2" },
+                importadas.Select(l => l[0] + ";" + l[1] + ";" + (int)(decimal)l[2]).ToArray());
         }
     }
 
@@ -455,11 +462,24 @@ namespace Tests.CysaVoCol
             Configs.modulo_rede = true;
             syncClientSocket.ipServer = "127.0.0.1";
             syncClientSocket.port = servidorSocket.Porta;
+            var escolhe = Constantes.PanelEscolherNotasSeparacao;
             try
             {
-                var escolhe = Constantes.PanelEscolherNotasSeparacao;
                 escolhe.TxtPedido.Text = "900";
                 escolhe.BtnBuscar.PerformClick();
+
+                Assert.True(Constantes.PanelSepararItensNota.Visible);
+                Assert.Equal("900", ConstantesConfereNota.notaAtual.numero);
+                Assert.Equal(CNPJ, ConstantesConfereNota.notaAtual.cnpj);
+                Assert.Equal(FEIJAO + ":FEIJAO 1KG:4", string.Join(";", ConstantesConfereNota.notaAtual.itens.Select(i => i.ean + ":" + i.descricao + ":" + i.qtde)));
+                Assert.True(Convert.ToBoolean(Linhas("SELECT temporaria FROM notas_saida WHERE numero = '900'").Single()[0]));
+
+                // The count is kept with the invoice, and a second search carries on with it.
+                Assert.Empty(Separa(FEIJAO, "1"));
+                Assert.Equal(1m, Convert.ToDecimal(Linhas("SELECT QTDE_lida FROM itens_notas_saida WHERE numeronota = '900' AND ean = @p0", FEIJAO).Single()[0]));
+                Constantes.PanelSepararItensNota.BtnVoltar.PerformClick();
+                escolhe.TxtPedido.Text = "900";
+                Assert.Empty(Dialogos(() => escolhe.BtnBuscar.PerformClick()));
             }
             finally
             {
@@ -468,10 +488,7 @@ namespace Tests.CysaVoCol
             }
 
             Assert.True(Constantes.PanelSepararItensNota.Visible);
-            Assert.Equal("900", ConstantesConfereNota.notaAtual.numero);
-            Assert.Equal(CNPJ, ConstantesConfereNota.notaAtual.cnpj);
-            Assert.Equal(FEIJAO + ":FEIJAO 1KG:4", string.Join(";", ConstantesConfereNota.notaAtual.itens.Select(i => i.ean + ":" + i.descricao + ":" + i.qtde)));
-            Assert.True(Convert.ToBoolean(Linhas("SELECT temporaria FROM notas_saida WHERE numero = '900'").Single()[0]));
+            Assert.Equal(1m, ConstantesConfereNota.notaAtual.itens.Single().qtdeConferida);
         }
 
         [Fact]

@@ -4,13 +4,17 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using CysaVoCol.Classes;
 using CysaVoCol.Forms.ControlePrecos;
 using CysaVoCol.Forms.MediatorsForms;
 using CysaVoCol.Panels.ControlePrecos.MediatorsPrecos;
 using PinterTestCol;
+using SocketServer;
 using Tests.Honeywell;
 using UtilsBaseCF12;
 using UtilsBaseCF12.CtrlBanco;
@@ -33,11 +37,13 @@ namespace Tests.CysaVoCol
 
         string dir;
         int portaSocket = syncClientSocket.port;
+        string ipSocket = syncClientSocket.ipServer;
 
         /// <summary>Puts back the statics these tests change, for the tests that run after.</summary>
         public void Dispose()
         {
             syncClientSocket.port = portaSocket;
+            syncClientSocket.ipServer = ipSocket;
             Statics.SOMA = 1;
             Configs.impressora_portatil = false;
             if (Constantes.FormPrincipal != null) Constantes.FormPrincipal.Visible = false;
@@ -393,6 +399,37 @@ namespace Tests.CysaVoCol
 
             Assert.Equal(new[] { "Atenção!" }, msgs);
             Assert.Single(ArquivoGerado("#E"));
+        }
+
+        /// <summary>A send whose reply is lost (the server drops the connection) does not spoil the next one.</summary>
+        [Fact]
+        public void EnvioDepoisDeUmaRespostaPerdidaChegaAoServidor()
+        {
+            Entra();
+            var ouvinte = new TcpListener(IPAddress.Loopback, 0);
+            ouvinte.Start();
+            syncClientSocket.ipServer = "127.0.0.1";
+            syncClientSocket.port = ((IPEndPoint)ouvinte.LocalEndpoint).Port;
+            // Closes the connection at once, as a server whose read timed out while the user read the prompt.
+            var derruba = Task.Run(() => ouvinte.AcceptSocket().Close());
+            Exec("INSERT INTO etiquetas (EAN, QTDE, USUARIO, HORA) VALUES (@p0, 2, 7, '13/12/2026 10:00')", EAN);
+            Assert.Contains("Atenção!", ComDialogos(() => Opcao("5"), Arquivo(a => a.RdEstabelecimento)));
+            Assert.True(derruba.Wait(10000));
+            ouvinte.Stop();
+
+            string recebidos = TestDirs.New();
+            var servidor = new ServidorSocket(syncClientSocket.port, Path.Combine(dir, "prod.s3db"), recebidos);
+            servidor.Start();
+            try
+            {
+                Exec("INSERT INTO etiquetas (EAN, QTDE, USUARIO, HORA) VALUES (@p0, 3, 7, '13/12/2026 10:05')", EAN);
+                Assert.Contains("Oba!", ComDialogos(() => Opcao("5"), Arquivo(a => a.RdEstabelecimento)));
+            }
+            finally
+            {
+                servidor.Stop();
+            }
+            Assert.StartsWith(EAN + ";3;", File.ReadAllText(Directory.GetFiles(recebidos, "#E*").Single()));
         }
     }
 }

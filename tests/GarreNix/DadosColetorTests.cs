@@ -208,6 +208,44 @@ namespace Tests.GarreNixTests
             Assert.False(File.Exists(Path.Combine(pastaPrograma, "inv" + id + ".txt")));
         }
 
+        /// <summary>
+        /// Files of every kind in one connection: each import waits for the one before it (they share
+        /// one Firebird connection), and the label files are printed afterwards when asked.
+        /// </summary>
+        [Fact]
+        public void ColetorComVariosArquivosTemTodosImportadosEAsEtiquetasImpressas()
+        {
+            string ean = "76" + id, saida = local + "impressora.txt";
+            Environment.SetEnvironmentVariable("PRINTDLL_RB_ARQUIVO", saida);
+            BancoTeste.Executa("INSERT INTO PRODUTO (IDPROD, EAN, DESCRICAO, PRECO) VALUES (@p0, @p1, 'CAFE 500G', 15.90)", id + 3, ean + "3");
+            BancoTeste.Executa("UPDATE OR INSERT INTO CONCORRENTE (ID, NOME) VALUES (3, 'MERCADO X') MATCHING (ID)");
+            Action<string, string[]> arquivo = (nome, linhas) => File.WriteAllLines(Path.Combine(pastaPrograma, nome), linhas);
+            arquivo("inv" + id + ".txt", new[] { ean + "1;2;05/12/2026;5;" + guid + ";14.05", ean + "2;3;05/12/2026;5;" + guid + ";14.06" });
+            arquivo("inv" + id + "b.txt", new[] { ean + "9;1;05/12/2026;5;" + guid + ";14.07" });
+            arquivo("#E" + id + ".txt", new[] { ean + "3;2;7;13/12/2026 10:00" });
+            arquivo("#PC" + id + ".txt", new[] { "13/12/2026$" + guid + "$7", ean + "4;4.99;1;3;13/12/2026;7", ean + "5;12.90;2;3;13/12/2026;7" });
+            arquivo("#S" + id + ".txt", new[] { ean + "6;8.50;13.12.2026 10:00:00;" + guid + ";7" });
+            arquivo("#TR20261213.100000troca" + id + ".txt", new[] { ean + "7;4;13/12/2026;5;" + guid + ";10.00" });
+            Configs.impressora_servidor = true;
+            try
+            {
+                Conecta();
+            }
+            finally
+            {
+                Configs.impressora_servidor = false;
+            }
+
+            Assert.Contains("Recebido: 6 arquivos em " + local + "coletas/", mensagens.Textos);
+            Assert.Equal(new[] { ean + "1", ean + "2", ean + "9" }, BancoTeste.Linhas("SELECT EAN FROM COLETA_INVENTARIO_ITENS WHERE EAN STARTING WITH @p0 ORDER BY EAN", ean).Select(l => l[0]));
+            Assert.Equal(new object[] { ean + "3", 2 }, BancoTeste.Linhas("SELECT EAN, QTDE FROM COLETA_ETIQUETAS_ITENS WHERE EAN STARTING WITH @p0", ean).Single());
+            Assert.Equal(new[] { Tuple.Create(ean + "4", 4.99m), Tuple.Create(ean + "5", 12.90m) },
+                BancoTeste.Linhas("SELECT EAN, PRECO FROM PRECO_CONCORRENCIA WHERE EAN STARTING WITH @p0 ORDER BY EAN", ean).Select(l => Tuple.Create((string)l[0], (decimal)l[1])));
+            Assert.Equal(8.50m, BancoTeste.Valor("SELECT PRECO FROM SUGESTAO_PRECO WHERE EAN = @p0", ean + "6"));
+            Assert.Equal(4m, BancoTeste.Valor("SELECT QTDE FROM COLETA_TROCA_ITENS WHERE EAN = @p0", ean + "7"));
+            Assert.Contains("PrintLabel;" + ean + "3;CAFE 500G;15.90;2;Printer;", File.ReadAllText(saida));
+        }
+
         [Fact]
         public void LinhaDeInventarioMalFormadaParaAImportacao()
         {
@@ -336,7 +374,11 @@ namespace Tests.GarreNixTests
             string ean = "84" + id, chave = "351212" + id;
             BancoTeste.Executa("INSERT INTO RCB$ORDEMRECEBIMENTO (ID, NUMOR, STATUS, FORNECEDOR) VALUES (@p0, @p1, 1, 'DISTRIBUIDORA X')", id, "OR" + (id % 100000000));
             BancoTeste.Executa("INSERT INTO NF_ENTRADA (ID, CHAVE, DOC, NUMERO, SERIE, IDOR) VALUES (@p0, @p1, '11222333000144', '4567', '1', @p0)", id, chave);
-            BancoTeste.Executa("INSERT INTO NF_ENTRADA_ITEM (ID, IDNF, EAN, QTDE) VALUES (@p0, @p0, @p1, 12)", id, ean);
+            for (int i = 0; i < 3; i++)
+                BancoTeste.Executa("INSERT INTO NF_ENTRADA_ITEM (ID, IDNF, EAN, QTDE) VALUES (@p0, @p1, @p2, 12)", id + i, id, ean + i);
+            // The first item already has a count from the collector.
+            BancoTeste.Executa("INSERT INTO NF_COLETOR (ID, CHAVE) VALUES (@p0, @p1)", id, chave);
+            BancoTeste.Executa("INSERT INTO R54_COLETOR (IDNF_COLETOR, EAN, QTDE) VALUES (@p0, @p1, 2.5)", id, ean + "0");
             string banco = BancoDoColetor();
             Conecta();
 
@@ -345,9 +387,13 @@ namespace Tests.GarreNixTests
             Assert.Equal("DISTRIBUIDORA X", Sqlite(banco, "SELECT FORNECEDOR FROM ORDEM_RECEBIMENTO WHERE ID = " + id).Single()[0]);
             Assert.Equal(id, Convert.ToInt64(Sqlite(banco, "SELECT IDOR FROM NOTA_CEGA WHERE IDNOTA = " + id).Single()[0]));
             Assert.Equal("4567", Sqlite(banco, "SELECT NUMERO FROM notas WHERE IDNFCOL = '" + id + "'").Single()[0]);
-            var item = Sqlite(banco, "SELECT CHAVENOTA, IDOR FROM produtosNota WHERE EAN = '" + ean + "'").Single();
+            var item = Sqlite(banco, "SELECT CHAVENOTA, IDOR, QUANT FROM produtosNota WHERE EAN = '" + ean + "0'").Single();
             Assert.Equal(chave, item[0]);
             Assert.Equal(id, Convert.ToInt64(item[1]));
+            Assert.Equal(2.5m, Convert.ToDecimal(item[2]));
+            // One blind-check row per invoice item, joined to the item by its own id.
+            Assert.Equal(new[] { id, id + 1, id + 2 }, Sqlite(banco, "SELECT C.IDITEM FROM PRODUTOS_NOTA_CEGA C JOIN produtosNota P ON P.ID = C.IDITEM " +
+                "WHERE P.CHAVENOTA = '" + chave + "' ORDER BY C.IDITEM").Select(l => Convert.ToInt64(l[0])));
         }
 
         [Fact]

@@ -343,6 +343,7 @@ namespace Utils12.Classes.Coletor
                             if (!Directory.Exists(local)) Directory.CreateDirectory(local);
                             transf.PerformStepPercent(perc, "Copiando " + local+arq);
                             RemoteFile.CopyFileFromDevice(rem, Statics.caminhoDispositivo + arq, Path.Combine(local, arq), true);
+                            if (arq.StartsWith("#E")) printFiles.Add(Path.Combine(local, arq));
                             ProcessaArquivo(arq, local);
                             MoveRemoteFile(rem, Statics.caminhoDispositivo, arq);
                         }
@@ -471,11 +472,14 @@ namespace Utils12.Classes.Coletor
                 // The thread lambda captures local copies rather than the fields above. Those
                 // fields are overwritten for every file in the download loop, so a thread that
                 // read them late could import the wrong file. The thread is STA because the import
-                // methods may show message boxes. The caller does not wait, so the remote file is
-                // moved to "enviados/" while the import may still be running.
+                // methods may show message boxes. The caller waits for the import before the next
+                // file, since every import writes through ControladoraBancoFirebird's one
+                // connection; it keeps handling its messages meanwhile, as the import may Invoke
+                // onto its thread (the service window's log).
                 Thread t = new Thread(() => setFiles(pastaArquivo, enderecoArquivo, nomeArquivo));
                 t.SetApartmentState(ApartmentState.STA);
                 t.Start();
+                while (!t.Join(100)) Application.DoEvents();
             }catch(Exception ex)
             {
                 TraceLog.Trace(ex.Message);
