@@ -185,8 +185,9 @@ namespace Tests.GarreNixTests
             Clica(instalacao.BtnInstalar);
 
             Assert.Contains("Instalação concluída!", caixas.Textos);
-            foreach (string arquivo in Directory.GetFiles(local + "coletor"))
-                Assert.True(File.Exists(NoColetor(Path.GetFileName(arquivo))), Path.GetFileName(arquivo));
+            // The device half of the remote display goes to \Windows, everything else to the program folder.
+            foreach (string arquivo in Directory.GetFiles(local + "coletor").Select(Path.GetFileName))
+                Assert.True(File.Exists(arquivo == "cerdisp2.exe" ? Path.Combine(coletor, "Windows", arquivo) : NoColetor(arquivo)), arquivo);
             string[] config = File.ReadAllLines(NoColetor("config.cfg"));
             Assert.Contains("ipServidor=127.0.0.1", config);
             Assert.Contains("separadorImportacao=|", config);

@@ -273,7 +273,7 @@ namespace GarreNix.Forms.Principal
             this.btnChaveLiberacao.UseVisualStyleBackColor = true;
             this.btnChaveLiberacao.Location = new System.Drawing.Point(122, 390);
             this.btnChaveLiberacao.Name = "btnChaveLiberacao";
-            this.btnChaveLiberacao.Size = new System.Drawing.Size(180, 34);
+            this.btnChaveLiberacao.Size = new System.Drawing.Size(240, 34);
             this.btnChaveLiberacao.TabIndex = 20;
             this.btnChaveLiberacao.Text = "Chave de liberação";
             // 
