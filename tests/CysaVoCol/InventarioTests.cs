@@ -19,7 +19,8 @@ namespace Tests.CysaVoCol
     /// <summary>
     /// The collector's inventory jobs, from the inventory menu as MediatorPrincipal builds it (only
     /// the inventory module on), on a prod.s3db made by the program and filled here. The paths that
-    /// ask through a MessageBox are left to the controller calls their Yes branches make.
+    /// ask through a MessageBox are left to the controller calls their Yes branches make, but for
+    /// option 4's question, answered through NotasBase.Dialogos.
     /// </summary>
     [Collection("Statics")]
     public class InventarioTests : IDisposable
