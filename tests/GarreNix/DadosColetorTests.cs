@@ -152,15 +152,22 @@ namespace Tests.GarreNixTests
         /// <summary>
         /// Starts the main window, then plugs the collector in: the connection (SetaColetorConectado,
         /// as the device's connected event runs it) ends with the "received"/"nothing to download" message.
+        /// With naAbertura the collector is already connected when the window starts, which looks for it on a thread.
         /// </summary>
-        private void Conecta()
+        private void Conecta(bool naAbertura = false)
         {
+            if (naAbertura) Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", coletor);
             principal = new FormPrincipal();
             Constantes.form = principal;
             principal.Show();
-            Thread.Sleep(500);
-            Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", coletor);
-            Constantes.ControladoraRapi.SetaColetorConectado();
+            if (naAbertura)
+                Espera(() => mensagens.Textos.Any(t => t.StartsWith("Recebido") || t.StartsWith("Nenhum arquivo")), 60);
+            else
+            {
+                Thread.Sleep(500);
+                Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", coletor);
+                Constantes.ControladoraRapi.SetaColetorConectado();
+            }
             Assert.Contains(mensagens.Textos, t => t.StartsWith("Recebido") || t.StartsWith("Nenhum arquivo"));
             Assert.Equal("PocketPC", Constantes.ControladoraRapi.Dispositivo);
         }
@@ -244,6 +251,22 @@ namespace Tests.GarreNixTests
             Assert.Equal(8.50m, BancoTeste.Valor("SELECT PRECO FROM SUGESTAO_PRECO WHERE EAN = @p0", ean + "6"));
             Assert.Equal(4m, BancoTeste.Valor("SELECT QTDE FROM COLETA_TROCA_ITENS WHERE EAN = @p0", ean + "7"));
             Assert.Contains("PrintLabel;" + ean + "3;CAFE 500G;15.90;2;Printer;", File.ReadAllText(saida));
+        }
+
+        /// <summary>The collector is already connected when the program starts: the start's version check and the download share Firebird.</summary>
+        [Fact]
+        public void ColetorJaConectadoNaAberturaTemOsArquivosImportados()
+        {
+            string ean = "75" + id;
+            File.WriteAllLines(Path.Combine(pastaPrograma, "inv" + id + ".txt"), new[] { ean + "1;2;05/12/2026;5;" + guid + ";14.05" });
+            File.WriteAllLines(Path.Combine(pastaPrograma, "#S" + id + ".txt"), new[] { ean + "2;8.50;13.12.2026 10:00:00;" + guid + ";7" });
+
+            Conecta(true);
+
+            Assert.True(principal.Visible);
+            Assert.Contains("Recebido: 2 arquivos em " + local + "coletas/", mensagens.Textos);
+            Assert.Equal(ean + "1", BancoTeste.Valor("SELECT EAN FROM COLETA_INVENTARIO_ITENS WHERE EAN STARTING WITH @p0", ean));
+            Assert.Equal(8.50m, BancoTeste.Valor("SELECT PRECO FROM SUGESTAO_PRECO WHERE EAN = @p0", ean + "2"));
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using Honeywell.Connection;
 using Honeywell.Printer;
 using Honeywell.Printer.Configuration.DPL;
 using Honeywell.Printer.Configuration.EZ;
+using Honeywell.Printer.Configuration.ExPCL;
 using Xunit;
 
 namespace Tests.Honeywell
@@ -108,6 +109,28 @@ namespace Tests.Honeywell
                 // Out of range: refused and the queried value kept.
                 Assert.Equal(SD.Error, label.SetBackUpDistance(65536));
                 Assert.Equal(10, label.BackUpDistance);
+            }
+        }
+
+        /// <summary>The printers write their decimals with a point, whatever culture the program runs in (pt-BR).</summary>
+        [Fact]
+        public void EzAndExPclDecimalRepliesAreReadWithTheirPoint()
+        {
+            using (FakePrinter printer = new FakePrinter(q =>
+                q == "\x1b{PH?}" ? "{PH!DD:203;PT:1234;T:35.5}{N}" : q == "\x16\x00" ? "B:100,V:7.45,P" : null))
+            {
+                ConnectionBase conn = Connection_TCP.CreateClient("127.0.0.1", printer.Port, false);
+                conn.Open();
+                PrintheadStatus printhead = new PrintheadStatus(conn);
+                printhead.QueryPrinter(2000);
+                BatteryCondition_ExPCL battery = new BatteryCondition_ExPCL(conn);
+                battery.QueryPrinter(2000);
+                conn.Close();
+
+                Assert.True(printhead.PrintheadTemperature_IsPresent);
+                Assert.Equal(35.5, printhead.PrintheadTemperature);
+                Assert.True(battery.VoltageBatterySingle_IsPresent);
+                Assert.Equal(7.45, battery.VoltageBatterySingle);
             }
         }
 

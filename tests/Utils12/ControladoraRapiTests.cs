@@ -72,6 +72,16 @@ namespace Tests.Utils12Tests
             new ControladoraRapi { LblNotificao = new Label() }.SetaColetorConectado();
 
             Assert.Equal(chave, Statics.chaveColetor);
+
+            // A second collector on the same desktop keeps a key of its own, also once its registry is cleared.
+            string segundo = TestDirs.New();
+            Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", segundo);
+            new ControladoraRapi { LblNotificao = new Label() }.SetaColetorConectado();
+            string chaveSegundo = Statics.chaveColetor;
+            Assert.NotEqual(chave, chaveSegundo);
+            File.Delete(segundo + ".reg");
+            new ControladoraRapi { LblNotificao = new Label() }.SetaColetorConectado();
+            Assert.Equal(chaveSegundo, Statics.chaveColetor);
         }
     }
 }

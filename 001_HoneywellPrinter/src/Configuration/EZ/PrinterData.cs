@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Threading;
 
@@ -259,9 +260,7 @@ namespace Honeywell.Printer.Configuration.EZ
                 (tempString[endOfDoubleIndex] == '.'));
                 endOfDoubleIndex++) { }
             if (endOfDoubleIndex == 0) return false;
-            // Double.Parse uses the current culture, so where the decimal separator is a comma a
-            // value like "1.5" may parse differently or fail.
-            try { Double.Parse(tempString.Substring(0, endOfDoubleIndex)); }
+            try { Double.Parse(tempString.Substring(0, endOfDoubleIndex), CultureInfo.InvariantCulture); }
             catch { return false; }
 
             return (tempString != null) && (tempString.Length > 0);
@@ -360,7 +359,7 @@ namespace Honeywell.Printer.Configuration.EZ
                     endOfDoubleIndex++) { }
                 // An unparsable prefix such as "-" or "1.2.3" falls to the catch and yields 0,
                 // which cannot be told apart from a real zero.
-                try { return double.Parse(tempString.Substring(0, endOfDoubleIndex)); }
+                try { return double.Parse(tempString.Substring(0, endOfDoubleIndex), CultureInfo.InvariantCulture); }
                 catch {/*just return zero*/ }
             }
             return 0;

@@ -231,7 +231,7 @@ namespace Honeywell.Printer.Configuration.ExPCL
                 (tempString[endOfDoubleIndex] == '.'));
                 endOfDoubleIndex++) { }
             if (endOfDoubleIndex == 0) return false;
-            try { Double.Parse(tempString.Substring(0, endOfDoubleIndex)); }
+            try { Double.Parse(tempString.Substring(0, endOfDoubleIndex), CultureInfo.InvariantCulture); }
             catch { return false; }
 
             return (tempString != null) && (tempString.Length > 0);
@@ -303,8 +303,8 @@ namespace Honeywell.Printer.Configuration.ExPCL
                         (tempString[endOfDoubleIndex] == '+') ||
                         (tempString[endOfDoubleIndex] == '.'));
                     endOfDoubleIndex++) { }
-                // Parsing uses the current culture; a failure returns 0.
-                try { return double.Parse(tempString.Substring(0, endOfDoubleIndex)); }
+                // A failure returns 0.
+                try { return double.Parse(tempString.Substring(0, endOfDoubleIndex), CultureInfo.InvariantCulture); }
                 catch {/*just return zero*/ }
             }
             return 0;

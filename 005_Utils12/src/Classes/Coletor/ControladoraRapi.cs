@@ -1853,10 +1853,8 @@ namespace Utils12.Classes.Coletor
                     if (!RemoteFile.Exists(remoteDevice, remoteDevice.GetFolderPath(SpecialFolder.ApplicationData) + "\\hk.lib"))
                     {
                         guid = System.Guid.NewGuid().ToString();
-                        // This opens in append mode, so an existing local hk.lib gains a second
-                        // line, while only the first line is read back.
                         Directory.CreateDirectory(Statics.pastaDesktop + "tempcol\\");
-                        StreamWriter arq = new StreamWriter(Statics.pastaDesktop + "tempcol\\hk.lib", true);
+                        StreamWriter arq = new StreamWriter(Statics.pastaDesktop + "tempcol\\hk.lib", false);
                         try
                         {
                             arq.WriteLine(guid);

@@ -77,10 +77,9 @@ namespace GarreNix.Forms.Principal.MediatorsForms
             form.Text += " " + Statics.Vers;
             GarreNix.Classes.Constantes.ControladoraRapi.LblNotificao = lblColetor;
             Statics.GetColetores();
+            VerificaVersao();
             var th = new Thread(ControladoraRapi.SetaColetorConectado);
             th.Start();
-
-            VerificaVersao();
         }
 
         private void ControladoraRapi_GotNotes(object sender, EventArgs e)
