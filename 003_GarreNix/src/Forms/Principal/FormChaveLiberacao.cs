@@ -63,16 +63,16 @@ namespace GarreNix.Forms.Principal
             // 
             // txtChave1
             // 
-            this.txtChave1.Location = new System.Drawing.Point(170, 41);
+            this.txtChave1.Location = new System.Drawing.Point(16, 68);
             this.txtChave1.Name = "txtChave1";
             this.txtChave1.ReadOnly = true;
-            this.txtChave1.Size = new System.Drawing.Size(240, 26);
+            this.txtChave1.Size = new System.Drawing.Size(408, 26);
             this.txtChave1.TabIndex = 1;
             // 
             // lblChave
             // 
             this.lblChave.AutoSize = true;
-            this.lblChave.Location = new System.Drawing.Point(16, 84);
+            this.lblChave.Location = new System.Drawing.Point(16, 108);
             this.lblChave.Name = "lblChave";
             this.lblChave.Size = new System.Drawing.Size(140, 18);
             this.lblChave.TabIndex = 2;
@@ -80,15 +80,15 @@ namespace GarreNix.Forms.Principal
             // 
             // txtChave
             // 
-            this.txtChave.Location = new System.Drawing.Point(170, 81);
+            this.txtChave.Location = new System.Drawing.Point(16, 132);
             this.txtChave.Name = "txtChave";
-            this.txtChave.Size = new System.Drawing.Size(240, 26);
+            this.txtChave.Size = new System.Drawing.Size(408, 26);
             this.txtChave.TabIndex = 3;
             // 
             // lblLiberacaoSistema
             // 
             this.lblLiberacaoSistema.AutoSize = true;
-            this.lblLiberacaoSistema.Location = new System.Drawing.Point(16, 124);
+            this.lblLiberacaoSistema.Location = new System.Drawing.Point(16, 172);
             this.lblLiberacaoSistema.Name = "lblLiberacaoSistema";
             this.lblLiberacaoSistema.Size = new System.Drawing.Size(170, 18);
             this.lblLiberacaoSistema.TabIndex = 4;
@@ -96,7 +96,7 @@ namespace GarreNix.Forms.Principal
             // 
             // btnSalvar
             // 
-            this.btnSalvar.Location = new System.Drawing.Point(16, 160);
+            this.btnSalvar.Location = new System.Drawing.Point(16, 204);
             this.btnSalvar.Name = "btnSalvar";
             this.btnSalvar.Size = new System.Drawing.Size(96, 34);
             this.btnSalvar.TabIndex = 5;
@@ -108,7 +108,7 @@ namespace GarreNix.Forms.Principal
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 18F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
-            this.ClientSize = new System.Drawing.Size(440, 210);
+            this.ClientSize = new System.Drawing.Size(440, 254);
             this.Controls.Add(this.btnSalvar);
             this.Controls.Add(this.lblLiberacaoSistema);
             this.Controls.Add(this.txtChave);
