@@ -156,19 +156,20 @@ namespace Tests.GarreNixTests
         /// </summary>
         private void Conecta(bool naAbertura = false)
         {
+            Predicate<string> fim = t => t.StartsWith("Recebido") || t.StartsWith("Nenhum arquivo");
             if (naAbertura) Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", coletor);
             principal = new FormPrincipal();
             Constantes.form = principal;
             principal.Show();
             if (naAbertura)
-                Espera(() => mensagens.Textos.Any(t => t.StartsWith("Recebido") || t.StartsWith("Nenhum arquivo")), 60);
+                Espera(() => mensagens.Textos.Exists(fim), 60);
             else
             {
                 Thread.Sleep(500);
                 Environment.SetEnvironmentVariable("RAPI_DEVICE_DIR", coletor);
                 Constantes.ControladoraRapi.SetaColetorConectado();
             }
-            Assert.Contains(mensagens.Textos, t => t.StartsWith("Recebido") || t.StartsWith("Nenhum arquivo"));
+            Assert.Contains(mensagens.Textos, fim);
             Assert.Equal("PocketPC", Constantes.ControladoraRapi.Dispositivo);
         }
 
