@@ -31,8 +31,8 @@ namespace Honeywell.Printer.Configuration.DPL
 
 			foreach (FileInformation file in allFiles)
 			{
-				// FileType is assumed non-null for every entry; a null would throw here.
-				if (file.FileType.Equals("Font") || (file.FileType.Equals("Scalable Font")))
+				// Entries with a null FileType are not fonts and are skipped.
+				if ("Font".Equals(file.FileType) || ("Scalable Font".Equals(file.FileType)))
 				{
 					fonts.Add(file);
 				}
