@@ -22,8 +22,8 @@ namespace Honeywell.Printer.Configuration.DPL
             List<FileInformation> fList = new List<FileInformation>();
             foreach (FileInformation info in fInfo)
             {
-                // Equals is called on FileType, so a file with a null FileType would throw here.
-                if (info.FileType.Equals("Language"))
+                // Equals is called on the literal, so a file with a null FileType is skipped.
+                if ("Language".Equals(info.FileType))
                 {
                     fList.Add(info);
                 }
