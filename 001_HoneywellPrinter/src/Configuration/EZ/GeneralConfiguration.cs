@@ -997,7 +997,7 @@ namespace Honeywell.Printer.Configuration.EZ
       }
       
       /// <summary>
-      /// Maps the digits 0 to 3. Any other digit, and an absent key, read as Unset.
+      /// Maps the digits 0 to 4. Any other digit, and an absent key, read as Unset.
       /// </summary>
       public USBClassType USBClass
       {
@@ -1015,6 +1015,8 @@ namespace Honeywell.Printer.Configuration.EZ
               _retValue = USBClassType.PrinterCDC;
             else if (this.QueryResult("UC") == "3")
               _retValue = USBClassType.PrinterCDC_IAD_Obsolete;
+            else if (this.QueryResult("UC") == "4")
+              _retValue = USBClassType.DEX;
 			else
                _retValue = USBClassType.Unset ;
           }
