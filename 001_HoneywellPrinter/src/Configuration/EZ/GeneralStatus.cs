@@ -244,7 +244,7 @@ namespace Honeywell.Printer.Configuration.EZ
         /// The platen did not turn the distance requested (example: when paper is not present) or the platen was turned backwards.
         /// </summary>
         /// <value>exists if PaperJam_IsPresent is true; otherwise; false</value>
-        public bool PaperJam { get { return Parse_boolean("J", "J", "N"); } }
+        public bool PaperJam { get { return Parse_boolean("J", "Y", "N"); } }
 
         /// <summary>
         /// bool HeadLeverPosition_IsPresent
