@@ -55,7 +55,7 @@ namespace Honeywell.Printer.Configuration.ExPCL
 		/// </summary>
 		public bool RemainingRAM_IsPresent
 		{
-			get { return ContainsData("P") && IsInteger("P"); }
+			get { return ContainsData("P") && IsString("P"); }
 		}
 		/// <summary>
 		/// Remaining RAM in kilobytes
