@@ -31,6 +31,7 @@ namespace Honeywell.Printer
         private MemoryStream m_ImageStream = new MemoryStream();
         private MemoryStream m_DownloadImageStream = new MemoryStream();
         private List<string> m_ImageNameList = new List<string>();
+        private string m_LastImageName;
 
         public enum ImageType : int
         {
@@ -951,7 +952,14 @@ namespace Honeywell.Printer
             }
             else
             {
-                WriteImage(bitmap, row, col, parameters);
+                try
+                {
+                    WriteImage(bitmap, row, col, parameters);
+                }
+                finally
+                {
+                    bitmap.Dispose();
+                }
             }
         } 
 
@@ -1019,6 +1027,12 @@ namespace Honeywell.Printer
             // the most GetInputImageDataCommand allows. The ".DIM" form is kept for the trailing
             // per-image lines.
             string imageName = DateTime.Now.ToString("yyyyMMddHHmmssff");
+            while (imageName == m_LastImageName)
+            {
+                Thread.Sleep(1);
+                imageName = DateTime.Now.ToString("yyyyMMddHHmmssff");
+            }
+            m_LastImageName = imageName;
             m_ImageNameList.Add(imageName + ".DIM");
             data = Encoding.ASCII.GetBytes(GetInputImageDataCommand(imageName, imageType));
             m_DownloadImageStream.Write(data, 0, data.Length);
@@ -1773,6 +1787,12 @@ namespace Honeywell.Printer
             // write BitColor Table: [0] = Black, [1] = White
             m_ImageStream.Write(nullColorPlane, 0, nullColorPlane.Length);
 
+            Bitmap converted = null;
+            if ((imageObject.PixelFormat & PixelFormat.Indexed) != 0)
+            {
+                converted = new Bitmap(imageObject);
+                imageObject = converted;
+            }
             Graphics gfx = Graphics.FromImage(imageObject);
             gfx.DrawImage(imageObject, 0, 0);
 
@@ -1792,6 +1812,8 @@ namespace Honeywell.Printer
             imageObject.UnlockBits(bmpData);
 
             gfx.Dispose();
+            if (converted != null)
+                converted.Dispose();
 
             // Scanning through each pixel on source image and perform 1-BPP conversion with threshold
             for (int y = 0; y < height; y++)
