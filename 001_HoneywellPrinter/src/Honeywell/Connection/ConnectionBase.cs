@@ -665,7 +665,7 @@ namespace Honeywell.Connection
                         int nIndexOfCharacter = strReadBack.IndexOf(endSequence);
                         
                         string strnip = strReadBack.Substring(nIndexOfCharacter);
-                        string shortSeq = strnip.Substring(0, strnip.IndexOf("\r\n") + 2);
+                        string shortSeq = (strnip.IndexOf("\r\n") < 0) ? strnip : strnip.Substring(0, strnip.IndexOf("\r\n") + 2);
 
                         strReadBack = strReadBack.Substring(0, nIndexOfCharacter + shortSeq.Length);
                     }
@@ -722,7 +722,7 @@ namespace Honeywell.Connection
                                     int nIndexOfCharacter = strReadBack.IndexOf(endSequence);
 
                                     string strnip = strReadBack.Substring(nIndexOfCharacter);
-                                    string shortSeq = strnip.Substring(0, strnip.IndexOf("\r\n") + 2);
+                                    string shortSeq = (strnip.IndexOf("\r\n") < 0) ? strnip : strnip.Substring(0, strnip.IndexOf("\r\n") + 2);
 
                                     strReadBack = strReadBack.Substring(0, nIndexOfCharacter + shortSeq.Length);
                                 }
@@ -773,7 +773,7 @@ namespace Honeywell.Connection
                         int nIndexOfCharacter = strReadBack.IndexOf(endSequence);
 
                         string strnip = strReadBack.Substring(nIndexOfCharacter);
-                        string shortSeq = strnip.Substring(0, strnip.IndexOf("\r\n") + 2);
+                        string shortSeq = (strnip.IndexOf("\r\n") < 0) ? strnip : strnip.Substring(0, strnip.IndexOf("\r\n") + 2);
 
                         strReadBack = strReadBack.Substring(0, nIndexOfCharacter + shortSeq.Length);
                     }
@@ -829,7 +829,7 @@ namespace Honeywell.Connection
                                 int nIndexOfCharacter = strReadBack.IndexOf(endSequence);
 
                                 string strnip = strReadBack.Substring(nIndexOfCharacter);
-                                string shortSeq = strnip.Substring(0, strnip.IndexOf("\r\n") + 2);
+                                string shortSeq = (strnip.IndexOf("\r\n") < 0) ? strnip : strnip.Substring(0, strnip.IndexOf("\r\n") + 2);
 
                                 strReadBack = strReadBack.Substring(0, nIndexOfCharacter + shortSeq.Length);
                             }
@@ -1092,7 +1092,8 @@ namespace Honeywell.Connection
                                 m_WorkerThread.Name = "Communications";
 
                                 /* Lookup connection by thread ID */
-                                m_ThisLookup[m_WorkerThread.ManagedThreadId] = this;
+                                lock (m_ThisLookup)
+                                    m_ThisLookup[m_WorkerThread.ManagedThreadId] = this;
 
                                 /* All Open function duties completed, so re-enable the pipes and reset the reconnect marker */
                                 m_Reconnecting = false;
@@ -1170,7 +1171,8 @@ namespace Honeywell.Connection
                 {
                     // This is reached when the worker closes itself. The thread-id entry is no
                     // longer needed once the worker is running, so it is dropped here.
-                    m_ThisLookup.Remove(Thread.CurrentThread.ManagedThreadId);
+                    lock (m_ThisLookup)
+                        m_ThisLookup.Remove(Thread.CurrentThread.ManagedThreadId);
                 }
             }
 
@@ -1220,7 +1222,9 @@ namespace Honeywell.Connection
         protected static void ThreadCommunicationBackend()
         {
             /* Using an internal operating thread, look up our parent ConnectionBase based on the thread ID */
-            ConnectionBase mparent = m_ThisLookup[Thread.CurrentThread.ManagedThreadId];
+            ConnectionBase mparent;
+            lock (m_ThisLookup)
+                mparent = m_ThisLookup[Thread.CurrentThread.ManagedThreadId];
             int nRead;
             bool bfirstsweep = true, bidle = false, bencourageclose = false;
 
