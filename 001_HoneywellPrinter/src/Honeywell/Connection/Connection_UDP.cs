@@ -14,6 +14,7 @@ namespace Honeywell.Connection
     {
         UdpClient m_UdpClient;
         IPEndPoint m_EndPoint;
+        IPEndPoint m_LastSender;
         /// <summary>
         /// Default of 515. It is always overwritten by the port that the constructor is given.
         /// </summary>
@@ -181,9 +182,16 @@ namespace Honeywell.Connection
             // dropped, not kept for the next read.
             received = m_UdpClient.Receive(ref RemoteIPEndPoint);
 
-            // Locks the client onto the last sender so that innerWrite replies to it. Datagrams
-            // from other hosts are then ignored until the next connect.
-            m_UdpClient.Connect(RemoteIPEndPoint);
+            // Remembers the last sender so that innerWrite replies to it. A server stays open to
+            // datagrams from any host.
+            if (IsServerMode == true)
+            {
+                m_LastSender = RemoteIPEndPoint;
+            }
+            else
+            {
+                m_UdpClient.Connect(RemoteIPEndPoint);
+            }
 
             int count = Math.Min(received.Length, buffer.Length);
             for (int loop2 = 0; loop2 < count; loop2++)
@@ -196,7 +204,14 @@ namespace Honeywell.Connection
 
         protected override void innerWrite(byte[] buffer)
         {
-            m_UdpClient.Send(buffer, buffer.Length);
+            if (IsServerMode == true && m_LastSender != null)
+            {
+                m_UdpClient.Send(buffer, buffer.Length, m_LastSender);
+            }
+            else
+            {
+                m_UdpClient.Send(buffer, buffer.Length);
+            }
         }
         protected override bool innerPending()
         {
