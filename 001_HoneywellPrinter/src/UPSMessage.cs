@@ -145,8 +145,8 @@ namespace Honeywell.Printer
             get { return m_julianPickupDay; }
             set
             {
-                if ((value < 1) || (value > 365))
-                    throw new ArgumentException(string.Format("JulianPickupDay must be between 1 and 365. Value given was {0}", value));
+                if ((value < 1) || (value > 366))
+                    throw new ArgumentException(string.Format("JulianPickupDay must be between 1 and 366. Value given was {0}", value));
 
                 m_julianPickupDay = value;
             }
