@@ -117,10 +117,18 @@ namespace CysaVoCol.Classes
         public void ReadXml(List<Nota> notas)
         {
             fs = new FileStream(nomeArquivo, FileMode.Open);
-            x = new XmlSerializer(notas.GetType());
-            // Only the local parameter is reassigned; the caller's list is not changed.
-            notas = (List<Nota>)x.Deserialize(fs);
-            fs.Close();
+            try
+            {
+                x = new XmlSerializer(notas.GetType());
+                // The caller's list is filled with the data read from the file.
+                List<Nota> lidas = (List<Nota>)x.Deserialize(fs);
+                notas.Clear();
+                notas.AddRange(lidas);
+            }
+            finally
+            {
+                fs.Close();
+            }
         }
 
         public List<Nota> ReadXml()
@@ -135,10 +143,13 @@ namespace CysaVoCol.Classes
             catch (Exception exc) 
             { 
                 Statics.Log.EscreveLog("in ReadXml\n" + exc.Message + "\n" + exc.StackTrace);
-                // Rethrowing leaves fs open; TryCloseFile can close it later.
+                // fs is closed in the finally block before the exception leaves.
                 throw exc;
             }
-            fs.Close();
+            finally
+            {
+                fs.Close();
+            }
             return notas;
         }
 
