@@ -11,6 +11,8 @@ namespace CysaVoCol.Classes
 {
   public class EnviaNotasOnline
   {
+    private static bool dadosEnviados;
+
     /// <summary>
     /// Base64-encodes the whole file and sends it in chunks through UpStream. Each call also
     /// carries the file name, REGISTRO and the total encoded length. Returns true once every chunk
@@ -65,6 +67,13 @@ namespace CysaVoCol.Classes
               }
 
               falha++;
+              // The service drops the blocks it holds of a file it rejects, so the file is sent
+              // again from its first block.
+              stop = 0;
+              cont = 0;
+              tamenv = arquivoString.Length;
+              tamBloco = tamenv < 8190 ? tamenv : 8190;
+              continue;
             }
 
             stop += tamBloco;
@@ -129,6 +138,8 @@ namespace CysaVoCol.Classes
           ModelNota.LoadNfsOR(Constantes.ordemAtual, false);
           // Envia dados atualizados menos as quantidades de recebimentos
           SincronizaDados();
+          if (!dadosEnviados)
+            return;
         }
 
         // The server status is set and read back before the local table changes. The local UPDATE
@@ -193,6 +204,7 @@ namespace CysaVoCol.Classes
     {
       // Enviar BD
       // Criar arquivo XML com Envio.
+      dadosEnviados = false;
       var decl = new List<Nota>(Constantes.ordemAtual.notas);
 
       // Zera aonde se foi gravar os dados de recebimento
@@ -231,12 +243,15 @@ namespace CysaVoCol.Classes
       catch
       {
         MessageBox.Show("Falha em escrever arquivo...");
+        return;
       }
 
         /* Envia Arquivo */
       try
       {
-        EnviaNotasOnline.enviaNotasOnline(arqInfo);
+        if (!EnviaNotasOnline.enviaNotasOnline(arqInfo))
+          return;
+        dadosEnviados = true;
         MessageBox.Show("Dados enviados com sucesso", "Uhu! :u", MessageBoxButtons.OK,
                         MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
       }
