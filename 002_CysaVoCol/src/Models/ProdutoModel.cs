@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using UtilsBaseCF12;
 using UtilsBaseCF12.CtrlBanco;
@@ -136,7 +137,7 @@ namespace CysaVoCol.Models
                     p.preco.ToString("0.00").Replace(',', '.') + "','" +
                     DateTime.Now.ToOADate() + "', '" +
                     p.vencimento.ToOADate() + "','" +
-                    p.qtde.ToString() + "', '" +
+                    p.qtde.ToString(CultureInfo.InvariantCulture) + "', '" +
                     p.decimais + "' )";
                     ControladoraBanco.ExecuteNonQuery(strUpdate);
              }
@@ -145,7 +146,7 @@ namespace CysaVoCol.Models
                 // The update writes ATUALIZADO as yyyyMMdd text, while an insert writes an OLE
                 // Automation double.
                 strUpdate = "UPDATE PRODUTOS SET " +
-                              "PRECO = '" + p.preco +
+                              "PRECO = '" + p.preco.ToString(CultureInfo.InvariantCulture) +
                               "', ATUALIZADO = '" + DateTime.Now.ToString("yyyyMMdd") +
                               "' WHERE EAN = '" + ean + "'";
                 ControladoraBanco.ExecuteNonQuery(strUpdate);
