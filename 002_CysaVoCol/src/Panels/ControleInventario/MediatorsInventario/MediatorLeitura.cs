@@ -225,14 +225,15 @@ namespace CysaVoCol.Panels.ControleInventario.MediatorsInventario
             List<Item> list = new List<Item>(inventario.itens);
             Item exists = list.Find(x => x.ean == txtCodigo.Text);
             p.qtde = 1;
+            bool gravado = true;
             if (exists == null) {
-                InsertProduto();
+                gravado = InsertProduto();
             } else
             {
                 InventarioController.UpdateProdutoInventario(exists, p);
                 txtQtd.Text = exists.qtde.ToString();
             }
-            ExibeInformacoesTela(p.descricao);
+            if (gravado) ExibeInformacoesTela(p.descricao);
             txtCodigo.Text = "";
             txtCodigo.Focus();
             txtQtd.Text = "1";
@@ -470,7 +471,7 @@ namespace CysaVoCol.Panels.ControleInventario.MediatorsInventario
                 MessageBox.Show("Erro ao realizar a busca em: " + ex.Message, "Atenção!", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 return false;
             }
-            return true;
+            return false;
         }
 
         private void ExibeInformacoesTela(string descricao)
