@@ -127,8 +127,11 @@ namespace CysaVoCol.Panels.ControleNotas.MediatorsNotas
 				}
 
 				if (realizaAlteracao)
+				{
 					Alterar ();
-				else if (tipo == 0 && !realizaAlteracao)
+					return;
+				}
+				else if (tipo == 0 && !realizaAlteracao && nota.itens != null)
 				{
 					foreach (SvcIs.Item i in nota.itens)
 					{
@@ -149,6 +152,7 @@ namespace CysaVoCol.Panels.ControleNotas.MediatorsNotas
 							{
 								txtQuant.Text = "";
 								txtQuant.Focus();
+								itemNota = i;
 								realizaAlteracao = true;
 							}
 							else
@@ -479,8 +483,7 @@ namespace CysaVoCol.Panels.ControleNotas.MediatorsNotas
 			// precision before it is re-parsed.
 			formato = formato.PadRight(itemNota.decimais, '0');
 			formato = "{0:" + (itemNota.decimais > 0 ? "0."+formato : "0") + "}";
-			txtQuant.Text = string.Format(formato, itemNota.qtde);
-			itemNota.qtde = Decimal.Parse(txtQuant.Text);
+			txtQuant.Text = string.Format(formato, Decimal.Parse(txtQuant.Text));
 			if (Configs.somasubstituiNota == 2)
 			{
 				itemNota.qtde = Decimal.Parse(txtQuant.Text);
@@ -620,7 +623,7 @@ namespace CysaVoCol.Panels.ControleNotas.MediatorsNotas
 				else
 					validade = null;
 				
-				select = "UPDATE produtosNota SET QUANT = " + item.qtde +
+				select = "UPDATE produtosNota SET QUANT = " + item.qtde.ToString(System.Globalization.CultureInfo.InvariantCulture) +
 					", VALIDADE = '" + EscapaSql(validade) + "' " +
 					"WHERE EAN = '" + EscapaSql(item.ean) + "'" +
 				" AND CHAVENOTA = '" + EscapaSql(nota.chave != "" ? nota.chave : nota.numero + nota.cnpj) + "'";
