@@ -314,7 +314,14 @@ namespace CysaVoCol.Panels.ControleNotas.MediatorsNotas
                 {
                     List<Item> listAux = new List<Item>(_nota.itens);
                     listAux.RemoveAt(dtProdutos.CurrentRowIndex);
-                    DeleteProduto(_nota.itens[dtProdutos.CurrentRowIndex]);
+                    try
+                    {
+                        DeleteProduto(_nota.itens[dtProdutos.CurrentRowIndex]);
+                    }
+                    catch (Exception)
+                    {
+                        return;
+                    }
                     _nota.itens = listAux.ToArray();
                     AtualizaTabela();
                 }
@@ -372,6 +379,7 @@ namespace CysaVoCol.Panels.ControleNotas.MediatorsNotas
                 Statics.Log.EscreveLog(e.Message + "\n" + e.StackTrace);
                 MessageBox.Show("Erro ao realizar a busca em: " + e.Message, "Atenção!",
                     MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+                throw;
             }
         }
         #endregion
