@@ -416,17 +416,17 @@ namespace CysaVoCol.Panels.ControleNotas
                     try
                     {
                         p = Constantes.sv.GetProduto(txtCodigo.Text, 1, true);
-                        lblDescricao.Text = p.descricao;
-
-                        // The box is rewritten with the EAN returned by the server, so an internal
-                        // code typed by the operator becomes the EAN that gets stored.
-                        txtCodigo.Text = p.ean;
                         if (p == null || p.descricao == null)
                         {
                             Produto pd = CysaVoCol.Models.ProdutoModel.BuscaDescricaoProd(leitura1);
                             if (pd != null && pd.ean != null && pd.ean != "0000000000000")
                                 p = pd;
                         }
+                        lblDescricao.Text = p.descricao;
+
+                        // The box is rewritten with the EAN found (by the server, else locally), so an
+                        // internal code typed by the operator becomes the EAN that gets stored.
+                        txtCodigo.Text = p.ean;
                     }
                     catch (Exception exc)
                     {
