@@ -34,6 +34,7 @@ namespace CysaVoCol.Panels.ControleNotas
             BtnVoltar.Click += BtnVoltar_Click;
             btnItens.Click += btnEncerrar_Click;
             btnUpdt.Click += btnUpdt_Click;
+            Panel1.KeyDown += LbxItens_KeyDown;
             EnabledChanged += PainelListaORs_EnabledChanged;
         }
 
