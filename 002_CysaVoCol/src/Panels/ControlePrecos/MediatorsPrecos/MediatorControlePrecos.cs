@@ -165,10 +165,10 @@ namespace CysaVoCol.Panels.ControlePrecos.MediatorsPrecos
                 return;
             }
 
-            // The label count and expiry are left as they are here; both are set again later in
+            // The label count is left as it is here; it is set again later in
             // this lookup.
             LimparLabels(this.lblPrc, this.lblDescricao, this.lblCodigo, 
-                this.lblDataUltimaAtualizacao, this.lblNomeEnd);
+                this.lblDataUltimaAtualizacao, this.lblNomeEnd, this.lblValidade);
 
             btnEnderecos.Visible = false;
 
