@@ -159,7 +159,9 @@ namespace Tests.CysaVoCol
 
             Constantes.PanelConfigs.TxtIpServidor.Text = "127.0.0.3";
             Constantes.PanelConfigs.TxtPortaServidor.Text = "";
-            Assert.Throws<FormatException>(() => Constantes.PanelConfigs.BtnSalvar.PerformClick());
+            var textos = NotasBase.Dialogos(() => Constantes.PanelConfigs.BtnSalvar.PerformClick());
+            Assert.Contains(textos, t => t.Contains("Porta inválida."));
+            Assert.Equal("127.0.0.1", Configs.ipServidor);
             Assert.Equal(antes, File.ReadAllText(Path.Combine(dir, "config.cfg")));
             Assert.True(Constantes.PanelConfigs.Visible);
             fm.Visible = false;

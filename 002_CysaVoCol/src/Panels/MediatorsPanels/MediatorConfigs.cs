@@ -220,14 +220,29 @@ namespace CysaVoCol.Panels.MediatorsPanels {
         }
 
         /// <summary>
-        /// int.Parse throws on an empty or non-numeric port, and this happens before anything is
-        /// assigned. Quantity modes store 1 for sum and 2 for replace. After saving, settings are
+        /// An empty or non-numeric port is refused with a message before anything is assigned.
+        /// Quantity modes store 1 for sum and 2 for replace. After saving, settings are
         /// reloaded and the service client is rebuilt, so a new address is used immediately.
         /// </summary>
         public override void Salvar() {
 
+            int porta;
+            try {
+                porta = Int32.Parse(this.txtPortaServidor.Text);
+            }
+            catch (FormatException) {
+                MessageBox.Show("Porta inválida.");
+                this.txtPortaServidor.Focus();
+                return;
+            }
+            catch (OverflowException) {
+                MessageBox.Show("Porta inválida.");
+                this.txtPortaServidor.Focus();
+                return;
+            }
+
             Configs.ipServidor = this.txtIpServidor.Text;
-            Configs.porta = Int32.Parse(this.txtPortaServidor.Text);
+            Configs.porta = porta;
 
             if (this.radioSomaNotas.Checked)
                 Configs.somasubstituiNota = 1;
