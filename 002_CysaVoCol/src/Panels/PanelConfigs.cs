@@ -406,6 +406,7 @@ namespace CysaVoCol.Panels
             this.tabPage1.Controls.Add(this.chckModuloNotas);
             this.tabPage1.Controls.Add(this.chckModuloInventario);
             this.tabPage1.Controls.Add(this.chckModuloPrecos);
+            this.tabPage1.Controls.Add(this.chckModuloConfereNotas);
             this.tabPage1.Location = new System.Drawing.Point(4, 25);
             this.tabPage1.Name = "tabPage1";
             this.tabPage1.Size = new System.Drawing.Size(203, 121);
