@@ -53,15 +53,14 @@ namespace PinterTestCol
 
 			try
 			{
-				// On failure the status box gets the message before the exception is rethrown with
-				// only that message.
+				// On failure the status box gets the message and the handler returns.
 				printer.PrintIt(printer.PrintJob(txtEan.Text,txtDesc.Text,txtPreco.Text), printer.cfg._mac, printer.cfg._pass);
 			}
 			catch(System.Exception er)
 			{
 				UtilsBaseCF12.Statics.Log.EscreveLog("in btnPrint_Click\n"+er.Message+"\n"+er.StackTrace);
 				m_statusTextBox.Text = m_statusTextBox.Text + "Falhou: " + er.Message + "\r\n";
-				throw new System.Exception(er.Message);
+				return;
 			}
 			txtEan.Focus();
 		}
