@@ -90,9 +90,11 @@ namespace GarreNix.Forms.Banco.MediatorsForms
                         prod.preco = decimal.Parse("0,0");
                     try
                     {
-                        // When the expiry date does not parse, the quantity is left at 0 even if
-                        // present.
-                        prod.vencimento = DateTime.Parse(((List<object>) count[cont])[3].ToString());
+                        // When the expiry date does not parse, it is left blank and the quantity
+                        // is still read.
+                        DateTime vencimento;
+                        if (DateTime.TryParse(((List<object>) count[cont])[3].ToString(), out vencimento))
+                            prod.vencimento = vencimento;
                         if (((List<object>)count[cont])[4].ToString() != null && ((List<object>)count[cont])[4].ToString() != "")
                             prod.qtde = decimal.Parse(((List<object>)count[cont])[4].ToString());
                     } 
