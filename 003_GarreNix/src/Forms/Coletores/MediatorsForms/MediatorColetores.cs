@@ -39,8 +39,8 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
                 Classes.Constantes.ABREJANELACONFIGURACAO = false;
                 AdicionarColetor();
                 // AdicionarColetor returns early when no device is connected, leaving
-                // formConfigColetor null, so this line then throws.
-                if (formConfigColetor.CanFocus)
+                // formConfigColetor null, so it is checked before use.
+                if (formConfigColetor != null && formConfigColetor.CanFocus)
                     formConfigColetor.Focus();
             }
 
@@ -286,12 +286,15 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
                 MessageBox.Show("Nenhum coletor selecionado!");
                 return;
             }
-            // A reused window keeps the collector it was created with; selecting another row does
-            // not change what it edits.
+            // An open window is closed and recreated so it edits the currently selected row.
+            Model.Coletor coletorSelecionado = (Model.Coletor)this.coletorBindingSource.Current;
             if (this.formConfigColetor == null || this.formConfigColetor.IsDisposed)
-                this.formConfigColetor = new FormConfigColetor((Model.Coletor)this.coletorBindingSource.Current);
+                this.formConfigColetor = new FormConfigColetor(coletorSelecionado);
             else
-                formConfigColetor.Show();
+            {
+                formConfigColetor.Close();
+                this.formConfigColetor = new FormConfigColetor(coletorSelecionado);
+            }
 
             this.formConfigColetor.MaximizeBox = false;
             this.formConfigColetor.MinimizeBox = false;
