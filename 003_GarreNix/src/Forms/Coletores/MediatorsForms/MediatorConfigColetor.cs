@@ -82,7 +82,7 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
                             caminho = txtPastaOutro.Text;
                         }
                         else
-                            caminho = cmbPastas.SelectedItem != null ? cmbPastas.SelectedItem.ToString() == "" ? "" : cmbPastas.SelectedItem.ToString().Split('-')[1].TrimStart(' ') : "";
+                            caminho = cmbPastas.SelectedItem != null ? cmbPastas.SelectedItem.ToString() == "" ? "" : cmbPastas.SelectedItem.ToString().Split(new char[] { '-' }, 2)[1].TrimStart(' ') : "";
 
                         this.Salvar();
                         break;
@@ -150,12 +150,21 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
 
                 query = ControladoraBancoFirebird.ExecuteProcedure("IS$ADDUPDTCOLETORES", parms);
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                Cursor.Current = Cursors.Default;
+                MessageBox.Show("Não foi possível salvar o coletor: " + ex.Message);
+                return;
+            }
 
             if (query == null)
             {
                 TraceLog.Trace("Fala ao realizar a consulta de coletores: " + registro);
+                // ExecuteProcedure swallows the database error and gives null, so the window stays
+                // open and the user is told the collector was not stored.
+                Cursor.Current = Cursors.Default;
+                MessageBox.Show("Não foi possível salvar o coletor!");
+                return;
             }
             else
             {
