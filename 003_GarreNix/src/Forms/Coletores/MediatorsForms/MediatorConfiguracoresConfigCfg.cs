@@ -229,6 +229,10 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
                         }
                         break;
                     case "btnProcuraPastaEnviar":
+                        // Only one folder dialog runs at a time, because the dialog thread uses
+                        // the shared opn field until it disposes it.
+                        if (runningThread != null && runningThread.IsAlive)
+                            break;
                         opn = new System.Windows.Forms.FolderBrowserDialog();
                         // The folder dialog runs on its own thread marked STA, because shell
                         // dialogs need a single-threaded apartment; the result comes back to the
