@@ -88,12 +88,14 @@ namespace GarreNix.Forms.Principal.MediatorsForms
             foreach (Nota nota in notas)
             {
                 Nota n = NotaModel.SetNota(nota.chave, nota.cnpj, nota.numero, nota.serie, long.Parse(nota.usercol), nota.coletor);
-                try
+                foreach (var it in nota.itens)
                 {
-                    foreach (var it in nota.itens)
+                    try
+                    {
                         NotaModel.SetItem(long.Parse(it.idprodcol.ToString()), long.Parse(n.id), it.ean, it.qtde, it.validade, 1, 0, "", 0);
+                    }
+                    catch (Exception ex) { TraceLog.Trace("SetItem(" + it.ean + ") => " + ex.Message); }
                 }
-                catch (Exception) { }
             }
             if(notas.Count > 0)
                 TraceLog.Trace(e.ToString());
@@ -138,7 +140,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms
                 Statics.banco = Settings.Banco;
                 Statics.pass = Settings.PassBanco;
                 Statics.porta = Settings.PortaBanco;
-                Statics.impressora = Settings.PortaBanco;
+                Statics.impressora = Settings.Impressora;
                 Statics.user = Settings.UserBanco;
                 ControladoraRapi.ProcuraCaminhoPasta();
                 if (!ControladoraRapi.DispositivoInstalado && ControladoraRapi.Dispositivo != "")
@@ -320,6 +322,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms
                                 Statics.bancoColetor.FechaConexaoBanco();
                                 return;
                             }
+                            using (rs)
                             if (rs.HasRows)
                                 if (rs.Read())
                                 {
@@ -351,8 +354,12 @@ namespace GarreNix.Forms.Principal.MediatorsForms
                                     ImprimeEtiqueta(descricao, placa, nomeImp, enderecoImp, preco, false, qtdeimp);
                                 }
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            TraceLog.Trace("Mediator Principal.ImprimeEtiquetasColetor() => " + ex.Message);
+                            MessageBox.Show("Falha ao processar etiqueta " + ean + ":\n" + ex.Message);
+                            Statics.bancoColetor.FechaConexaoBanco();
+                            return;
                         }
                     }
                     ArquivosIO arq = new ArquivosIO(nomeArquivotxt, Configs.caminho_envio + "etiquetas" + "\\");
@@ -648,6 +655,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms
                 try
                 {
                     var cursos = ControladoraBancoFirebird.ExecuteQuery("SELECT ENDERECO, EAN, EMPRESA FROM IS$GETENDERECOS");
+                    using (cursos)
                     if (cursos != null)
                     {
                         Statics.bancoColetor.ConectaBancoUltralite(Statics.pastaDesktop + "tempbd/enderecos.s3db");
