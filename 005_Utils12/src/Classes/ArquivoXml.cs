@@ -56,15 +56,22 @@ namespace Utils12.Classes
             strm.Close();
         }
         /// <summary>
-        /// The deserialized list is assigned only to the parameter, so the caller's list is not
-        /// changed.
+        /// The caller's list is cleared and filled with the deserialized notes.
         /// </summary>
         public void ReadXml(List<Model.Nota> notas)
         {
             fs = new FileStream(nomeArquivo, FileMode.Open);
-            x = new XmlSerializer(notas.GetType());
-            notas = (List<Model.Nota>)x.Deserialize(fs);
-            fs.Close();
+            try
+            {
+                x = new XmlSerializer(notas.GetType());
+                List<Model.Nota> lidas = (List<Model.Nota>)x.Deserialize(fs);
+                notas.Clear();
+                notas.AddRange(lidas);
+            }
+            finally
+            {
+                fs.Close();
+            }
         }
 
         /// <summary>
@@ -153,10 +160,9 @@ namespace Utils12.Classes
                                                         break;
                                                     case "qtde":
                                                         decimal auxdec;
-                                                        // The '.' is changed to ',' before parsing with the
-                                                        // current culture. A "1.5" only reads as 1.5 under a
-                                                        // culture whose decimal separator is ','.
-                                                        if (decimal.TryParse(prod.InnerText.Replace('.', ','), out auxdec))
+                                                        // The ',' is changed to '.' before parsing with the
+                                                        // invariant culture, so "1.5" and "1,5" both read as 1.5.
+                                                        if (decimal.TryParse(prod.InnerText.Replace(',', '.'), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out auxdec))
                                                             item.qtde = auxdec;
                                                         break;
                                                     case "venc":
