@@ -142,6 +142,7 @@ namespace Utils12.Classes.Banco{
                 AbreConexao();
             FbCommand cmd = new FbCommand();
             cmd.Connection = conn;
+            cmd.Transaction = transaction;
             cmd.CommandText = query;
             TraceLog.Trace(query);
             try {
@@ -172,6 +173,7 @@ namespace Utils12.Classes.Banco{
                 if (conn == null || conn.State != System.Data.ConnectionState.Open)
                     AbreConexao();
                 cmd.Connection = conn;
+                cmd.Transaction = transaction;
                 cmd.CommandText = query;
                 TraceLog.Trace(query);
                 // The reader is returned still open on the shared connection; the caller must
@@ -228,10 +230,9 @@ namespace Utils12.Classes.Banco{
 
             if (conn == null || conn.State != System.Data.ConnectionState.Open)
                 AbreConexao();
-            // The using disposes the shared connection when the block ends, but the static field
-            // still points to it, so the next caller sees a connection that is not open and
-            // reopens it.
-            using (var conexao = conn) {
+            // The shared connection stays open when the block ends, so the next caller reuses
+            // it.
+            {
                 try {
                     using (FbCommand cmd = conn.CreateCommand()) {
                         DataTable dataTable = new DataTable();
@@ -249,14 +250,16 @@ namespace Utils12.Classes.Banco{
                                     try {
                                         // The unboxing casts need the exact boxed type: a boxed
                                         // long makes the (Int32) cast throw, and the catch then
-                                        // handles the larger values.
+                                        // handles the long values.
                                         if ((Int32)values[i] <= 32767) {
+                                            adapter.SelectCommand.Parameters.Add(parameters[i], types[i]).Value = (Int32)values[i];
+                                        } else {
                                             adapter.SelectCommand.Parameters.Add(parameters[i], types[i]).Value = (Int32)values[i];
                                         }
                                     } catch {
                                         try {
                                             if ((long)values[i] > 32767 && (long)values[i] <= 2147483647) {
-                                                adapter.SelectCommand.Parameters.Add(parameters[i], types[i]).Value = (Int32)values[i];
+                                                adapter.SelectCommand.Parameters.Add(parameters[i], types[i]).Value = (Int32)(long)values[i];
                                             } else {
                                                 adapter.SelectCommand.Parameters.Add(parameters[i], types[i]).Value = (Int64)values[i];
                                             }
@@ -313,7 +316,7 @@ namespace Utils12.Classes.Banco{
                 return retorno;
 
             try {
-                FbDataReader dr = ControladoraBancoFirebird.ExecuteQuery("SELECT VALOR FROM IS$GETCONFIGURACAOESPECIFICA('" + EscapaTexto(chave) + "');", false);
+                using (FbDataReader dr = ControladoraBancoFirebird.ExecuteQuery("SELECT VALOR FROM IS$GETCONFIGURACAOESPECIFICA('" + EscapaTexto(chave) + "');", false)) {
 
                 if (dr != null && dr.HasRows) {
                     while (dr.Read()) {
@@ -321,6 +324,7 @@ namespace Utils12.Classes.Banco{
                         // with no separator.
                         retorno += dr.GetString(0);
                     }
+                }
                 }
             } catch (Exception pEx) {
                 throw pEx;
