@@ -168,9 +168,12 @@ namespace Utils12.Classes.Banco {
                 return retorno;
 
 
-            // Needs a connection that is already open, since this overload does not reopen it.
+            // Reopens the connection when it is closed.
             // Statements that fail are skipped, the rest are still committed, and the result is
             // true if any one statement succeeded.
+            if (coni.State == ConnectionState.Closed)
+                coni.Open(); // abre a conexao
+
             using (SQLiteTransaction t = coni.BeginTransaction()) {
                 try {
                     using (SQLiteCommand cmd = coni.CreateCommand()) {
