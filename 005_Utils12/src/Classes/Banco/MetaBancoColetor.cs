@@ -146,13 +146,13 @@ namespace Utils12.Classes.Banco
                     io.EscreveLoteEmArquivo(l);
                     TraceLog.Trace("Arquivo de bkp criado: " + Configs.caminho_envio + "Etiquetas\\E" + Statics.getData(true) + ".txt");
                 }
+                ExecBancoColetor("DROP TABLE IF EXISTS ETIQUETAS;");
             }
             catch (System.Exception e)
             {
                 MessageBox.Show(e.Message);
-                // The table is dropped only when reading or backing up fails. The next statement
-                // then recreates it empty, and any data it held is lost.
-                ExecBancoColetor("DROP TABLE IF EXISTS ETIQUETAS;");
+                // The table is dropped only once reading and backing up have succeeded, so a
+                // failure here keeps the data it holds.
             }
             //recria tabela apos os dados terem sido salvos
             ExecBancoColetor(TBL_ETIQUETAS);
@@ -170,7 +170,7 @@ namespace Utils12.Classes.Banco
 
             List<Concorrencia> listConc = new List<Concorrencia>();
             // Any failure during the read stops it, but the rows gathered so far are still written
-            // below. A NULL in NOME, ENDERECO or OBS makes the cast throw.
+            // below. A NULL in NOME, ENDERECO or OBS is read as null.
             try
             {
                 FbDataReader rd = ControladoraBancoFirebird.ExecuteQuery(sql);
@@ -180,10 +180,10 @@ namespace Utils12.Classes.Banco
                     {
                         Concorrencia c = new Concorrencia();
                         c.Id = (long)rd["ID"];
-                        c.Nome = (string)rd["NOME"];
-                        c.Endereco = (string)rd["ENDERECO"];
+                        c.Nome = rd["NOME"] as string;
+                        c.Endereco = rd["ENDERECO"] as string;
                         c.Ativo = int.Parse(rd["ATIVO"].ToString());
-                        c.Obs = (string)rd["OBS"];
+                        c.Obs = rd["OBS"] as string;
                         listConc.Add(c);
                     }
                 }
