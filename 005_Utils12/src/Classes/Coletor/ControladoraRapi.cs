@@ -263,8 +263,9 @@ namespace Utils12.Classes.Coletor
                 RemoteDirectory.CreateDirectory(rem, remPath + "enviados/");
             }
             // If no file of the same name is in "enviados/", the file is moved under its own name.
-            // Otherwise the name gets a numeric suffix. Each failed Move tries the next one, so
-            // "x.txt" becomes "x.txt_0", then "x.txt_1", and so on until a Move succeeds.
+            // Otherwise the name gets a numeric suffix. Each Move that fails on a taken name tries
+            // the next one, so "x.txt" becomes "x.txt_0", then "x.txt_1", and so on until a Move
+            // succeeds. Any other failure is thrown to the caller.
             if (!RemoteFile.Exists(rem, remPath + "enviados/" + arquivo))
                 RemoteFile.Move(rem, Statics.caminhoDispositivo + arquivo, remPath + "enviados/" + arquivo);
             else
@@ -278,6 +279,8 @@ namespace Utils12.Classes.Coletor
                     }
                     catch (Exception e)
                     {
+                        if (!RemoteFile.Exists(rem, remPath + "enviados/" + arquivo + "_" + i))
+                            throw;
                         i++;
                         continue;
                     }
@@ -531,10 +534,10 @@ namespace Utils12.Classes.Coletor
                 {
                     dadosCabec = linha.Split('|');
                 }
-                // The header must have more than 3 fields, and dadosCabec[4] is read, so a header
-                // of exactly 4 fields throws here. A header of 3 or fewer fields leaves cabec
+                // The header must have more than 4 fields, because dadosCabec[4] is read. A header
+                // of 4 or fewer fields leaves cabec
                 // empty and the item SQL is built with an empty header id.
-                if (cabec == "" && dadosCabec.Length > 3)
+                if (cabec == "" && dadosCabec.Length > 4)
                 {
                     long idLista = 0;
                     string[] nomearq = p.Split('/');
@@ -580,7 +583,9 @@ namespace Utils12.Classes.Coletor
                     // Field 3 must already be an invariant number. Both are inserted into the SQL
                     // unquoted, so they are validated first, and the first bad line stops the
                     // import with false.
-                    if (!EhNumeroSql(dados[1].Replace(",", ".")) || !EhNumeroSql(dados[3]))
+                    if (linha.Trim() == "")
+                        continue;
+                    if (dados.Length < 6 || dados.Length > 6 && dados.Length < 10 || !EhNumeroSql(dados[1].Replace(",", ".")) || !EhNumeroSql(dados[3]))
                     {
                         TraceLog.Trace("Falhou inventario : " + linha);
                         return false;
@@ -592,8 +597,8 @@ namespace Utils12.Classes.Coletor
                           dados[1].Replace(",", ".") + ", " + cabec + ", '" + EscapaSql(data) + "', 0," +
                           dados[3] + ", '" + Statics.COMPUTADOR + "', " + dados[3];
                     // A 6-field line gets empty text and the 01.01.0001 placeholder dates for the
-                    // optional columns. Any other length reads fields 6 to 9, so a line with 7 to
-                    // 9 fields throws. Empty date fields also fall back to 01.01.0001.
+                    // optional columns. Any other length reads fields 6 to 9; lines of 7 to 9
+                    // fields were refused above. Empty date fields also fall back to 01.01.0001.
                     if (dados.Length == 6)
                         sql = sql + ",'','01.01.0001','01.01.0001','')";
                     else
@@ -679,9 +684,9 @@ namespace Utils12.Classes.Coletor
             catch (Exception ex)
             {
                 TraceLog.Trace(ex.Message);
-                // The order status is also set from the catch. When notas[0] is what failed, this
-                // throws again, outside any handler.
-                if (notas != null && notas[0].itens != null) NotaModel.setRcbOR(notas[0].itens[0].idor, 3,
+                // The order status is also set from the catch, only when a first nota with items
+                // exists.
+                if (notas != null && notas.Count > 0 && notas[0].itens != null && notas[0].itens.Any()) NotaModel.setRcbOR(notas[0].itens[0].idor, 3,
                                         notas[0].usercol != null ? double.Parse(notas[0].usercol) : 0,
                                         notas[0].coletor);
                 return false;
@@ -1081,11 +1086,9 @@ namespace Utils12.Classes.Coletor
                         {
                             idConcorrencia = 0;
                             string ean = dados[0].ToString();
-                            // Dots are turned into commas and then parsed with the installed UI
-                            // culture. This expects a comma-decimal culture such as pt-BR, where
-                            // "12.90" becomes "12,90" = 12.90. Under an en-US UI culture the comma
-                            // would be taken as a group separator.
-                            decimal preco = decimal.Parse(dados[1].Replace('.', ','), CultureInfo.InstalledUICulture);
+                            // Commas are turned into dots and then parsed with the invariant
+                            // culture, so "12.90" and "12,90" both give 12.90 on any machine.
+                            decimal preco = decimal.Parse(dados[1].Replace(',', '.'), CultureInfo.InvariantCulture);
                             idConcorrencia = long.Parse(dados[3]);
                             data = dados[4].ToString();
                             string user = dados[5].ToString();
