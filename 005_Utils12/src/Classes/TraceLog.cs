@@ -65,7 +65,8 @@ namespace Utils12.Classes
                 else
                 {
                     VerificaArquivo();
-                    Trace(log);
+                    if (File.Exists(nomearquivo))
+                        Trace(log);
                 }
             }
             catch (Exception ex) { }
@@ -85,7 +86,7 @@ namespace Utils12.Classes
             }
             catch
             {
-                Trace("Falha ao criar arquivo de log");
+                System.Console.WriteLine("Falha ao criar arquivo de log");
             }
             
         }
