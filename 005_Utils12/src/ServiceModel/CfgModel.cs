@@ -18,14 +18,16 @@ namespace Utils12.ServiceModel
             try
             {
                 // The invariant culture keeps the decimal separator a '.' inside the SQL text.
-                FirebirdSql.Data.FirebirdClient.FbDataReader sdr = ControladoraBancoFirebird.ExecuteQuery("SELECT VALOR FROM CONFIGURACAO WHERE ID = " + id.ToString(CultureInfo.InvariantCulture), false);
-                if (sdr.HasRows)
+                using (FirebirdSql.Data.FirebirdClient.FbDataReader sdr = ControladoraBancoFirebird.ExecuteQuery("SELECT VALOR FROM CONFIGURACAO WHERE ID = " + id.ToString(CultureInfo.InvariantCulture), false))
                 {
-                    // If several rows match, the last one wins. Any error or a missing row gives
-                    // an empty string.
-                    while (sdr.Read())
-                        str = sdr.GetString(0);
+                    if (sdr.HasRows)
+                    {
+                        // If several rows match, the last one wins. Any error or a missing row gives
+                        // an empty string.
+                        while (sdr.Read())
+                            str = sdr.GetString(0);
 
+                    }
                 }
             }
             catch
