@@ -76,7 +76,7 @@ namespace Utils12.ServiceModel
             try
             {
                 string safeColetor = (coletor ?? "").Replace("'", "''");
-                FbDataReader tbl = Classes.Banco.ControladoraBancoFirebird.ExecuteQuery("SELECT RID FROM IS$ADDUPDTCOLETAETIQUETAS(NULL, (SELECT ID FROM IS$GETCOLETORES('" + safeColetor + "')), '', CURRENT_DATE, '" + safeColetor + "')");
+                using (FbDataReader tbl = Classes.Banco.ControladoraBancoFirebird.ExecuteQuery("SELECT RID FROM IS$ADDUPDTCOLETAETIQUETAS(NULL, (SELECT ID FROM IS$GETCOLETORES('" + safeColetor + "')), '', CURRENT_DATE, '" + safeColetor + "')"))
                 if (tbl.HasRows)
                 {
                     long id = 0;
@@ -89,7 +89,7 @@ namespace Utils12.ServiceModel
                         bool ret = false;
                         try
                         {
-                            FbDataReader rd = Classes.Banco.ControladoraBancoFirebird.ExecuteQuery(query, false);
+                            using (FbDataReader rd = Classes.Banco.ControladoraBancoFirebird.ExecuteQuery(query, false))
                             ret = rd != null && rd.HasRows;
                         }
                         catch
