@@ -27,7 +27,7 @@ namespace Utils12.ServiceModel
       try
       {
 
-        FbDataReader reader = ControladoraBancoFirebird.ExecuteQuery("SELECT ID, DESCRICAO, USUARIO, EMPRESA, STATUS, DSTATUS FROM IS$GETINVENTARIOS WHERE STATUS = 1", false);
+        using (FbDataReader reader = ControladoraBancoFirebird.ExecuteQuery("SELECT ID, DESCRICAO, USUARIO, EMPRESA, STATUS, DSTATUS FROM IS$GETINVENTARIOS WHERE STATUS = 1", false))
         if (reader.HasRows)
         {
           while (reader.Read())
@@ -38,6 +38,8 @@ namespace Utils12.ServiceModel
             inv.id = reader.GetInt64(0) * -1;
             inv.nome = reader.GetString(1);
             inv.itens = GetItensInventario(Math.Abs(inv.id));
+            if (inv.itens == null)
+              return null;
             // status is false when the STATUS column reads "1" and true for any other text.
             inv.status = reader.GetString(4) == "1" ? false : true;
             lista.Add(inv);
@@ -61,7 +63,7 @@ namespace Utils12.ServiceModel
       try
       {
         // id is a long, so only digits and a sign reach the SQL text.
-        FbDataReader reader = ControladoraBancoFirebird.ExecuteQuery("SELECT ID, EAN, DESCRICAO FROM IS$GETITENSINVENTARIO(" + id + ")", false);
+        using (FbDataReader reader = ControladoraBancoFirebird.ExecuteQuery("SELECT ID, EAN, DESCRICAO FROM IS$GETITENSINVENTARIO(" + id + ")", false))
         if (reader.HasRows)
         {
           while (reader.Read())
