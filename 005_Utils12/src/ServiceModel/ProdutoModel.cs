@@ -32,9 +32,10 @@ namespace Utils12.ServiceModel
             string cmd = "SELECT * FROM IS$GETPRODEAN('" + Escape(ean) + "'," + Utils12.Settings.Empresa + ")";
             Produto p = new Produto();
             Emodel.OnChanged("IS$GETPRODEAN: " + cmd);
+            FbDataReader reader = null;
             try
             {
-                FbDataReader reader = ControladoraBancoFirebird.ExecuteQuery(cmd, false);
+                reader = ControladoraBancoFirebird.ExecuteQuery(cmd, false);
                 // A null reader is reported through enderecos, which also carries error text back
                 // to the caller.
                 if (reader == null)
@@ -62,7 +63,7 @@ namespace Utils12.ServiceModel
                         // already read.
                         try
                         {
-                            if (reader.GetString(3) !=null )
+                            if (!reader.IsDBNull(3))
                                 p.vencimento = reader.GetDateTime(3);
                             else
                                 p.vencimento = DateTime.MinValue;
@@ -97,6 +98,11 @@ namespace Utils12.ServiceModel
             catch
             {
             }
+            finally
+            {
+                if (reader != null)
+                    reader.Dispose();
+            }
             // A Produto is always returned, never null, and outer exceptions are swallowed.
             return p;
         }
@@ -111,12 +117,14 @@ namespace Utils12.ServiceModel
             try
             {
                 Emodel.OnChanged("GetEnderecos: SELECT ENDERECO FROM IS$GETENDERECOSEAN('" + Escape(ean) + "')");
-                FbDataReader reader = ControladoraBancoFirebird.ExecuteQuery("SELECT ENDERECO FROM IS$GETENDERECOSEAN('" + Escape(ean) + "')", false);
-                if (reader.HasRows)
+                using (FbDataReader reader = ControladoraBancoFirebird.ExecuteQuery("SELECT ENDERECO FROM IS$GETENDERECOSEAN('" + Escape(ean) + "')", false))
                 {
-                    while (reader.Read())
+                    if (reader.HasRows)
                     {
-                        e.Add(reader.GetString(0));
+                        while (reader.Read())
+                        {
+                            e.Add(reader.GetString(0));
+                        }
                     }
                 }
             }
@@ -133,12 +141,14 @@ namespace Utils12.ServiceModel
             try
             {
                 Emodel.OnChanged("GetEnderecos: SELECT ENDERECO FROM IS$GETENDERECOS");
-                FbDataReader reader = ControladoraBancoFirebird.ExecuteQuery("SELECT ENDERECO FROM IS$GETENDERECOS", false);
-                if (reader.HasRows)
+                using (FbDataReader reader = ControladoraBancoFirebird.ExecuteQuery("SELECT ENDERECO FROM IS$GETENDERECOS", false))
                 {
-                    while (reader.Read())
+                    if (reader.HasRows)
                     {
-                        e.Add(reader.GetString(0));
+                        while (reader.Read())
+                        {
+                            e.Add(reader.GetString(0));
+                        }
                     }
                 }
             }
