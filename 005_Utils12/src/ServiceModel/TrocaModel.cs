@@ -77,6 +77,7 @@ namespace Utils12.ServiceModel
 
             }
             // The file is reopened, so the first line is also imported as an item.
+            bool todosImportados = true;
             using (StreamReader f = new StreamReader(p))
             {
                 while ((s = f.ReadLine()) != null)
@@ -109,11 +110,17 @@ namespace Utils12.ServiceModel
 
                     try
                     {
-                        // Failures on individual lines are ignored, and the method still returns
-                        // true.
+                        // Failures on individual lines are logged, the remaining lines are still
+                        // imported, and the method then returns false.
                         result = ControladoraBancoFirebird.ExecuteProcedure("IS$COLETATROCA_ITENS_INS", param);
                     }
                     catch { }
+                    // ExecuteProcedure swallows the error and gives null for a rejected line.
+                    if (result == null)
+                    {
+                        TraceLog.Trace("Erro ao inserir item da troca no banco Firebird! - " + s);
+                        todosImportados = false;
+                    }
 
                     
 
@@ -121,7 +128,7 @@ namespace Utils12.ServiceModel
                 TraceLog.Trace("Inventario inserido no banco!");
                 
             }
-            return true;
+            return todosImportados;
         }
 
     }
