@@ -204,15 +204,17 @@ namespace UtilsBaseCF12.Arquivo
 							string[] item = linha.Split(Configs.separadorExportacao.ToCharArray());
 							if (item[campoCodigo] == codigo)
 							{
+								this.strmReader.Close();
 								return linha;
 							}
 						}
 					}
-					this.linhas.Add(this.strmReader.ReadLine());
+					if (this.linhas != null)
+						this.linhas.Add(this.strmReader.ReadLine());
 					this.strmReader.Close();
 				}
 
-				foreach (string linha in linhas)
+				foreach (string linha in linhas ?? new List<string>())
 				{
 					if (linha != "")
 					{
