@@ -23,7 +23,6 @@ namespace UtilsBaseCF12.CompExt
             Graphics g = e.Graphics;
             _BackColorBrush.Color = this.BackColor;
             g.FillRectangle(this._BackColorBrush, e.ClipRectangle);
-            g.Dispose();
         }
         #endregion
         /// <summary>
