@@ -67,7 +67,7 @@ namespace UtilsBaseCF12.CompExt
 
                 // KeyCode is cast to char; for the top-row digit keys this is the digit character,
                 // which is how digit input is detected.
-                if (char.IsDigit((char)e.KeyCode))
+                if (char.IsDigit((char)e.KeyCode) || (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9))
                 {
                     string[] dateSplit = txt.Text.Split('/');
                     string dia = "";
@@ -84,6 +84,7 @@ namespace UtilsBaseCF12.CompExt
                         {
                             MessageBox.Show("Data inválida!");
                             txt.Text = "";
+                            value = new DateTime();
                             txt.Focus();
                         }
                        
@@ -144,6 +145,7 @@ namespace UtilsBaseCF12.CompExt
                 if (e.KeyCode != Keys.ShiftKey) // Tecla Shift
                 {
                     txt.Text = "";
+                    value = new DateTime();
                     txt.Focus();
                 }
 
@@ -152,6 +154,7 @@ namespace UtilsBaseCF12.CompExt
             {
                 Statics.Log.EscreveLog(ex.Message + "\n" + ex.StackTrace);
                 txt.Text = "";
+                value = new DateTime();
             }
         }
         
