@@ -59,8 +59,7 @@ namespace UtilsBaseCF12.Forms
         }
 
         /// <summary>
-        /// Sets only the size and position. The passed bitmap is not stored and backgroundBmp is
-        /// not assigned here.
+        /// Sets the size and position and uses the passed bitmap as the shared background image.
         /// </summary>
         public SplashScreen(Bitmap backmp)
         {
@@ -75,8 +74,9 @@ namespace UtilsBaseCF12.Forms
             }
             else
             {
-                this.ClientSize = new Size(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height - Screen.PrimaryScreen.Bounds.Bottom);
+                this.ClientSize = new Size(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Bottom);
             }
+            backgroundBmp = backmp;
             this.ResumeLayout(false);
         }
 
