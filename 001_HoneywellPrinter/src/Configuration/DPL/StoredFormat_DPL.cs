@@ -26,7 +26,7 @@ namespace Honeywell.Printer.Configuration.DPL
             {
                 // Matching is exact and case-sensitive on the type string, so a file whose type
                 // differs by case or spacing is left out.
-                if (file.FileType.Equals("EZ Stored Format"))
+                if ("EZ Stored Format".Equals(file.FileType))
                 {
                     list.Add(file);
                 }
