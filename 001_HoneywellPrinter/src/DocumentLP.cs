@@ -199,6 +199,12 @@ namespace Honeywell.Printer
             }
 
             byte[] cmd;
+            Bitmap converted = null;
+            if ((imageObject.PixelFormat & PixelFormat.Indexed) != 0)
+            {
+                converted = new Bitmap(imageObject);
+                imageObject = converted;
+            }
             Graphics graphics = Graphics.FromImage(imageObject);
             // Drawing the image onto itself before LockBits works around an image problem in .NET.
             graphics.DrawImage(imageObject, 0, 0);            //  Overcome a .Net Image bug
@@ -220,6 +226,8 @@ namespace Honeywell.Printer
             // encoding loop runs.
             imageObject.UnlockBits(dataStream);
             graphics.Dispose();
+            if (converted != null)
+                converted.Dispose();
 
             cmd = new byte[] { ESC_byte, (byte)'B', };
             m_DocumentStream.Write(cmd, 0, cmd.Length);
