@@ -852,7 +852,14 @@ Document.EOL_byte.Length);
                 throw new Exception("Unable to load image file.");
             }
 
-            this.WriteImage(imageObject, printHeadWidth);
+            try
+            {
+                this.WriteImage(imageObject, printHeadWidth);
+            }
+            finally
+            {
+                imageObject.Dispose();
+            }
         }
         /// <summary>
         /// Write image to document.
@@ -899,6 +906,12 @@ darknessThreshold)
                 throw new ArgumentException("Parameter 'darknessThreshold' was invalid.  Value must be between 0 - 255.");
             }
             // Scan input bitmap.
+            Bitmap converted = null;
+            if ((imageObject.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != 0)
+            {
+                converted = new Bitmap(imageObject);
+                imageObject = converted;
+            }
             System.Drawing.Graphics graph =
 System.Drawing.Graphics.FromImage(imageObject);
 
@@ -931,6 +944,8 @@ System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 
             imageObject.UnlockBits(bmapData);
             graph.Dispose();
+            if (converted != null)
+                converted.Dispose();
             for (int j = 0; j < imageHeight; ++j)  // image height
             {
                 bool rowIsBlank = true;
