@@ -112,6 +112,22 @@ namespace Tests.Honeywell
             }
         }
 
+        [Fact]
+        public void EzStatusReportsAPaperJam()
+        {
+            using (FakePrinter printer = new FakePrinter(q => q == "\x1b{ST?}" ? "{ST!E:N;J:Y;S:I}{N}" : null))
+            {
+                ConnectionBase conn = Connection_TCP.CreateClient("127.0.0.1", printer.Port, false);
+                conn.Open();
+                GeneralStatus status = new GeneralStatus(conn);
+                status.QueryPrinter(2000);
+                conn.Close();
+
+                Assert.True(status.PaperJam_IsPresent);
+                Assert.True(status.PaperJam);
+            }
+        }
+
         /// <summary>The printers write their decimals with a point, whatever culture the program runs in (pt-BR).</summary>
         [Fact]
         public void EzAndExPclDecimalRepliesAreReadWithTheirPoint()
