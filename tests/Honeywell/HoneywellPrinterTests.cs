@@ -128,6 +128,29 @@ namespace Tests.Honeywell
             }
         }
 
+        /// <summary>A file whose type code the library does not list (here "Q") is left out, not a crash.</summary>
+        [Fact]
+        public void DplMemoryModuleFilesAreListedByType()
+        {
+            const string reply = "D:\rARIAL, 5000 BYTES, F\rPORTUG, 900 BYTES, X\rTEMP, 10 BYTES, Q\rPRECO, 300 BYTES, Z\rAvailable Bytes: 524288\r";
+            using (FakePrinter printer = new FakePrinter(q => q == "\x02Wet*\r\n\x02Wf\r\n" ? reply : null))
+            {
+                ConnectionBase conn = Connection_TCP.CreateClient("127.0.0.1", printer.Port, false);
+                conn.Open();
+                Fonts_DPL fonts = new Fonts_DPL(conn);
+                fonts.QueryPrinter(500);
+                LanguageFiles_DPL languages = new LanguageFiles_DPL(conn);
+                languages.QueryPrinter(500);
+                StoredFormat_DPL formats = new StoredFormat_DPL(conn);
+                formats.QueryPrinter(500);
+                conn.Close();
+
+                Assert.Equal(new[] { "ARIAL" }, fonts.GetFonts("D").Select(f => f.FileName));
+                Assert.Equal(new[] { "PORTUG" }, languages.GetLanguageFiles("D").Select(f => f.FileName));
+                Assert.Equal(new[] { "PRECO" }, formats.GetStoredFormats("D").Select(f => f.FileName));
+            }
+        }
+
         /// <summary>The printers write their decimals with a point, whatever culture the program runs in (pt-BR).</summary>
         [Fact]
         public void EzAndExPclDecimalRepliesAreReadWithTheirPoint()
