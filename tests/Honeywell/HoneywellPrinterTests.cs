@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Text;
 using Honeywell.Connection;
@@ -239,6 +242,27 @@ namespace Tests.Honeywell
 
             string text = Encoding.ASCII.GetString(doc.GetDocumentData());
             Assert.Single(text.Split(new[] { "~EF:/rdsk/D/" }, StringSplitOptions.None).Skip(1));
+        }
+
+        /// <summary>
+        /// Images written one after another each keep their own download name; a monochrome BMP file
+        /// (indexed pixels) goes in as a bitmap, as RL4col.PrintBluetooth.PintLabel writes it.
+        /// </summary>
+        [Fact]
+        public void DplImagesInARowKeepTheirOwnNames()
+        {
+            string bmp = Path.Combine(TestDirs.New(), "logo.bmp");
+            using (Bitmap mono = new Bitmap(8, 8, PixelFormat.Format1bppIndexed))
+                mono.Save(bmp, ImageFormat.Bmp);
+
+            DocumentDPL doc = new DocumentDPL();
+            doc.WriteImage(bmp, DocumentDPL.ImageType.Other, 10, 10, new ParametersDPL());
+            doc.WriteImage(new byte[] { 1, 2, 3 }, DocumentDPL.ImageType.BMP_8Bit, 30, 10, new ParametersDPL());
+            doc.WriteImage(new byte[] { 4, 5, 6 }, DocumentDPL.ImageType.BMP_8Bit, 50, 10, new ParametersDPL());
+
+            string text = Encoding.ASCII.GetString(doc.GetDocumentData());
+            IEnumerable<string> names = text.Split(new[] { "~EF:/rdsk/D/" }, StringSplitOptions.None).Skip(1).Select(n => n.Substring(0, n.IndexOf(';')));
+            Assert.Equal(3, names.Distinct().Count());
         }
 
         [Fact]
