@@ -324,6 +324,18 @@ namespace Tests.CysaVoCol
         }
 
         [Fact]
+        public void ProdutoQueSoOColetorTemEhContadoComSeuCodigo()
+        {
+            string ean = "789" + Unico().PadLeft(10, '0');
+            Exec("INSERT INTO produtos (EAN, DESCR, DECIMAIS) VALUES (@p0, 'SO NO COLETOR', 0)", ean);
+            NovaNota(Chave(Unico().Substring(1)));
+
+            Assert.Empty(Dialogos(() => Conta(ean, "3")));
+
+            Assert.Equal(3m, Convert.ToDecimal(Linhas("SELECT QUANT FROM produtosNota WHERE EAN = @p0", ean).Single()[0]));
+        }
+
+        [Fact]
         public void OrdemDeRecebimentoListadaEscolhidaContadaEEncerrada()
         {
             string ean = Produto("OLEO OR");
