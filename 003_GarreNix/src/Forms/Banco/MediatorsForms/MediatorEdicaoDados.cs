@@ -253,7 +253,7 @@ namespace GarreNix.Forms.Banco.MediatorsForms
                                                    "', PRECO = '" + prd.preco.ToString("0.00").Replace(',','.') +
                                                    "', ATUALIZADO = '" + DateTime.Now.ToString("dd/MM/yyyy") +
                                                    "', VALIDADE = '" + prd.vencimento.ToString("dd/MM/yyyy") +
-                                                   "', QTDE = '" + prd.qtde.ToString() +
+                                                   "', QTDE = '" + prd.qtde.ToString(CultureInfo.InvariantCulture) +
                                                    "', DECIMAIS = '" + prd.decimais.ToString() +
                                                    "', LOTE = '" + prd.isLote.ToString() +
                                                    "', IDPROD = " + prd.idprod.ToString() +
@@ -281,7 +281,7 @@ namespace GarreNix.Forms.Banco.MediatorsForms
                                                    prd.preco.ToString("0.00").Replace(',', '.') + "', '" +
                                                    DateTime.Now.ToString("dd/MM/yyyy") + "', '" +
                                                    prd.vencimento + "', '" +
-                                                   prd.qtde.ToString() + "', '" +
+                                                   prd.qtde.ToString(CultureInfo.InvariantCulture) + "', '" +
                                                    prd.decimais + "', '" +
                                                    prd.isLote + "', " + prd.idprod + ")";
                                     try
