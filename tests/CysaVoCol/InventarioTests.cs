@@ -136,6 +136,19 @@ namespace Tests.CysaVoCol
             Assert.Equal("7", Constantes.PanelLeitura.LblQtd.Text);
         }
 
+        /// <summary>A read of a product found in the local table keeps its price there: 12,50, not 12.</summary>
+        [Fact]
+        public void LeituraMantemOPrecoGuardadoDoProduto()
+        {
+            ControladoraBanco.ExecuteNonQuery("UPDATE produtos SET PRECO = 12.5 WHERE EAN = '" + ARROZ + "'");
+            NovoInventario("PRECO");
+            Conta(ARROZ, "1");
+
+            string codigo = ARROZ, descricao = "", preco = "", data = "";
+            Statics.PrecosBancoLocal(ref codigo, ref descricao, ref preco, ref data);
+            Assert.Equal("12,50", preco);
+        }
+
         [Fact]
         public void ContagemUnitariaSomaUmPorLeitura()
         {
