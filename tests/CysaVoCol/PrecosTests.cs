@@ -306,6 +306,28 @@ namespace Tests.CysaVoCol
             Assert.Empty(Linhas("SELECT * FROM etiquetas"));
         }
 
+        /// <summary>With no printer address set, printing shows the failure in the print window.</summary>
+        [Fact]
+        public void ImpressoraSemEnderecoMostraAFalhaNaJanela()
+        {
+            Entra();
+            Opcao("1");
+            var painel = Constantes.PanelControlePrecos;
+            LePreco(EAN);
+            Configs.impressora_portatil = true;
+            Configs.endereco_imp_bluetooth = "";
+
+            string status = null;
+            ComDialogos(() => painel.BtnValorDiferente.PerformClick(), f => {
+                var bt = f as BluetoothPrint;
+                if (bt == null) return false;
+                ((Button)bt.Controls["btnPrint"]).PerformClick();
+                status = bt.Controls["m_statusTextBox"].Text;
+                return true;
+            });
+            Assert.Contains("Falhou", status);
+        }
+
         [Fact]
         public void PrecoDaConcorrenciaFicaGuardado()
         {
