@@ -201,7 +201,8 @@ namespace Tests.GarreNixTests
             string ean = "77" + id;
             File.WriteAllLines(Path.Combine(pastaPrograma, "inv" + id + ".txt"), new[] {
                 ean + "1;2;13/12/2026;5;" + guid + ";14.05",
-                ean + "2;3,5;13/12/2026;5;" + guid + ";14.06" });
+                ean + "2;3,5;13/12/2026;5;" + guid + ";14.06",
+                "" });
 
             Conecta();
 
@@ -332,7 +333,8 @@ namespace Tests.GarreNixTests
         [Fact]
         public void ExibirDadosListaEBuscaOsProdutosDoColetor()
         {
-            BancoDoColetor("INSERT INTO produtos (EAN, DESCR, PRECO) VALUES ('111', 'CAFE 500G', 15.5)",
+            // CAFE has a quantity but no expiry date.
+            BancoDoColetor("INSERT INTO produtos (EAN, DESCR, PRECO, QTDE) VALUES ('111', 'CAFE 500G', 15.5, 3)",
                 "INSERT INTO produtos (EAN, DESCR, PRECO) VALUES ('222', 'ACUCAR 1KG', 4.2)");
             Conecta();
 
@@ -347,6 +349,8 @@ namespace Tests.GarreNixTests
             Assert.Equal(1, linhas.Count);
             Assert.Equal("111", linhas[0]["Ean"]);
             Assert.Equal(15.5m.ToString("0.00"), linhas[0]["Preco"]);
+            Assert.Equal("", linhas[0]["Validade"]);
+            Assert.Equal(3m.ToString("0.00"), linhas[0]["Quantidade"]);
         }
 
         [Fact]
