@@ -30,6 +30,20 @@ namespace Tests.Utils12Tests
         }
 
         [Fact]
+        public void ConsultaDeProdutoSemVencimentoLeAQuantidade()
+        {
+            BancoTeste.ConfiguraSettings();
+            long id = DateTime.Now.Ticks % 1000000000000L;
+            string ean = "8" + id;
+            BancoTeste.Executa("INSERT INTO PRODUTO (IDPROD, EAN, DESCRICAO, PRECO, QTDE, DECIMAIS, EMPRESA) VALUES (@p0, @p1, 'ARROZ 1KG', 5.5, 12, 0, 1)", id, ean);
+
+            Produto p = ProdutoModel.Consulta(ean, 1);
+
+            Assert.Equal(DateTime.MinValue, p.vencimento);
+            Assert.Equal(12m, p.qtde);
+        }
+
+        [Fact]
         public void ConsultaDeEanAusenteDizNaoEncontrado()
         {
             BancoTeste.ConfiguraSettings();
