@@ -118,6 +118,7 @@ namespace GarreNix.Classes
                         Utils12.Classes.Banco.ControladoraBancoFirebird.Conn.State != System.Data.ConnectionState.Open)
                         Utils12.Classes.Banco.ControladoraBancoFirebird.AbreConexao();
                     cmd.Connection = Utils12.Classes.Banco.ControladoraBancoFirebird.Conn;
+                    cmd.Transaction = Utils12.Classes.Banco.ControladoraBancoFirebird.Transaction;
                     cmd.Parameters.AddWithValue("@EAN", ean);
                     try
                     {
