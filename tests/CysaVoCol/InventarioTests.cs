@@ -266,6 +266,27 @@ namespace Tests.CysaVoCol
         }
 
         [Fact]
+        public void ValidadeDigitadaNoTecladoNumericoDoFormLote()
+        {
+            long id = NovoInventario("TECLADO");
+            Conta(LEITE, null);
+            FormLote lote = Aberto<FormLote>();
+            DateTime validade = new DateTime(DateTime.Today.Year + 1, 6, 15);
+            Control data = Campo(lote, "dtpValidade");
+            // Each keypad digit lands in the box and is then released (KeyUp, as the window raises it).
+            foreach (char c in validade.ToString("ddMMyyyy"))
+            {
+                data.Text += c;
+                Evento(data, "OnKeyUp", new KeyEventArgs(Keys.NumPad0 + (c - '0')));
+            }
+            Assert.Equal(validade.ToString("dd/MM/yyyy"), data.Text);
+            Campo(lote, "txtQtde").Text = "2";
+            Assert.Empty(NotasBase.Dialogos(() => ((Button)Campo(lote, "btnOk")).PerformClick()));
+
+            Assert.Equal(2, InventarioController.GetItemInvent(id.ToString(), false, LEITE, validade).qtde);
+        }
+
+        [Fact]
         public void EanDesconhecidoPedeOsDadosNoFormLoteComTresDecimais()
         {
             long id = NovoInventario("DESCONHECIDO");
