@@ -288,9 +288,9 @@ namespace GarreNix.Forms.Principal.MediatorsForms
             }
             form.Cursor = Cursors.Arrow;
                 Statics.bancoColetor.ConectaBancoUltralite(Statics.pastaDesktop + "tempbd/prod.s3db");
-                String vida = "SELECT EAN, QTDE, USUARIO, HORA FROM etiquetas";
-                var vida_ = new Hashtable();
-                TraceLog.Trace(vida);
+                String sqlEtiquetas = "SELECT EAN, QTDE, USUARIO, HORA FROM etiquetas";
+                var etiquetas = new Hashtable();
+                TraceLog.Trace(sqlEtiquetas);
                 String nomeArquivotxt = "";
                 String dataE = DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day;
                 String horaE = DateTime.Now.Hour + "";
@@ -303,16 +303,16 @@ namespace GarreNix.Forms.Principal.MediatorsForms
 
                 List<string> eans = null;
 
-                if (Statics.bancoColetor.ExecuteQuery(vida, vida_))
+                if (Statics.bancoColetor.ExecuteQuery(sqlEtiquetas, etiquetas))
                 {
                     
                     eans = new List<string>();
-                    for (int i = 0; i < vida_.Count; i++)
+                    for (int i = 0; i < etiquetas.Count; i++)
                     {
-                        string ean = ((List<Object>)vida_[i])[0].ToString();
-                        var qtde = short.Parse(((List<Object>)vida_[i])[1].ToString());
-                        String usuario = ((List<Object>)vida_[i])[2].ToString();
-                        String data = ((List<Object>)vida_[i])[3].ToString();
+                        string ean = ((List<Object>)etiquetas[i])[0].ToString();
+                        var qtde = short.Parse(((List<Object>)etiquetas[i])[1].ToString());
+                        String usuario = ((List<Object>)etiquetas[i])[2].ToString();
+                        String data = ((List<Object>)etiquetas[i])[3].ToString();
                         TraceLog.Trace("SELECT * FROM IS$GETPRODEAN('" + ean.Replace("'", "''") + "')");
                         try
                         {
@@ -332,7 +332,7 @@ namespace GarreNix.Forms.Principal.MediatorsForms
                                     decimal preco = decimal.Parse(rs.GetString(2));
                                     StringBuilder nomeImp = new StringBuilder("Printer");
                                     StringBuilder enderecoImp = new StringBuilder(Settings.Impressora);
-                                    short qtdeimp = short.Parse(((List<Object>)vida_[i])[1].ToString());
+                                    short qtdeimp = short.Parse(((List<Object>)etiquetas[i])[1].ToString());
 
                                     
                                     String sql = "EXECUTE PROCEDURE IS$ADDUPDTETIQUETAS(null, '" + descricao.ToString().Replace("'", "''") + "', " +
