@@ -96,13 +96,20 @@ namespace Tests.Honeywell
         [Fact]
         public void EzLabelConfigurationQueryIsAnsweredAndParsed()
         {
-            using (FakePrinter printer = new FakePrinter(q => q == "\x1b{CL?}" ? "{CL!B:10;T:G;X:7}{N}" : null))
+            using (FakePrinter printer = new FakePrinter(q =>
+                q == "\x1b{CL?}" ? "{CL!B:10;T:G;X:7}{N}" : q == "\x1b{ST?}" ? "{ST!E:N;J:Y;S:I}{N}" : null))
             {
                 ConnectionBase conn = Connection_TCP.CreateClient("127.0.0.1", printer.Port, false);
                 conn.Open();
                 LabelConfiguration label = new LabelConfiguration(conn);
                 label.QueryPrinter(2000);
+                GeneralStatus status = new GeneralStatus(conn);
+                status.QueryPrinter(2000);
                 conn.Close();
+
+                // A status reply with a paper jam (J:Y) reads as a jam.
+                Assert.True(status.PaperJam_IsPresent);
+                Assert.True(status.PaperJam);
 
                 Assert.True(label.Valid);
                 Assert.Equal(10, label.BackUpDistance);
@@ -112,22 +119,6 @@ namespace Tests.Honeywell
                 // Out of range: refused and the queried value kept.
                 Assert.Equal(SD.Error, label.SetBackUpDistance(65536));
                 Assert.Equal(10, label.BackUpDistance);
-            }
-        }
-
-        [Fact]
-        public void EzStatusReportsAPaperJam()
-        {
-            using (FakePrinter printer = new FakePrinter(q => q == "\x1b{ST?}" ? "{ST!E:N;J:Y;S:I}{N}" : null))
-            {
-                ConnectionBase conn = Connection_TCP.CreateClient("127.0.0.1", printer.Port, false);
-                conn.Open();
-                GeneralStatus status = new GeneralStatus(conn);
-                status.QueryPrinter(2000);
-                conn.Close();
-
-                Assert.True(status.PaperJam_IsPresent);
-                Assert.True(status.PaperJam);
             }
         }
 
