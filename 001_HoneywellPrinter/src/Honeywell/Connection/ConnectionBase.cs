@@ -55,18 +55,18 @@ namespace Honeywell.Connection
             // Synchronized locks on this instance, so concurrent subscribers and unsubscribers
             // cannot lose each other's changes to the delegate.
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { h += value; }
+            add { m_SizeCountersChanged += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { h -= value; }
+            remove { m_SizeCountersChanged -= value; }
         }
 
         /* Subscribers of the SizeCountersChanged event */
-        private EventHandler h;
+        private EventHandler m_SizeCountersChanged;
         /* Call the SizeCountersChanged event, if subscribed to */
         protected void OnSizeCountersChanged()
         {
-            if (h != null)
-                this.h(this, EventArgs.Empty);
+            if (m_SizeCountersChanged != null)
+                this.m_SizeCountersChanged(this, EventArgs.Empty);
         }
 
         /// <summary>
