@@ -125,7 +125,7 @@ namespace Honeywell.Connection
                 m_NetworkStream = m_TcpClient.GetStream();
                 // Open only if a readable stream came back; m_IsActive follows the same value for
                 // clients.
-                m_IsOpen = ((m_NetworkStream != null) && (((System.IO.Stream)m_NetworkStream).CanRead));
+                m_IsOpen = ((m_NetworkStream != null) && (m_NetworkStream.CanRead));
                 m_IsActive = m_IsOpen;
             }
             return m_IsOpen;
@@ -155,7 +155,7 @@ namespace Honeywell.Connection
 
                             // Each resource is closed in its own try block, so a failure on one
                             // does not stop the others from being released.
-                            try { if (m_NetworkStream != null) ((System.IO.Stream)m_NetworkStream).Close(); }
+                            try { if (m_NetworkStream != null) m_NetworkStream.Close(); }
                             catch { }
 
                             try { if (m_TcpClient != null) { m_TcpClient.Close(); } }
@@ -194,18 +194,18 @@ namespace Honeywell.Connection
         protected override int innerRead(byte[] buffer)
         {
             // Blocks until data arrives; returns the byte count, and 0 once the peer has closed.
-            return ((System.IO.Stream)m_NetworkStream).Read(buffer, 0, buffer.Length);
+            return m_NetworkStream.Read(buffer, 0, buffer.Length);
         }
 
         protected override void innerWrite(byte[] buffer)
         {
-            ((System.IO.Stream)m_NetworkStream).Write(buffer, 0, buffer.Length);
+            m_NetworkStream.Write(buffer, 0, buffer.Length);
             // issue 3201 - for some slower computers/devices we are sending/shutting-down the connection too quickly...
             // we need to make the code block and wait for all data to be flushed to the network port,
             // and only then close the network connection.
             // we will ensure this by calling the 'Flush()' method, and to be safe
             // we also call write(0) after the 'actual' write.
-            ((System.IO.Stream)m_NetworkStream).Flush(); ((System.IO.Stream)m_NetworkStream).Write(buffer, 0, 0);
+            m_NetworkStream.Flush(); m_NetworkStream.Write(buffer, 0, 0);
         }
 
         protected override bool innerPending()
