@@ -200,7 +200,7 @@ namespace Honeywell.Connection
         protected override void innerWrite(byte[] buffer)
         {
             m_NetworkStream.Write(buffer, 0, buffer.Length);
-            // issue 3201 - for some slower computers/devices we are sending/shutting-down the connection too quickly...
+            // for some slower computers/devices we are sending/shutting-down the connection too quickly...
             // we need to make the code block and wait for all data to be flushed to the network port,
             // and only then close the network connection.
             // we will ensure this by calling the 'Flush()' method, and to be safe
