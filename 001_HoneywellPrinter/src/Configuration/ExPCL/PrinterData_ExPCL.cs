@@ -340,8 +340,7 @@ namespace Honeywell.Printer.Configuration.ExPCL
 
         protected List<string> Parse_stringlist(string text)
         {
-            List<string> parameterString = new List<string>();
-            return parameterString;
+            return new List<string>();
         }
 
         //Adds a friendly name for the parameter.
