@@ -437,10 +437,7 @@ namespace Honeywell.Connection
         }
         protected override string ConfigSummary()
         {
-            string info = "";
-
-            info = string.Format("Bluetooth {0}", IsServerMode ? "(Server)" : "(Client)");
-            return info;
+            return string.Format("Bluetooth {0}", IsServerMode ? "(Server)" : "(Client)");
         }
         protected override string ConfigCompact()
         {

@@ -233,9 +233,7 @@ namespace Honeywell.Connection
 
         protected override string ConfigSummary()
         {
-            string s = "";
-            s = string.Format("TCP {0}", IsServerMode ? "(Server)" : "(Client)");
-            return s;
+            return string.Format("TCP {0}", IsServerMode ? "(Server)" : "(Client)");
         }
 
         protected override string ConfigCompact()

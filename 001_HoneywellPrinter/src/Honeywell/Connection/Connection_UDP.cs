@@ -234,10 +234,7 @@ namespace Honeywell.Connection
 
         protected override string ConfigSummary()
         {
-            string info = "";
-
-            info = string.Format("UDP {0}", IsServerMode ? "(Server)" : "(Client)");
-            return info;
+            return string.Format("UDP {0}", IsServerMode ? "(Server)" : "(Client)");
         }
         protected override string ConfigCompact()
         {
