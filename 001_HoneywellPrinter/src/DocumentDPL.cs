@@ -260,8 +260,8 @@ namespace Honeywell.Printer
             if (parameters.IsUnicode)
             {
                 // Extract each char's ASCII (2-byte) in hex format and concatenates it into a string
-                byte[] bt1 = Encoding.BigEndianUnicode.GetBytes(textString);
-                strText = BitConverter.ToString(bt1).Replace("-", string.Empty);             
+                byte[] textBytes = Encoding.BigEndianUnicode.GetBytes(textString);
+                strText = BitConverter.ToString(textBytes).Replace("-", string.Empty);             
             }
             else
             {
