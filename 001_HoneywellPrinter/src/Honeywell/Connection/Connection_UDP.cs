@@ -194,9 +194,9 @@ namespace Honeywell.Connection
             }
 
             int count = Math.Min(received.Length, buffer.Length);
-            for (int loop2 = 0; loop2 < count; loop2++)
+            for (int loop = 0; loop < count; loop++)
             {
-                buffer[loop2] = received[loop2];
+                buffer[loop] = received[loop];
             }
 
             return count;
