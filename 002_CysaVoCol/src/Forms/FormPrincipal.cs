@@ -18,7 +18,7 @@ namespace CysaVoCol.Forms {
 
     /// <summary>
     /// All panels are built before InitializeComponent. The form stays hidden until the final
-    /// PerfomStep(100).
+    /// PerformStep(100).
     /// </summary>
     public FormPrincipal() {
       MediatorPrincipal mp = new MediatorPrincipal(this);
@@ -26,7 +26,7 @@ namespace CysaVoCol.Forms {
 
 
       mp.InitComponents();
-      mp.PerfomStep(0);
+      mp.PerformStep(0);
 
 
 
@@ -40,7 +40,7 @@ namespace CysaVoCol.Forms {
       }
 
 
-      mp.PerfomStep(100);
+      mp.PerformStep(100);
     }
 
     private void InitializeComponent() {

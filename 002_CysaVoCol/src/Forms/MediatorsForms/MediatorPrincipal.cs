@@ -17,7 +17,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
     private SplashScreen sp;
     private Boolean configurateclas = false;
     /// <summary>
-    /// Registers the form globally and keeps it hidden and disabled until PerfomStep(100) shows it.
+    /// Registers the form globally and keeps it hidden and disabled until PerformStep(100) shows it.
     /// </summary>
     public MediatorPrincipal(FormPrincipal form):base(form) {
       CysaVoCol.Classes.Constantes.FormPrincipal = form;
@@ -77,7 +77,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
       fm.Controls.Add(CysaVoCol.Classes.Constantes.PanelConfigKeys);
 
       fm.Text = "CysaVo 3.1.4.017";
-      // Paired with ResumeLayout in PerfomStep(100), so layout runs once after every panel has
+      // Paired with ResumeLayout in PerformStep(100), so layout runs once after every panel has
       // been added.
       fm.SuspendLayout();
 
@@ -86,7 +86,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
 
       // Progress rises through 15, 30, 40, 60, 85 and 95. Only 100 reveals the form, so it is kept
       // out of this method.
-      PerfomStep(15);
+      PerformStep(15);
       String endereco = Statics.endereco;
 
 
@@ -100,7 +100,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
       // enabled the count is 2, so TemMenuPrincipal becomes true. With one or none it is left
       // unchanged.
       Int32 counter = 0;
-      PerfomStep(30);
+      PerformStep(30);
 
       if(Configs.modulo_inventario)counter++;
       if(Configs.modulo_notas)counter++;
@@ -132,7 +132,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
 
       }
 
-      PerfomStep(40);
+      PerformStep(40);
 
       if(Configs.modulo_notas){
 
@@ -166,7 +166,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
         fm.Controls.Add(CysaVoCol.Classes.Constantes.PanelORsNFs);
       }
 
-      PerfomStep(60);
+      PerformStep(60);
 
       if(Configs.modulo_precos){
 
@@ -204,7 +204,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
         fm.Controls.Add(CysaVoCol.Classes.Constantes.PanelSugestao);
       }
 
-      PerfomStep(85);
+      PerformStep(85);
       if(Configs.modulo_confere_notas) {
         CysaVoCol.Classes.Constantes.PanelMenuConfereNotas = new CysaVoCol.Panels.PanelMenuConfereNotas();
         CysaVoCol.Classes.Constantes.PanelMenuConfereNotas.Visible = false;
@@ -227,7 +227,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
         fm.Controls.Add(CysaVoCol.Classes.Constantes.PanelSepararItensNota);
         fm.Controls.Add(CysaVoCol.Classes.Constantes.PanelListarProdutosSeparacao);
       }
-      PerfomStep(95);
+      PerformStep(95);
       // PanelMenu is not hidden here, so it stays the starting screen unless a default module
       // below switches away from it.
       CysaVoCol.Classes.Constantes.PanelConfigs.Visible = false;
@@ -305,7 +305,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
     /// Any value below 100 only moves the bar. Exactly 100 resumes layout, enables and shows the
     /// form, and closes the splash, so it must be passed once, at the end.
     /// </summary>
-    public void PerfomStep(int percentage) {
+    public void PerformStep(int percentage) {
       sp.ShowProgress(percentage);
       if(percentage == 100) {
         Form fm = (Form)obj;
