@@ -23,10 +23,10 @@ namespace CysaVoCol.Forms.MediatorsForms
         public MediatorLogin(FormLogin f) : base(f)
         {
             this.form = f;
-            InitializeComponets();
+            InitializeComponents();
         }
 
-        private void InitializeComponets()
+        private void InitializeComponents()
 
         {
             form.TxtSenha.KeyPress += new KeyPressEventHandler(BtnEntrar_KeyPress);
