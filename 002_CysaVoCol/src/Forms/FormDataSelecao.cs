@@ -145,10 +145,10 @@ namespace CysaVoCol.Forms
             // Created only after the controls and caption are set, since the mediator receives
             // this form and the transmite flag.
             mediator = new MediatorFormDataSelecao(this, transmite);
-            this.btnVoltar.Click += new EventHandler(OnClickk);
+            this.btnVoltar.Click += new EventHandler(btnVoltar_Click);
         }
 
-        public void OnClickk(Object obj,EventArgs evt)
+        public void btnVoltar_Click(Object obj,EventArgs evt)
         {
             this.Close();
         }
