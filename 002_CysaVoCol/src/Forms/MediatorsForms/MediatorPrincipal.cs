@@ -15,7 +15,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
 
 
     private SplashScreen sp;
-    private Boolean configurateclas = false;
+    private Boolean configurandoTeclas = false;
     /// <summary>
     /// Registers the form globally and keeps it hidden and disabled until PerformStep(100) shows it.
     /// </summary>
@@ -248,7 +248,7 @@ namespace CysaVoCol.Forms.MediatorsForms{
       // The saved name must match one of these labels exactly. Unknown text, or a module that is
       // now disabled, leaves the main menu showing. Invoice checking has no case, so it cannot be
       // the default.
-      if(!configurateclas && Configs.modulo_padrao != "") {
+      if(!configurandoTeclas && Configs.modulo_padrao != "") {
         System.String moduloPadrao = Configs.modulo_padrao;
         switch(moduloPadrao) {
         case "Módulo de Inventário":
@@ -276,13 +276,13 @@ namespace CysaVoCol.Forms.MediatorsForms{
 
       // Asks only when all four keys are None, no configuration is running, and the marker file is
       // absent.
-      if(ConfigKeys.acao == Keys.None && ConfigKeys.avancar == Keys.None && ConfigKeys.voltar == Keys.None && ConfigKeys.segundaAcao == Keys.None && !configurateclas && !System.IO.File.Exists(Statics.endereco+"/configkeys.cfg")){
+      if(ConfigKeys.acao == Keys.None && ConfigKeys.avancar == Keys.None && ConfigKeys.voltar == Keys.None && ConfigKeys.segundaAcao == Keys.None && !configurandoTeclas && !System.IO.File.Exists(Statics.endereco+"/configkeys.cfg")){
         // The marker is created before asking, so the question appears at most once even if the
         // user cancels.
         System.IO.File.Create(Statics.endereco+"/configkeys.cfg").Close();
         if(MessageBox.Show("Nenhuma tecla de atalho foi definida!\nDeseja criar os atalhos agora?", "Atenção!", MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.OK){
           DefinirAtalhos();
-          configurateclas = true;
+          configurandoTeclas = true;
           // Returns before SetButton; PanelConfigKeys_Changed calls it once the keys are saved.
           return;
         }
