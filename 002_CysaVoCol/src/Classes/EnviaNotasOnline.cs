@@ -205,16 +205,16 @@ namespace CysaVoCol.Classes
       // Enviar BD
       // Criar arquivo XML com Envio.
       dadosEnviados = false;
-      var decl = new List<Nota>(Constantes.ordemAtual.notas);
+      var notas = new List<Nota>(Constantes.ordemAtual.notas);
 
       // Zera aonde se foi gravar os dados de recebimento
-      foreach (var itensNota in decl)
+      foreach (var itensNota in notas)
       {
         itensNota.itens = new Item[0];
       }
 
       // Valor apenas para economizar espaço tr#2661
-      decl[0].itens = ModelNota.GetItensNotaOR(Constantes.ordemAtual.id, "", true);
+      notas[0].itens = ModelNota.GetItensNotaOR(Constantes.ordemAtual.id, "", true);
 
       // Escreve Arquivo xml com informações	
       ArquivoXml arqInfo = null;
@@ -238,7 +238,7 @@ namespace CysaVoCol.Classes
         }
 
         arqInfo = new ArquivoXml(enderecoArquivoSerializado);
-        arqInfo.WriteXml(decl);
+        arqInfo.WriteXml(notas);
       }
       catch
       {
