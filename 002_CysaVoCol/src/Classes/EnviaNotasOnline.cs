@@ -213,7 +213,7 @@ namespace CysaVoCol.Classes
         itensNota.itens = new Item[0];
       }
 
-      // Valor apenas para economizar espaço tr#2661
+      // Valor apenas para economizar espaço
       notas[0].itens = ModelNota.GetItensNotaOR(Constantes.ordemAtual.id, "", true);
 
       // Escreve Arquivo xml com informações	
