@@ -231,10 +231,10 @@ namespace CysaVoCol.Panels.ControleNotas.MediatorsNotas
 				if (txtQuant.Text == "") txtQuant.Text = "0";
 				try
 				{
-					double dq = Double.Parse (txtQuant.Text);
+					double quantidade = Double.Parse (txtQuant.Text);
 					// Quantity must be nonzero and at most 999999. An empty field becomes "0" just
 					// above, so it is rejected here.
-					if (dq > 999999 || dq == 0)
+					if (quantidade > 999999 || quantidade == 0)
 					{
 						MessageBox.Show ("Quantidade não permitida!", "Atenção!", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 						txtQuant.Text = "";
