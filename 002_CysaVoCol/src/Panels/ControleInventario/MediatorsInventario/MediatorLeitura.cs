@@ -478,17 +478,17 @@ namespace CysaVoCol.Panels.ControleInventario.MediatorsInventario
         {
             lblCodigo.Text = txtCodigo.Text;
             lblDescricao.Text = descricao;
-            string def = "";
+            string formato = "";
             // The display format follows the product's decimal places: 3 gives "{0:0.000}", which
             // shows 2.5 as "2.500"; 0 gives "{0:0}".
-            def = def.PadRight(p.decimais, '0');
-            def = "{0:" + (p.decimais > 0 ? "0."+def : "0") + "}";
+            formato = formato.PadRight(p.decimais, '0');
+            formato = "{0:" + (p.decimais > 0 ? "0."+formato : "0") + "}";
             Item item = InventarioController.GetItemInvent(Constantes.idLista.ToString(), true, p.ean, DateTime.MinValue);
             decimal qtde = p.qtde;
             // When the item is already stored, its stored total is shown rather than the quantity
             // of this read.
             if (item != null) qtde = item.qtde;
-            lblQtd.Text = string.Format(def, qtde);
+            lblQtd.Text = string.Format(formato, qtde);
             LimparCamposTextSetaFoco(txtCodigo);
             txtQtd.Text = unitario ? "1" : "";
             // The product is reset so that the next read starts from a fresh product.
