@@ -173,7 +173,7 @@ namespace UtilsBaseCF12
 
             int[] digitos, soma, resultado;
             int nrDig;
-            string ftmt = "6543298765432";
+            string pesos = "6543298765432";
             digitos = new int[14];
             soma = new int[2];
             soma[0] = 0;
@@ -193,9 +193,9 @@ namespace UtilsBaseCF12
                     digitos[nrDig] = int.Parse(CNPJ.Substring(nrDig, 1));
 
                     if (nrDig <= 11)
-                        soma[0] += (digitos[nrDig] * int.Parse(ftmt.Substring(nrDig + 1, 1)));
+                        soma[0] += (digitos[nrDig] * int.Parse(pesos.Substring(nrDig + 1, 1)));
                     if (nrDig <= 12)
-                        soma[1] += (digitos[nrDig] * int.Parse(ftmt.Substring(nrDig, 1)));
+                        soma[1] += (digitos[nrDig] * int.Parse(pesos.Substring(nrDig, 1)));
                 }
 
                 for (nrDig = 0; nrDig < 2; nrDig++)
