@@ -36,11 +36,10 @@ namespace UtilsBaseCF12.CtrlBanco
             try
             {
                 coni = new SQLiteConnection();
-                string pfdbfile = banco;
 
                 if (System.IO.File.Exists(banco))
                 {
-                    coni.ConnectionString = @"Data Source=" + pfdbfile;
+                    coni.ConnectionString = @"Data Source=" + banco;
                     if (coni.State != System.Data.ConnectionState.Open)
                         coni.Open();
                     flg = true;
