@@ -339,8 +339,7 @@ namespace UtilsBaseCF12
             int dv = dezena - soma;
             if (dv == 10)
                 dv = 0;
-            string eanValidado = ean + dv;
-            return eanValidado;
+            return ean + dv;
         }
 
         public static string GetMacColetor()
