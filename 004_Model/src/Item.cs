@@ -69,8 +69,7 @@ namespace Model
             {
                 if (validade.ToString("yyyyMMdd", new CultureInfo("pt-BR")) != "00010101")
                 {
-                    string val = validade.Day.ToString("00") + validade.Month.ToString("00") + validade.Year.ToString("0000");
-                    return val;
+                    return validade.Day.ToString("00") + validade.Month.ToString("00") + validade.Year.ToString("0000");
                 }
                 return "";
             }
