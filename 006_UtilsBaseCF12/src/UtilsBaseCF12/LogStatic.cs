@@ -82,19 +82,19 @@ namespace UtilsBaseCF12
 			string temp = "";
 			switch(comandoOP)
 			{
-                case 0:
+                case ERRO:
                     // erro
                     temp = "ERR";
                     break;
-                case 1:
+                case INSERT:
                     // insert
                     temp = "INS";
                     break;
-                case 2:
+                case UPDATE:
                     // update
                     temp = "UPD";
                     break;
-                case 3:
+                case EXCEPTION:
                     // exception
                     temp = "EXC";
                     break;
