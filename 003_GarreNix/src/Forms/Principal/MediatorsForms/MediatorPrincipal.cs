@@ -654,18 +654,18 @@ namespace GarreNix.Forms.Principal.MediatorsForms
 
                 try
                 {
-                    var cursos = ControladoraBancoFirebird.ExecuteQuery("SELECT ENDERECO, EAN, EMPRESA FROM IS$GETENDERECOS");
-                    using (cursos)
-                    if (cursos != null)
+                    var enderecos = ControladoraBancoFirebird.ExecuteQuery("SELECT ENDERECO, EAN, EMPRESA FROM IS$GETENDERECOS");
+                    using (enderecos)
+                    if (enderecos != null)
                     {
                         Statics.bancoColetor.ConectaBancoUltralite(Statics.pastaDesktop + "tempbd/enderecos.s3db");
                         Statics.bancoColetor.ExecuteNonQuery("DELETE FROM ENDERECOS");
-                        while (cursos.Read())
+                        while (enderecos.Read())
                         {
                             Statics.bancoColetor.ExecuteNonQuery(
                                     "INSERT INTO ENDERECOS(ENDERECO, EAN, EMPRESA) VALUES('" +
-                                    ((string)cursos["ENDERECO"]).Replace("'", "''") + "','"
-                                    + ((string)cursos["EAN"]).Replace("'", "''") + "'," + (long)cursos["EMPRESA"] + ")");
+                                    ((string)enderecos["ENDERECO"]).Replace("'", "''") + "','"
+                                    + ((string)enderecos["EAN"]).Replace("'", "''") + "'," + (long)enderecos["EMPRESA"] + ")");
                         }
                         ControladoraRapi.EnviaBancoX("enderecos.s3db");
                         MessageBox.Show("Atualização concluída!", "Sucesso",
