@@ -791,11 +791,11 @@ namespace GarreNix.Forms.Principal.MediatorsForms
             foreach (var lista in allInventarios)
             {
                 String sql = "SELECT NOME FROM LISTAINVENTARIO WHERE ID = " + lista.id;
-                var query = new Hashtable();
+                var registros = new Hashtable();
 
                 Statics.bancoColetor.ConectaBancoUltralite(Statics.pastaDesktop + "tempbd/prod.s3db");
                 //INVENTARIO NÃO EXISTE, INSERE
-                if (!Statics.bancoColetor.ExecuteQuery(sql, query, false))
+                if (!Statics.bancoColetor.ExecuteQuery(sql, registros, false))
                 {
                     String sqlInsert = "INSERT INTO LISTAINVENTARIO(ID, NOME, EMPRESA, ISCUSTOM, STATUS) VALUES(" 
                         + (lista.id == 0 ? "null" : lista.id.ToString()) +",'" + ("" + lista.nome).Replace("'", "''") + "'," + EmpresaModel.GetEmpresaPadrao().ToString() + ", 1, 0)";
@@ -821,8 +821,8 @@ namespace GarreNix.Forms.Principal.MediatorsForms
             try
             {
                 var sql = "SELECT ID FROM INVENTARIO WHERE EAN = '" + ("" + it.ean).Replace("'", "''") + "' AND IDLISTA = " + it.idnota;
-                var eqpt = new Hashtable();
-                if (!Statics.bancoColetor.ExecuteQuery(sql, eqpt, false))
+                var registros = new Hashtable();
+                if (!Statics.bancoColetor.ExecuteQuery(sql, registros, false))
                 {
                     sql = "INSERT INTO inventario (ID,EAN, QTD, DIA, USUARIO, COLETOR, HORA, IDLISTA)"
                           + "VALUES (" + it.id + ",'"
