@@ -141,7 +141,7 @@ namespace GarreNix.Forms.Principal
         {
             try
             {
-                Utils12.Classes.Coletor.NotifyArgs notifyArgs = (Utils12.Classes.Coletor.NotifyArgs)(object)e;
+                Utils12.Classes.Coletor.NotifyArgs notifyArgs = (Utils12.Classes.Coletor.NotifyArgs)e;
                 this.notifyDesktop.ShowBalloonTip(20000, notifyArgs.title, notifyArgs.msg, ToolTipIcon.Warning);
             }
             catch (Exception er)
