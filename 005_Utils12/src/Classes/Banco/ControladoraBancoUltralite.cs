@@ -27,7 +27,6 @@ namespace Utils12.Classes.Banco {
             bool retorno = false;
             try {
                 coni = new SQLiteConnection();
-                string boot = banco;
                 // Checks that the file exists first, because SQLite would otherwise create a new
                 // empty database at that path.
                 if (File.Exists(banco)) {
