@@ -88,7 +88,6 @@ namespace Utils12.ServiceModel
                     if (divisao.Length == 1)
                         divisao = s.Split(new char[] { '|' });
 
-                    string inleta = "";
                     string dtinv = "";
                     // Field 2's slashes become dots and field 5's dots become colons. For example,
                     // time 10.30.15 becomes 10:30:15.
