@@ -16,12 +16,12 @@ namespace Utils12.ServiceModel
     class TrocaModel
     {
         //Devolve o ID da coleta (DCOLETA)
-        public static string AddUpdtColetaTrocaFB(string nemarquivo, string coletor, string usercol, string numcoleta)
+        public static string AddUpdtColetaTrocaFB(string nomearquivo, string coletor, string usercol, string numcoleta)
         {
             // Returns an empty string when the procedure throws or yields null, and the caller
             // treats that as a failure. DATAHORA is sent as today's date in dd.MM.yyyy form.
             FbParameter id = new FbParameter("@ID", FbDbType.Array);
-            FbParameter p_nomearquivo = new FbParameter("@NOMEARQUIVO", nemarquivo);
+            FbParameter p_nomearquivo = new FbParameter("@NOMEARQUIVO", nomearquivo);
             FbParameter p_hora = new FbParameter("@DATAHORA", Statics.getData(false).Replace('/','.'));
             FbParameter p_importado = new FbParameter("@IMPORTADO", FbDbType.Array);
             FbParameter p_coletor = new FbParameter("@COLETOR", coletor);

@@ -702,7 +702,7 @@ namespace Utils12.Classes.Coletor
         /// passed to every item line, as a string, and "" means the procedure failed or returned
         /// null. usercol must parse as a long; otherwise the exception reaches the caller.
         /// </summary>
-        private string AddUpdtColetaInvFB(string nemarquivo, string coletor, string usercol, long idLista)
+        private string AddUpdtColetaInvFB(string nomearquivo, string coletor, string usercol, long idLista)
         {
             string[] parametros = {
                                       "@ID",
@@ -727,7 +727,7 @@ namespace Utils12.Classes.Coletor
                                    0,
                                    idLista,
                                    Statics.getData(false).Replace('/', '.'),
-                                   nemarquivo,
+                                   nomearquivo,
                                    coletor,
                                    Statics.COMPUTADOR,
                                    long.Parse(usercol)
@@ -736,7 +736,7 @@ namespace Utils12.Classes.Coletor
             FbParameter p1 = new FbParameter("@ID", 0);
             FbParameter p2 = new FbParameter("@IDLISTA", idLista);
             FbParameter p3 = new FbParameter("@DATAHORA", Statics.getData(false).Replace('/', '.'));
-            FbParameter p4 = new FbParameter("@NOMEARQUIVO", nemarquivo);
+            FbParameter p4 = new FbParameter("@NOMEARQUIVO", nomearquivo);
             FbParameter p5 = new FbParameter("@COLETOR", coletor);
             FbParameter p6 = new FbParameter("@LOCAL", Statics.COMPUTADOR);
             FbParameter p7 = new FbParameter("@AUTORIZADO", long.Parse(usercol));
@@ -857,7 +857,7 @@ namespace Utils12.Classes.Coletor
         /// This returns the new label header id as a string, or "" when the procedure throws or
         /// returns null.
         /// </summary>
-        private string AddColetaEtiqFB(string nemarquivo, string coletor, string usercol)
+        private string AddColetaEtiqFB(string nomearquivo, string coletor, string usercol)
         {
             string[] parametros = {
                                       "@ID",
@@ -877,14 +877,14 @@ namespace Utils12.Classes.Coletor
             object[] valores = {
                                    0,
                                    coletor,
-                                   nemarquivo,
+                                   nomearquivo,
                                    Statics.getData(false),
                                    Statics.COMPUTADOR
                                };
 
             FbParameter p1 = new FbParameter("@ID", 0);
             FbParameter p2 = new FbParameter("@IDCOLETOR", coletor);
-            FbParameter p3 = new FbParameter("@ARQUIVO", nemarquivo);
+            FbParameter p3 = new FbParameter("@ARQUIVO", nomearquivo);
             FbParameter p4 = new FbParameter("@DATADESCARGA", Statics.getData(false));
             FbParameter p5 = new FbParameter("@LOCAL", Statics.COMPUTADOR);
             FbParameter[] parms = {
