@@ -217,8 +217,7 @@ namespace Utils12.Classes.Banco{
 
                 // Only the first column of the first row is returned. Any error is swallowed and
                 // gives null, the same as a procedure that returns no value.
-                var value = cmd.ExecuteScalar();
-                return value;
+                return cmd.ExecuteScalar();
 
             } catch (Exception) {
             }
