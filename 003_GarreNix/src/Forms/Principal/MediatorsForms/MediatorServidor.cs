@@ -124,8 +124,8 @@ namespace GarreNix.Forms.Principal.MediatorsForms {
 				// supplies. If it is empty, indexing throws and the catch below logs a service
 				// error even though Open succeeded.
 				setaTextoText("CysaVo Service Running @ " + m_svcHost.BaseAddresses[0].ToString());
-            } catch (Exception aa) {
-                setaTextoText("CysaVo Service Error " + aa.Message);
+            } catch (Exception ex) {
+                setaTextoText("CysaVo Service Error " + ex.Message);
             }
 
         }
