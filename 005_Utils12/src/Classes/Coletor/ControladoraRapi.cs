@@ -1029,7 +1029,7 @@ namespace Utils12.Classes.Coletor
                                    long.Parse(codBarra)
                                };
 
-            object obj2 = null;
+            object resultado = null;
             try
             {
                 FbParameter p1 = new FbParameter("@ID", 0);
@@ -1048,7 +1048,7 @@ namespace Utils12.Classes.Coletor
                                           p6,
                                           p7
                                       };
-                obj2 = ControladoraBancoFirebird.ExecuteProcedure("IS$ADDUPDTCOLETACONCORRENCIA", parms);
+                resultado = ControladoraBancoFirebird.ExecuteProcedure("IS$ADDUPDTCOLETACONCORRENCIA", parms);
             }
             catch
             {
@@ -1056,10 +1056,10 @@ namespace Utils12.Classes.Coletor
             }
             // When the header procedure failed, no price lines are read and the method still
             // returns true.
-            if(obj2 != null)
+            if(resultado != null)
             {
 
-                idColeta = (long)(obj2);
+                idColeta = (long)(resultado);
                 if (!File.Exists(arquivo))
                 {
                     TraceLog.Trace("Erro ao encontrar arquivo para inserir dados no banco Firebird!");
@@ -1121,7 +1121,7 @@ namespace Utils12.Classes.Coletor
                             // on with the next line.
                             try
                             {
-                                obj2 = ControladoraBancoFirebird.ExecuteProcedure("IS$ADDUPDTPRECOCONCORRENCIA", parms);
+                                resultado = ControladoraBancoFirebird.ExecuteProcedure("IS$ADDUPDTPRECOCONCORRENCIA", parms);
                             }
                             catch
                             {
