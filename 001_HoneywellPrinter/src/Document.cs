@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 
 namespace Honeywell.Printer
@@ -37,6 +39,15 @@ namespace Honeywell.Printer
         public const byte MBP_byte = (byte)'|';
         public const byte COLON_byte = (byte)':';
         public static readonly byte[] EOL_byte = { 0x0D, 0x0A };
+
+        /// <summary>
+        /// Graphics cannot draw on an indexed image (a monochrome or 256-colour BMP): such an image
+        /// gets a full-colour copy, which the caller disposes. Any other image gives null.
+        /// </summary>
+        protected static Bitmap DrawableCopy(Bitmap image)
+        {
+            return (image.PixelFormat & PixelFormat.Indexed) != 0 ? new Bitmap(image) : null;
+        }
 
         /// <summary>
         /// Holds the commands written so far; the setters and Write methods append to it.

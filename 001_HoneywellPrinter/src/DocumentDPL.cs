@@ -1787,12 +1787,8 @@ namespace Honeywell.Printer
             // write BitColor Table: [0] = Black, [1] = White
             m_ImageStream.Write(nullColorPlane, 0, nullColorPlane.Length);
 
-            Bitmap converted = null;
-            if ((imageObject.PixelFormat & PixelFormat.Indexed) != 0)
-            {
-                converted = new Bitmap(imageObject);
-                imageObject = converted;
-            }
+            Bitmap converted = DrawableCopy(imageObject);
+            imageObject = converted ?? imageObject;
             Graphics gfx = Graphics.FromImage(imageObject);
             gfx.DrawImage(imageObject, 0, 0);
 

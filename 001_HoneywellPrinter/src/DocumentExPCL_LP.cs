@@ -906,12 +906,8 @@ darknessThreshold)
                 throw new ArgumentException("Parameter 'darknessThreshold' was invalid.  Value must be between 0 - 255.");
             }
             // Scan input bitmap.
-            Bitmap converted = null;
-            if ((imageObject.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != 0)
-            {
-                converted = new Bitmap(imageObject);
-                imageObject = converted;
-            }
+            Bitmap converted = DrawableCopy(imageObject);
+            imageObject = converted ?? imageObject;
             System.Drawing.Graphics graph =
 System.Drawing.Graphics.FromImage(imageObject);
 

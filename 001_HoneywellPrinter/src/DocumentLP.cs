@@ -199,12 +199,8 @@ namespace Honeywell.Printer
             }
 
             byte[] cmd;
-            Bitmap converted = null;
-            if ((imageObject.PixelFormat & PixelFormat.Indexed) != 0)
-            {
-                converted = new Bitmap(imageObject);
-                imageObject = converted;
-            }
+            Bitmap converted = DrawableCopy(imageObject);
+            imageObject = converted ?? imageObject;
             Graphics graphics = Graphics.FromImage(imageObject);
             // Drawing the image onto itself before LockBits works around an image problem in .NET.
             graphics.DrawImage(imageObject, 0, 0);            //  Overcome a .Net Image bug
