@@ -287,14 +287,9 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
                 return;
             }
             // An open window is closed and recreated so it edits the currently selected row.
-            Model.Coletor coletorSelecionado = (Model.Coletor)this.coletorBindingSource.Current;
-            if (this.formConfigColetor == null || this.formConfigColetor.IsDisposed)
-                this.formConfigColetor = new FormConfigColetor(coletorSelecionado);
-            else
-            {
+            if (this.formConfigColetor != null && !this.formConfigColetor.IsDisposed)
                 formConfigColetor.Close();
-                this.formConfigColetor = new FormConfigColetor(coletorSelecionado);
-            }
+            this.formConfigColetor = new FormConfigColetor((Model.Coletor)this.coletorBindingSource.Current);
 
             this.formConfigColetor.MaximizeBox = false;
             this.formConfigColetor.MinimizeBox = false;

@@ -150,12 +150,8 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
 
                 query = ControladoraBancoFirebird.ExecuteProcedure("IS$ADDUPDTCOLETORES", parms);
             }
-            catch (Exception ex)
-            {
-                Cursor.Current = Cursors.Default;
-                MessageBox.Show("Não foi possível salvar o coletor: " + ex.Message);
-                return;
-            }
+            catch
+            { }
 
             if (query == null)
             {
