@@ -248,13 +248,10 @@ namespace Utils12.Classes.Banco{
                                 case FbDbType.BigInt:
                                     try {
                                         // The unboxing casts need the exact boxed type: a boxed
-                                        // long makes the (Int32) cast throw, and the catch then
-                                        // handles the long values.
-                                        if ((Int32)values[i] <= 32767) {
-                                            adapter.SelectCommand.Parameters.Add(parameters[i], types[i]).Value = (Int32)values[i];
-                                        } else {
-                                            adapter.SelectCommand.Parameters.Add(parameters[i], types[i]).Value = (Int32)values[i];
-                                        }
+                                        // long makes the (Int32) cast throw, before anything is
+                                        // added, and the catch then handles the long values.
+                                        Int32 valor = (Int32)values[i];
+                                        adapter.SelectCommand.Parameters.Add(parameters[i], types[i]).Value = valor;
                                     } catch {
                                         try {
                                             if ((long)values[i] > 32767 && (long)values[i] <= 2147483647) {
