@@ -201,6 +201,19 @@ namespace Tests.CysaVoCol
             Assert.Equal(Keys.F6, ConfigKeys.avancar);
             Assert.Equal(Keys.F7, ConfigKeys.acao);
             Assert.Equal(Keys.F8, ConfigKeys.segundaAcao);
+
+            // Editing again after a cancel keeps the keys that are not changed.
+            Constantes.PanelConfigs.BtnEditarAtalhos.PerformClick();
+            k.BtnEditarSalvar.PerformClick();
+            k.BtnVoltarCancelar.PerformClick();
+            Assert.Equal("F7", k.TxtAcao.Text);
+            k.BtnEditarSalvar.PerformClick();
+            Tecla(k.TxtAcao, Keys.F9);
+            k.BtnEditarSalvar.PerformClick();
+            Assert.Equal(Keys.F5, ConfigKeys.voltar);
+            Assert.Equal(Keys.F6, ConfigKeys.avancar);
+            Assert.Equal(Keys.F9, ConfigKeys.acao);
+            Assert.Equal(Keys.F8, ConfigKeys.segundaAcao);
             fm.Visible = false;
         }
 

@@ -349,6 +349,10 @@ namespace CysaVoCol.Panels.MediatorsPanels {
 
         public override void Voltar() {
 
+            // Drafts restart from Keys.None; a cancel below then copies the saved keys back into
+            // them.
+            acao=voltar = avancar = segundaAcao=Keys.None;
+
             // With a "Voltar" caption this leaves the screen; otherwise it cancels editing and
             // restores the committed keys in the fields.
             if(Statics.VerificaNomeTeclaIgual(this.btnVoltarCancelar.Text, "Voltar", UtilsBaseCF12.ConfigKeys.voltar)) {
@@ -370,8 +374,7 @@ namespace CysaVoCol.Panels.MediatorsPanels {
                 this.btnVoltarCancelar.Text = "Voltar";
                 Statics.AlteraNomeTecla(btnVoltarCancelar, UtilsBaseCF12.ConfigKeys.voltar);
                 Statics.AlteraNomeTecla(btnEditarSalvar, UtilsBaseCF12.ConfigKeys.avancar);
-                // The saved keys are copied into the draft before it is reset below, so after a
-                // cancel the draft is empty again and only the text boxes show the keys.
+                // The saved keys go back into the draft and the text boxes alike.
                 setaTeclasCampos();
                 this.txtAcao.Enabled = false;
                 this.txtAvancarInserir.Enabled = false;
@@ -381,9 +384,6 @@ namespace CysaVoCol.Panels.MediatorsPanels {
             
 
             this.alterouTexto = false;
-            // Drafts always restart from Keys.None, so duplicate checks in a new edit only see
-            // keys entered in that edit.
-            acao=voltar = avancar = segundaAcao=Keys.None;
         }
 
         /// <summary>
