@@ -124,9 +124,8 @@ namespace CysaVoCol.Panels.ControlePrecos.MediatorsPrecos
                 if (ke.KeyCode == ConfigKeys.voltar)
                     Voltar();
             }
-            else
-                if (ConfigKeys.avancar != 0 && ke.KeyCode == ConfigKeys.avancar)
-                    Escolher();
+            if (ConfigKeys.avancar != 0 && ke.KeyCode == ConfigKeys.avancar)
+                Escolher();
             if (ke.KeyCode == Keys.Down)
             {
                 lbxConcorrentes.Focus();
