@@ -233,6 +233,23 @@ namespace Tests.CysaVoCol
             Assert.Equal(new[] { ARROZ }, lista.Nota.itens.Select(i => i.ean).ToArray());
         }
 
+        /// <summary>Updating an invoice's items rewrites the ones already stored and stores the new ones.</summary>
+        [Fact]
+        public void NotaAtualizadaSubstituiOsItensGuardadosEGuardaOsNovos()
+        {
+            string chave = Chave("66");
+            NovaNota(chave);
+            Conta(ARROZ, "5");
+            var nota = ModelNota.BuscaNota(chave, "000000066", CNPJ);
+            nota.itens[0].qtde = 7;
+            nota.itens = nota.itens.Concat(new[] { new global::CysaVoCol.SvcIs.Item { ean = FEIJAO, qtde = 2 } }).ToArray();
+
+            Assert.True(ModelNota.UpdtItensNota(nota));
+
+            Assert.Equal(new[] { ARROZ + "=7", FEIJAO + "=2" },
+                Linhas("SELECT EAN, QUANT FROM produtosNota ORDER BY ID").Select(l => l[0] + "=" + Convert.ToDecimal(l[1]).ToString("0")).ToArray());
+        }
+
         [Fact]
         public void CodigoNaoCadastradoPedeNovaLeituraENaoContaONovo()
         {

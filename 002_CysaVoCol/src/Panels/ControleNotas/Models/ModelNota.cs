@@ -358,17 +358,18 @@ namespace CysaVoCol.Panels.ControleNotas.Models
                     foreach (Item item in notaOn.itens)
                     {
 
-                        // An item whose EAN is already stored locally takes the local idprodcol
-                        // and is inserted again. Otherwise the row with the item's id is updated.
+                        // An item whose EAN is already stored locally updates that row; any
+                        // other item is inserted.
                         Item itemLocal = ProdIsInserted(item, itensLocal.ToArray());
                         if (itemLocal != null)
                         {
                             item.idprodcol = itemLocal.idprodcol;
-                            SetItemNota(item, notaOn);
+                            item.id = itemLocal.id;
+                            UpdtProd(item);
                         }
                         else
                         {
-                            UpdtProd(item);
+                            SetItemNota(item, notaOn);
                         }
                     }
                 }
@@ -488,7 +489,8 @@ namespace CysaVoCol.Panels.ControleNotas.Models
             if (table.Count > 0)
             {
                 List<object> recordset = (List<object>)table[0];
-                return decimal.Parse(recordset[0].ToString());
+                // SUM over no rows gives NULL, read as empty text: nothing counted yet.
+                return recordset[0].ToString() == "" ? new decimal(0) : decimal.Parse(recordset[0].ToString());
             }
 
             return new decimal(0);
