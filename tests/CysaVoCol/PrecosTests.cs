@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using CysaVoCol.Classes;
@@ -337,7 +338,8 @@ namespace Tests.CysaVoCol
             Assert.True(lista.Visible);
             Assert.True(lista.Registros);
             Assert.Equal(new[] { "MERCADO X-RUA A(CENTRO)" }, lista.LbxConcorrentes.Items.Cast<string>());
-            lista.BtnEscolher.PerformClick();
+            // The advance key (F2) on the list chooses, as the button does.
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(lista.LbxConcorrentes, new object[] { new KeyEventArgs(Keys.F2) });
 
             var conf = Constantes.PanelConferenciaConcorrencia;
             Assert.True(conf.Visible);
@@ -452,6 +454,90 @@ namespace Tests.CysaVoCol
                 servidor.Stop();
             }
             Assert.StartsWith(EAN + ";3;", File.ReadAllText(Directory.GetFiles(recebidos, "#E*").Single()));
+        }
+            /// <summary>
+        /// Answers one request on ouvinte after espera ms and reads the client's "#ck!"; gives the
+        /// request received.
+        /// </summary>
+        static Task<string> Responde(TcpListener ouvinte, string resposta, int espera = 0)
+        {
+            return Task.Run(() => {
+                using (Socket s = ouvinte.AcceptSocket())
+                {
+                    var buf = new byte[65536];
+                    string msg = "";
+                    while (!msg.Contains("<EOF>"))
+                        msg += Encoding.ASCII.GetString(buf, 0, s.Receive(buf));
+                    System.Threading.Thread.Sleep(espera);
+                    s.Send(Encoding.ASCII.GetBytes(resposta));
+                    s.Receive(buf);
+                    return msg;
+                }
+            });
+        }
+
+        /// <summary>A file sent after an online suggestion waits for a reply that takes over a second.</summary>
+        [Fact]
+        public void EnvioDepoisDeUmaSugestaoOnlineEsperaARespostaLenta()
+        {
+            Entra();
+            var ouvinte = new TcpListener(IPAddress.Loopback, 0);
+            ouvinte.Start();
+            syncClientSocket.ipServer = "127.0.0.1";
+            syncClientSocket.port = ((IPEndPoint)ouvinte.LocalEndpoint).Port;
+            try
+            {
+                Constantes.PanelMenuControlPrecos.modoRede = true;
+                Opcao("4");
+                var sug = Constantes.PanelSugestao;
+                sug.TxtCodigo.Text = EAN;
+                sug.TxtPreco.Text = "4,50";
+                var sugestao = Responde(ouvinte, "SUGERIDO;");
+                ComDialogos(() => sug.BtnSugerir.PerformClick());
+                Assert.StartsWith("SUGESTAOPRECO;" + EAN, sugestao.Result);
+                sug.BtnVoltar.PerformClick();
+
+                Exec("INSERT INTO etiquetas (EAN, QTDE, USUARIO, HORA) VALUES (@p0, 2, 7, '13/12/2026 10:00')", EAN);
+                var envio = Responde(ouvinte, "SUCESSOARQ;", 1500);
+                Assert.Contains("Oba!", ComDialogos(() => Opcao("5"), Arquivo(a => a.RdEstabelecimento)));
+                Assert.StartsWith("RARQUIVO;", envio.Result);
+            }
+            finally
+            {
+                Constantes.PanelMenuControlPrecos.modoRede = false;
+                ouvinte.Stop();
+            }
+        }
+
+        /// <summary>
+        /// A product found on the server fills price, description, expiry and quantity; a reply that
+        /// ends at the expiry leaves the quantity empty.
+        /// </summary>
+        [Fact]
+        public void ConsultaDeProdutoNoServidorLeOsCamposDaResposta()
+        {
+            var ouvinte = new TcpListener(IPAddress.Loopback, 0);
+            ouvinte.Start();
+            syncClientSocket.ipServer = "127.0.0.1";
+            syncClientSocket.port = ((IPEndPoint)ouvinte.LocalEndpoint).Port;
+            try
+            {
+                var consulta = Responde(ouvinte, "Encontrado;" + EAN + ";ARROZ 5KG;12,50;01/05/2027;3");
+                syncClientSocket.EnviaMensagemConsultaProduto(EAN);
+                Assert.StartsWith("CONSULTA_PRODUTO;" + EAN, consulta.Result);
+                Assert.Equal("3", syncClientSocket.qtde);
+
+                consulta = Responde(ouvinte, "Encontrado;" + EAN + ";FEIJAO 1KG;8,90;01/06/2027");
+                syncClientSocket.EnviaMensagemConsultaProduto(EAN);
+                Assert.Equal("FEIJAO 1KG", syncClientSocket.Descricao);
+                Assert.Equal("8,90", syncClientSocket.preco);
+                Assert.Equal("01/06/2027", syncClientSocket.validade);
+                Assert.Equal("", syncClientSocket.qtde);
+            }
+            finally
+            {
+                ouvinte.Stop();
+            }
         }
     }
 }

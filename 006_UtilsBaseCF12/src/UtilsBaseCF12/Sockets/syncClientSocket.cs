@@ -196,6 +196,8 @@ namespace UtilsBaseCF12.Sockets
             string destinoArquivoEnviado, string diretorioDestino)
         {
             ArquivoEnviado = false;
+            // A file upload waits for its reply as long as the other non-lookup requests.
+            consultaProd = false;
             if (File.Exists(caminhoArquivo) == false)
                 return ArquivoEnviado;
 
@@ -361,12 +363,11 @@ namespace UtilsBaseCF12.Sockets
                         case "Encontrado":
                             preco = stArrayResult[3];
                             Descricao = stArrayResult[2];
-                            // With five fields, index 5 is out of range. The exception is then
-                            // caught below and the connection is closed without parsing the rest.
+                            // A reply that ends at the expiry field leaves the quantity empty.
                             if (stArrayResult.Length > 4)
                             {
                                 validade = stArrayResult[4];
-                                qtde = stArrayResult[5];
+                                qtde = stArrayResult.Length > 5 ? stArrayResult[5] : "";
                                 if (stArrayResult.Length > 6)
                                 {
                                     // If the addresses field is missing, enderecos keeps the value
