@@ -29,6 +29,15 @@ namespace Tests.UtilsBaseCF12
         }
 
         [Fact]
+        public void BatchWithAFailingStatementWritesNothing()
+        {
+            Assert.True(ControladoraBanco.ConectaBancoUltralite(Path.Combine(TestDirs.New(), "prod.s3db")));
+            Assert.False(ControladoraBanco.ExecuteNonQuery(new List<string> {
+                "INSERT INTO produtos (EAN, DESCR) VALUES ('1', 'ARROZ')", "INSERT INTO produtos (EAN, DESCR) VALUES ('1', 'FEIJAO')" }));
+            Assert.False(ControladoraBanco.ExecuteQuery("SELECT EAN FROM produtos", new Hashtable()));
+        }
+
+        [Fact]
         public void QueryWithNoRowsAnswersFalse()
         {
             Assert.True(ControladoraBanco.ConectaBancoUltralite(Path.Combine(TestDirs.New(), "prod.s3db")));

@@ -377,6 +377,9 @@ namespace UtilsBaseCF12.CtrlBanco
                             {
                                 Statics.Log.EscreveLog(ex.Message + "\n" + ex.StackTrace);
                                 lastrowid = 0;
+                                // One failing statement undoes the whole batch.
+                                transaction.Rollback();
+                                return false;
                             }
                         }
                         cmd.Dispose();
