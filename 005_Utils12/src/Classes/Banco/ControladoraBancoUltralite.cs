@@ -168,8 +168,7 @@ namespace Utils12.Classes.Banco {
 
 
             // Reopens the connection when it is closed.
-            // Statements that fail are skipped, the rest are still committed, and the result is
-            // true if any one statement succeeded.
+            // A statement that fails rolls the whole batch back and the result is false.
             if (coni.State == ConnectionState.Closed)
                 coni.Open(); // abre a conexao
 
@@ -182,6 +181,8 @@ namespace Utils12.Classes.Banco {
                                 cmd.ExecuteNonQuery();
                                 retorno = true;
                             } catch (Exception) {
+                                t.Rollback();
+                                return false;
                             }
                         }
 
