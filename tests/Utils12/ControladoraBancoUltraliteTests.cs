@@ -21,6 +21,14 @@ namespace Tests.Utils12Tests
             Assert.False(db.ExecuteNonQuery(new List<string> {
                 "INSERT INTO produtos (EAN, DESCR) VALUES ('1', 'ARROZ')", "INSERT INTO produtos (EAN, DESCR) VALUES ('1', 'FEIJAO')" }));
             Assert.False(db.ExecuteQuery("SELECT EAN FROM produtos", new Hashtable(), false));
+
+            Assert.ThrowsAny<System.Exception>(() => db.ExecuteBlockNonQuery(new List<string> {
+                "INSERT INTO produtos (EAN, DESCR) VALUES ('1', 'ARROZ')", "INSERT INTO produtos (EAN, DESCR) VALUES ('1', 'FEIJAO')" }));
+            Assert.True(db.ExecuteNonQuery("INSERT INTO produtos (EAN, DESCR) VALUES ('2', 'OLEO')"));
+            Hashtable linhas = new Hashtable();
+            Assert.True(db.ExecuteQuery("SELECT EAN FROM produtos", linhas, false));
+            Assert.Equal("2", ((List<object>)linhas[0])[0]);
+            Assert.Single(linhas);
             db.FechaConexaoBanco();
         }
     }

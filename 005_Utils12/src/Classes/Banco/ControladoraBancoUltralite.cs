@@ -210,7 +210,7 @@ namespace Utils12.Classes.Banco {
             try {
                 using (SQLiteCommand cmd = coni.CreateCommand()) {
                     // Explicit begin/end makes the batch one transaction. A failure throws before
-                    // "end", so the transaction is left open on the connection.
+                    // "end"; closing the connection then rolls the transaction back.
                     cmd.CommandText = "begin";
                     exc = "begin";
                     cmd.ExecuteNonQuery();
@@ -235,6 +235,7 @@ namespace Utils12.Classes.Banco {
                     cmd.Dispose();
                 }
             } catch (Exception ex) {
+                coni.Close();
                 // exc names the step that was running, so the message shows which statement
                 // failed.
                 throw new Exception("Erro ao executar consulta:" + exc + "\n\n" + ex.Message);
