@@ -1,7 +1,10 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using UtilsBaseCF12.CtrlBanco;
 using Xunit;
 
@@ -26,6 +29,15 @@ namespace Tests.UtilsBaseCF12
             List<object> row = (List<object>)rows[0];
             Assert.Equal("7891234567895", row[0]);
             Assert.Equal("ARROZ", row[1]);
+
+            // A DATE column reads back as the same day under a month-first culture.
+            Assert.True(ControladoraBanco.ExecuteNonQuery("UPDATE produtos SET ATUALIZADO = '2023-05-07 14:30:00'"));
+            CultureInfo cultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            rows.Clear();
+            try { Assert.True(ControladoraBanco.ExecuteQuery("SELECT ATUALIZADO FROM produtos", rows)); }
+            finally { Thread.CurrentThread.CurrentCulture = cultura; }
+            Assert.Equal(new DateTime(2023, 5, 7), ((List<object>)rows[0])[0]);
         }
 
         [Fact]

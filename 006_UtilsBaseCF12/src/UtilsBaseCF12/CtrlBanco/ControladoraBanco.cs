@@ -151,18 +151,16 @@ namespace UtilsBaseCF12.CtrlBanco
                                 try
                                 {
                                     string type = reader.GetDataTypeName(i);
-                                    // DATE columns are cut to day precision: the value is
-                                    // formatted as dd/MM/yyyy in pt-BR and parsed back, so
-                                    // 2023-05-07 14:30 becomes 2023-05-07 00:00. The parse uses
-                                    // the current culture, so a culture that does not read
-                                    // day-first can swap day and month or fail.
+                                    // DATE columns hold a day: the value is formatted as
+                                    // dd/MM/yyyy in pt-BR and parsed back in pt-BR, so
+                                    // 2023-05-07 14:30 becomes 2023-05-07 00:00 in any culture.
                                     if (type == "DATE")
                                     {
 
                                         try
                                         {
                                             String stringDate = reader.GetDateTime(i).ToString("dd/MM/yyyy", new CultureInfo("pt-BR"));
-                                            DateTime valueDate = DateTime.Parse(stringDate);
+                                            DateTime valueDate = DateTime.Parse(stringDate, new CultureInfo("pt-BR"));
                                             lista.Add(valueDate);
                                         }
                                         catch (Exception de)
