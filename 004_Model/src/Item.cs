@@ -75,12 +75,12 @@ namespace Model
             }
             set
             {
-                // Empty, null or unparsable text leaves validade unchanged. Parsing uses pt-BR,
-                // which reads day before month.
+                // Empty, null or unparsable text leaves validade unchanged. The text is read as
+                // ddMMyyyy, the form the getter writes.
                 try
                 {
                     if (value != null && value != "")
-                        validade = DateTime.Parse(value, new CultureInfo("pt-BR"));
+                        validade = DateTime.ParseExact(value, "ddMMyyyy", new CultureInfo("pt-BR"));
                 }
                 catch { }
             }

@@ -328,6 +328,8 @@ namespace Tests.CysaVoCol
             NovaNota(chave);
             Assert.Empty(Dialogos(() => Conta(arroz, "4")));
             Assert.Empty(Dialogos(() => Conta(feijao, "6")));
+            // The rice's lot has an expiry date, which the file carries as venc.
+            Exec("UPDATE LOTES SET VALIDADE = @p0 WHERE ID_PROD_NF = (SELECT ID FROM produtosNota WHERE EAN = @p1)", new DateTime(2027, 3, 5).ToOADate(), arroz);
 
             var textos = Dialogos(() => Constantes.PanelInsercaoProduto.BtnVoltar.PerformClick(),
                 t => t.Contains("enviar a nota") ? DialogResult.Yes : (DialogResult?)null);
@@ -337,6 +339,7 @@ namespace Tests.CysaVoCol
                 .Deserialize(new StringReader(File.ReadAllText(Recebido(chave + ".xml"))));
             Assert.Equal(chave, notas.Single().chave);
             Assert.Equal(new[] { arroz + "=4", feijao + "=6" }, notas.Single().itens.Select(i => i.ean + "=" + (int)i.qtde).OrderBy(x => x).ToArray());
+            Assert.Equal(new DateTime(2027, 3, 5), notas.Single().itens.Single(i => i.ean == arroz).validade);
             Assert.True(Constantes.PanelInsercaoNF.Visible);
         }
 
