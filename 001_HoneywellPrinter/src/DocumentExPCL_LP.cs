@@ -417,16 +417,15 @@ PrintObjectType.Barcode);
 
             // Write the barcode commands to the stream.
             m_DocumentStream.WriteByte(Document.ESC_byte);
-            // Length and height are emitted as single characters and then ASCII-encoded. Only
-            // values 0 to 127 survive unchanged. For example, a 12 character string gives the byte
-            // 0x0C, while a length of 200 would not come through as itself. The length counts
+            // Length and height follow as single raw bytes, 0 to 255. For example, a 12 character
+            // string gives the byte 0x0C and a height of 200 the byte 0xC8. The length counts
             // characters, not the bytes produced by TextEncoding.
-            data = Encoding.ASCII.GetBytes(String.Format("{0}{1:d}{2}{3}",
+            data = Encoding.ASCII.GetBytes(String.Format("{0}{1:d}",
                                                          printInterpretationLine,
-                                                         (int)type,
-                                                         (char)textString.Length,
-                                                         (char)height));
+                                                         (int)type));
             m_DocumentStream.Write(data, 0, data.Length);
+            m_DocumentStream.WriteByte((byte)textString.Length);
+            m_DocumentStream.WriteByte(height);
 
             // Write the barcode string.
             data = parameters.TextEncoding.GetBytes(textString);
@@ -571,15 +570,14 @@ PrintObjectType.Barcode);
 
             // Write the barcode commands to the stream.
             m_DocumentStream.WriteByte(Document.ESC_byte);
-            // The digit 6 is the fixed symbology selector for this command. The type and thickness
-            // go in as raw characters, and the length as one character, so text over 127
-            // characters cannot be represented.
-            data = Encoding.ASCII.GetBytes(String.Format("{0}6{1}{2}{3}",
+            // The digit 6 is the fixed symbology selector for this command. The type goes in as a
+            // raw character, and the length and thickness as single raw bytes, 0 to 255.
+            data = Encoding.ASCII.GetBytes(String.Format("{0}6{1}",
                                     printInterpretationLine,
-                                    (char)type,
-                                    (char)textString.Length,
-                                    (char)thickness));
+                                    (char)type));
             m_DocumentStream.Write(data, 0, data.Length);
+            m_DocumentStream.WriteByte((byte)textString.Length);
+            m_DocumentStream.WriteByte(thickness);
 
             // After the header, the undercut pair, the row height and a 0x16 byte follow in this
             // fixed order before the data. The printer reads them by position, so the order must

@@ -223,6 +223,20 @@ namespace Tests.Honeywell
             }
         }
 
+        /// <summary>The barcode's length and height reach the printer as single bytes, also above 127.</summary>
+        [Fact]
+        public void ExPclBarcodeSendsItsLengthAndHeightAsBytes()
+        {
+            DocumentExPCL_LP doc = new DocumentExPCL_LP(1);
+            doc.WriteBarCode(ParametersExPCL_LP.BarcodeExPCL_LP.Code128, "7891234567895", true, 200);
+            string data = new string('1', 130);
+            doc.WriteBarCodeGS1DataBar(ParametersExPCL_LP.GS1DataBar.UCCEAN128CCC, data, true, 2, 0, 0, 1);
+
+            string text = Encoding.GetEncoding(28591).GetString(doc.GetDocumentData());
+            Assert.Contains("\x1bZ2\x0D\xC8" + "7891234567895\r\n", text);
+            Assert.Contains("\x1bZ6\x0C\x82\x02\x00\x00\x01\x16" + data + "\r\n", text);
+        }
+
         [Fact]
         public void DplLabelAfterClearNamesOnlyItsOwnImage()
         {
