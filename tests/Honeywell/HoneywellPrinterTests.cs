@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Honeywell.Connection;
 using Honeywell.Printer;
 using Honeywell.Printer.Configuration.DPL;
@@ -91,6 +92,20 @@ namespace Tests.Honeywell
                 Assert.Equal(2.5, settings.FeedSpeed);
                 conn.Close();
             }
+
+            // A timeout of -1 waits as long as the printer takes to answer (here 300 ms).
+            foreach (bool isAsync in new[] { false, true })
+                using (FakePrinter slow = new FakePrinter(q => { Thread.Sleep(300); return q == "\u0001A" ? "NNNNNNNN\r" : null; }))
+                {
+                    ConnectionBase conn = Connection_TCP.CreateClient("127.0.0.1", slow.Port, isAsync);
+                    conn.Open();
+                    PrinterStatus_DPL status = new PrinterStatus_DPL(conn);
+                    status.QueryPrinter(-1);
+                    Assert.Equal(PrinterStatus_DPL.PrinterStatus.Ready, status.CurrentStatus);
+                    conn.Write("\u0001A");
+                    Assert.Equal("NNNNNNNN\r", conn.ReadLine("\r", -1));
+                    conn.Close();
+                }
         }
 
         [Fact]

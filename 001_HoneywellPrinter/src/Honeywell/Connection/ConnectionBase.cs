@@ -433,14 +433,13 @@ namespace Honeywell.Connection
                 else
                 {
                     bool isFoundMatch = false;
-                    // A negative timeout runs for its absolute value in milliseconds, but the
-                    // clock restarts each time data arrives. For example, -500 returns once 500 ms
-                    // pass with no new data or the end sequence appears.
+                    // A negative timeout (-1) waits with no time limit, until the end sequence
+                    // appears.
                     bool infiniteLoop = (msecTimeout < 0);
                     DateTime timeStart = DateTime.Now;
 
                     /* Any other positive entry will hang for a number of milliseconds */
-                    msecTimeout = Math.Abs(msecTimeout);
+                    if (infiniteLoop) msecTimeout = long.MaxValue;
 
                     while (!isFoundMatch && ((DateTime.Now - timeStart).TotalMilliseconds < msecTimeout))
                     {
@@ -545,7 +544,7 @@ namespace Honeywell.Connection
                     DateTime timeStart = DateTime.Now;
 
                     /* Any other positive entry will hang for a number of milliseconds */
-                    msecTimeout = Math.Abs(msecTimeout);
+                    if (infiniteLoop) msecTimeout = long.MaxValue;
 
                     while (!isFoundMatch && ((DateTime.Now - timeStart).TotalMilliseconds < msecTimeout))
                     {
@@ -677,7 +676,7 @@ namespace Honeywell.Connection
                     DateTime timeStart = DateTime.Now;
 
                     /* Any other positive entry will hang for a number of milliseconds */
-                    msecTimeout = Math.Abs(msecTimeout);
+                    if (infiniteLoop) msecTimeout = long.MaxValue;
 
                     while (!isFoundMatch && ((DateTime.Now - timeStart).TotalMilliseconds < msecTimeout))
                     {
@@ -785,7 +784,7 @@ namespace Honeywell.Connection
                     DateTime timeStart = DateTime.Now;
 
                     /* Any other positive entry will hang for a number of milliseconds */
-                    msecTimeout = Math.Abs(msecTimeout);
+                    if (infiniteLoop) msecTimeout = long.MaxValue;
 
                     while (!isFoundMatch && ((DateTime.Now - timeStart).TotalMilliseconds < msecTimeout))
                     {
