@@ -102,10 +102,9 @@ CharacterSetExPCL.International;
                 // set at the start of the job and again at the point in the body where the
                 // property was assigned.
                 m_LineSpacing = value;
-                // The value is written as ASCII decimal digits here, but DocumentData writes it as
-                // one raw byte. For example, 3 becomes "3" (0x33) here and 0x03 in the header.
-                Byte[] data = Encoding.ASCII.GetBytes(Document.ESC +
-"a" + value.ToString());
+                // The value is written as one raw byte, as DocumentData writes it. For example, 3
+                // becomes 0x03.
+                Byte[] data = new Byte[3] { ESC_byte, 0x61, (byte)value };
                 /* Write to stream */
                 m_DocumentStream.Write(data, 0, data.Length);
             }
@@ -154,11 +153,10 @@ CharacterSetExPCL.International;
             }
             set
             {
-                // The body command carries the value as decimal text, while the header in
-                // DocumentData carries it as a single byte. 150 becomes "150" here and 0x96 there.
+                // The body command carries the value as a single byte, as the header in
+                // DocumentData does. 150 becomes 0x96.
                 m_VerticalTabHeight = value;
-                Byte[] data = Encoding.ASCII.GetBytes(Document.ESC +
-"TV" + value.ToString());
+                Byte[] data = new Byte[4] { ESC_byte, 0x54, 0x56, value };
                 /* Write to stream */
                 m_DocumentStream.Write(data, 0, data.Length);
             }
@@ -171,11 +169,10 @@ CharacterSetExPCL.International;
             }
             set
             {
-                // Same dual encoding as VerticalTabHeight. Decimal text is written at the current
-                // body position, and a raw byte goes in the header when the value is not 100.
+                // Same raw byte as VerticalTabHeight, written at the current body position, and in
+                // the header when the value is not 100.
                 m_HorizontalTabWidth = value;
-                Byte[] data = Encoding.ASCII.GetBytes(Document.ESC +
-"TH" + value.ToString());
+                Byte[] data = new Byte[4] { ESC_byte, 0x54, 0x48, value };
                 /* Write to stream */
                 m_DocumentStream.Write(data, 0, data.Length);
             }
@@ -193,8 +190,7 @@ CharacterSetExPCL.International;
             {
                 // Header output in DocumentData happens only when the value differs from 0xFF.
                 m_SensorSensitivity = value;
-                Byte[] data = Encoding.ASCII.GetBytes(Document.ESC +
-"QQ" + value.ToString());
+                Byte[] data = new Byte[4] { ESC_byte, 0x51, 0x51, value };
                 /* Write to stream */
                 m_DocumentStream.Write(data, 0, data.Length);
             }
@@ -210,10 +206,10 @@ CharacterSetExPCL.International;
             }
             set
             {
-                // Written with the "+" sign byte both here and in the header.
+                // Written with the "+" sign byte and the value as a raw byte, both here and in the
+                // header.
                 m_PaperPresenter = value;
-                Byte[] data = Encoding.ASCII.GetBytes(Document.ESC +
-"QD+" + value.ToString());
+                Byte[] data = new Byte[5] { ESC_byte, 0x51, 0x44, 0x2b, value };
                 /* Write to stream */
                 m_DocumentStream.Write(data, 0, data.Length);
             }

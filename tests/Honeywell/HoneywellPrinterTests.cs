@@ -238,6 +238,22 @@ namespace Tests.Honeywell
             }
         }
 
+        /// <summary>A setting made in the body sends its value as the same raw byte as the header.</summary>
+        [Fact]
+        public void ExPclSettingsInTheBodyAreSentAsInTheHeader()
+        {
+            DocumentExPCL_LP doc = new DocumentExPCL_LP(1);
+            doc.LineSpacing = 3;
+            doc.VerticalTabHeight = 150;
+            doc.HorizontalTabWidth = 60;
+            doc.SensorSensitivity = 200;
+            doc.PaperPresenter = 10;
+            doc.WriteText("A");
+
+            string text = Encoding.GetEncoding(28591).GetString(doc.GetDocumentData());
+            Assert.Contains("\x1b" + "a\x03\x1bTV\x96\x1bTH\x3C\x1bQQ\xC8\x1bQD+\x0A\x1bK1\r", text);
+        }
+
         /// <summary>The barcode's length and height reach the printer as single bytes, also above 127.</summary>
         [Fact]
         public void ExPclBarcodeSendsItsLengthAndHeightAsBytes()
