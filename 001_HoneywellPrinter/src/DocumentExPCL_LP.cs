@@ -1417,12 +1417,12 @@ Encoding.ASCII.GetBytes(DefaultFont.ToString());
                 documentData.Write(data, 0, data.Length);
             }
 
-            // The enum value itself is the character set byte: International = 1 and PCLineDraw =
-            // 2.
+            // The enum value is the character set's digit, as the text's line-draw switch sends
+            // it: International = '1' and PCLineDraw = '2'.
             if (CharacterRemap != CharacterSetExPCL.International)
             {
                 data = new Byte[3] { ESC_byte, 0x46,
-(byte)CharacterRemap };
+(byte)(0x30 + (int)CharacterRemap) };
                 documentData.Write(data, 0, data.Length);
             }
             // Unlike the tab and sensor values, contrast is written as decimal text.
@@ -1554,7 +1554,7 @@ upperBound)
         public enum CharacterSetExPCL
         {
             /// <summary>
-            /// Starts at 1 because DocumentData casts the value directly to the character set byte.
+            /// Starts at 1 because DocumentData sends the value as the character set's digit.
             /// </summary>
             International = 1,
             PCLineDraw,

@@ -238,11 +238,15 @@ namespace Tests.Honeywell
             }
         }
 
-        /// <summary>A setting made in the body sends its value as the same raw byte as the header.</summary>
+        /// <summary>
+        /// A setting made in the body sends its value as the same raw byte as the header; the
+        /// line-draw character set is selected with the same '2' as the text's line-draw switch.
+        /// </summary>
         [Fact]
-        public void ExPclSettingsInTheBodyAreSentAsInTheHeader()
+        public void ExPclSettingsAreSentWithTheirCommandBytes()
         {
             DocumentExPCL_LP doc = new DocumentExPCL_LP(1);
+            doc.CharacterRemap = DocumentExPCL_LP.CharacterSetExPCL.PCLineDraw;
             doc.LineSpacing = 3;
             doc.VerticalTabHeight = 150;
             doc.HorizontalTabWidth = 60;
@@ -252,6 +256,7 @@ namespace Tests.Honeywell
 
             string text = Encoding.GetEncoding(28591).GetString(doc.GetDocumentData());
             Assert.Contains("\x1b" + "a\x03\x1bTV\x96\x1bTH\x3C\x1bQQ\xC8\x1bQD+\x0A\x1bK1\r", text);
+            Assert.Contains("\x1b" + "a\x03\x1b" + "F2", text);
         }
 
         /// <summary>The barcode's length and height reach the printer as single bytes, also above 127.</summary>
