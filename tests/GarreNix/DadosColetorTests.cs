@@ -307,6 +307,14 @@ namespace Tests.GarreNixTests
             Assert.Equal(21.9, Convert.ToDouble(produto[1]), 3);
             Assert.Equal(1L, Convert.ToInt64(produto[2]));
             Assert.Equal(id, Convert.ToInt64(produto[3]));
+
+            // A collector database of the older layout (no LOTE, IDPROD): the failed sync is told and its window closed.
+            Sqlite(local + "tempbd/prod.s3db", "DROP TABLE produtos");
+            Sqlite(local + "tempbd/prod.s3db", "CREATE TABLE produtos (EAN VARCHAR(30) NOT NULL PRIMARY KEY, DESCR VARCHAR(30), PRECO NUMERIC, ATUALIZADO DATE, VALIDADE VARCHAR(10), QTDE NUMERIC, DECIMAIS INTEGER)");
+            janela.BtnDbAll.PerformClick();
+            EsperaEnvio();
+            Assert.Contains(mensagens.Textos, t => t.StartsWith("Falha na transferência de dados!"));
+            Assert.DoesNotContain(Application.OpenForms.OfType<Utils12.Forms.Transferencia>(), f => !f.IsDisposed && f.Visible);
         }
 
         [Fact]

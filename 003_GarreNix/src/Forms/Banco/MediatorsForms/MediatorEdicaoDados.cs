@@ -334,6 +334,8 @@ namespace GarreNix.Forms.Banco.MediatorsForms
                 catch
                 {
                     Cursor.Current = Cursors.Default;
+                    trans.Close();
+                    throw;
                 }
 
             }
