@@ -322,7 +322,7 @@ namespace Tests.GarreNixTests
         {
             string ean = "80" + id;
             string arquivo = local + "produtos.txt";
-            File.WriteAllLines(arquivo, new[] { ean + ";FEIJAO 1KG;8,49", "81" + id + ";OLEO 900ML;6,10" });
+            File.WriteAllLines(arquivo, new[] { ean + ";FEIJAO 1KG;8,49", "81" + id + ";OLEO 900ML;6,10", "86" + id + ";SAL 1KG;" });
             File.WriteAllText(Path.Combine(pastaPrograma, "config.cfg"), "separadorImportacao=;\nseparadorExportacao=|\n");
             string banco = BancoDoColetor();
             Conecta();
@@ -332,10 +332,10 @@ namespace Tests.GarreNixTests
             janela.TxtArquivo.Text = arquivo;
             janela.BtnExecutar.PerformClick();
 
-            Espera(() => { try { return Sqlite(banco, "SELECT COUNT(*) FROM produtos WHERE EAN IN ('" + ean + "', '81" + id + "')")[0][0].ToString() == "2"; } catch { return false; } });
+            Espera(() => { try { return Sqlite(banco, "SELECT COUNT(*) FROM produtos WHERE EAN IN ('" + ean + "', '81" + id + "', '86" + id + "')")[0][0].ToString() == "3"; } catch { return false; } });
             EsperaEnvio();
             Assert.Equal("FEIJAO 1KG", Sqlite(banco, "SELECT DESCR FROM produtos WHERE EAN = '" + ean + "'").Single()[0]);
-            Assert.Contains("Registros inseridos/atualizados: 2", janela.LblQtdRegistros.Text);
+            Assert.Contains("Registros inseridos/atualizados: 3", janela.LblQtdRegistros.Text);
         }
 
         [Fact]

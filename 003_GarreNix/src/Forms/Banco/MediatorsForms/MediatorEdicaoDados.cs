@@ -515,7 +515,16 @@ namespace GarreNix.Forms.Banco.MediatorsForms
                 prod.ean = ean;
                 prod.descricao = desc;
                 if (s.ToString().Split(separador).Length > 2)
-                    prod.preco = decimal.Parse(preco.Replace('.',','));
+                {
+                    try
+                    {
+                        prod.preco = decimal.Parse(preco.Replace('.',','));
+                    }
+                    catch
+                    {
+                        prod.preco = 0;
+                    }
+                }
                 if (s.ToString().Split(separador).Length > 4)
                 {
                     try
