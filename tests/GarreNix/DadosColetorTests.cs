@@ -292,7 +292,7 @@ namespace Tests.GarreNixTests
         public void ProdutosDoBancoChegamAoProdS3dbDoColetor()
         {
             string ean = "79" + id;
-            BancoTeste.Executa("INSERT INTO PRODUTO (IDPROD, EAN, DESCRICAO, PRECO, QTDE, DECIMAIS, LOTE) VALUES (@p0, @p1, 'ARROZ 5KG', 21.90, 3, 0, 1)", id, ean);
+            BancoTeste.Executa("INSERT INTO PRODUTO (IDPROD, EAN, DESCRICAO, PRECO, QTDE, DECIMAIS, LOTE, VENCIMENTO) VALUES (@p0, @p1, 'ARROZ 5KG', 21.90, 3, 0, 1, '2026-12-13')", id, ean);
             string banco = BancoDoColetor();
             Conecta();
 
@@ -302,11 +302,12 @@ namespace Tests.GarreNixTests
 
             Espera(() => { try { return Sqlite(banco, "SELECT COUNT(*) FROM produtos WHERE EAN = '" + ean + "'")[0][0].ToString() == "1"; } catch { return false; } });
             EsperaEnvio();
-            var produto = Sqlite(banco, "SELECT DESCR, PRECO, LOTE, IDPROD FROM produtos WHERE EAN = '" + ean + "'").Single();
+            var produto = Sqlite(banco, "SELECT DESCR, PRECO, LOTE, IDPROD, VALIDADE FROM produtos WHERE EAN = '" + ean + "'").Single();
             Assert.Equal("ARROZ 5KG", produto[0]);
             Assert.Equal(21.9, Convert.ToDouble(produto[1]), 3);
             Assert.Equal(1L, Convert.ToInt64(produto[2]));
             Assert.Equal(id, Convert.ToInt64(produto[3]));
+            Assert.Equal("13/12/2026", produto[4]);
 
             // A collector database of the older layout (no LOTE, IDPROD): the failed sync is told and its window closed.
             Sqlite(local + "tempbd/prod.s3db", "DROP TABLE produtos");

@@ -280,7 +280,7 @@ namespace GarreNix.Forms.Banco.MediatorsForms
                                                    EscapeSql(prod.ean) + "','" + prod.descricao.Replace('\'', '`') + "', '" +
                                                    prd.preco.ToString("0.00").Replace(',', '.') + "', '" +
                                                    DateTime.Now.ToString("dd/MM/yyyy") + "', '" +
-                                                   prd.vencimento + "', '" +
+                                                   prd.vencimento.ToString("dd/MM/yyyy") + "', '" +
                                                    prd.qtde.ToString(CultureInfo.InvariantCulture) + "', '" +
                                                    prd.decimais + "', '" +
                                                    prd.isLote + "', " + prd.idprod + ")";
