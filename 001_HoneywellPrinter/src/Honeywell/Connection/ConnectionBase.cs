@@ -485,8 +485,6 @@ namespace Honeywell.Connection
 
                                     strReadBack = strReadBack.Substring(0, nIndexOfCharacter + 1);
                                 }
-
-                                if (infiniteLoop) timeStart = DateTime.Now;
                             }
                         }
                     }
@@ -592,8 +590,6 @@ namespace Honeywell.Connection
 
                                 strReadBack = strReadBack.Substring(0, nIndexOfCharacter + 1);
                             }
-
-                            if (infiniteLoop) timeStart = DateTime.Now;
 
                         }
                     }
@@ -725,8 +721,6 @@ namespace Honeywell.Connection
 
                                     strReadBack = strReadBack.Substring(0, nIndexOfCharacter + shortSeq.Length);
                                 }
-
-                                if (infiniteLoop) timeStart = DateTime.Now;
                             }
                         }
                     }
@@ -832,8 +826,6 @@ namespace Honeywell.Connection
 
                                 strReadBack = strReadBack.Substring(0, nIndexOfCharacter + shortSeq.Length);
                             }
-
-                            if (infiniteLoop) timeStart = DateTime.Now;
 
                         }
                     }
