@@ -430,10 +430,7 @@ namespace Tests.CysaVoCol
         public void EnvioDepoisDeUmaRespostaPerdidaChegaAoServidor()
         {
             Entra();
-            var ouvinte = new TcpListener(IPAddress.Loopback, 0);
-            ouvinte.Start();
-            syncClientSocket.ipServer = "127.0.0.1";
-            syncClientSocket.port = ((IPEndPoint)ouvinte.LocalEndpoint).Port;
+            var ouvinte = Ouvinte();
             // Closes the connection at once, as a server whose read timed out while the user read the prompt.
             var derruba = Task.Run(() => ouvinte.AcceptSocket().Close());
             Exec("INSERT INTO etiquetas (EAN, QTDE, USUARIO, HORA) VALUES (@p0, 2, 7, '13/12/2026 10:00')", EAN);
@@ -455,7 +452,17 @@ namespace Tests.CysaVoCol
             }
             Assert.StartsWith(EAN + ";3;", File.ReadAllText(Directory.GetFiles(recebidos, "#E*").Single()));
         }
-            /// <summary>
+            /// <summary>A listener on a free local port, with the socket client pointed at it.</summary>
+        static TcpListener Ouvinte()
+        {
+            var ouvinte = new TcpListener(IPAddress.Loopback, 0);
+            ouvinte.Start();
+            syncClientSocket.ipServer = "127.0.0.1";
+            syncClientSocket.port = ((IPEndPoint)ouvinte.LocalEndpoint).Port;
+            return ouvinte;
+        }
+
+        /// <summary>
         /// Answers one request on ouvinte after espera ms and reads the client's "#ck!"; gives the
         /// request received.
         /// </summary>
@@ -481,10 +488,7 @@ namespace Tests.CysaVoCol
         public void EnvioDepoisDeUmaSugestaoOnlineEsperaARespostaLenta()
         {
             Entra();
-            var ouvinte = new TcpListener(IPAddress.Loopback, 0);
-            ouvinte.Start();
-            syncClientSocket.ipServer = "127.0.0.1";
-            syncClientSocket.port = ((IPEndPoint)ouvinte.LocalEndpoint).Port;
+            var ouvinte = Ouvinte();
             try
             {
                 Constantes.PanelMenuControlPrecos.modoRede = true;
@@ -516,10 +520,7 @@ namespace Tests.CysaVoCol
         [Fact]
         public void ConsultaDeProdutoNoServidorLeOsCamposDaResposta()
         {
-            var ouvinte = new TcpListener(IPAddress.Loopback, 0);
-            ouvinte.Start();
-            syncClientSocket.ipServer = "127.0.0.1";
-            syncClientSocket.port = ((IPEndPoint)ouvinte.LocalEndpoint).Port;
+            var ouvinte = Ouvinte();
             try
             {
                 var consulta = Responde(ouvinte, "Encontrado;" + EAN + ";ARROZ 5KG;12,50;01/05/2027;3");
