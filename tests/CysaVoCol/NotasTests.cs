@@ -442,6 +442,7 @@ namespace Tests.CysaVoCol
             Exec("INSERT INTO notas_saida (numero, cnpj, temporaria, tipo_registro) VALUES ('500', @p0, 'FALSE', @p1)", CNPJ, ConstantesConfereNota.TIPO_JANELA);
             Exec("INSERT INTO itens_notas_saida (numeronota, ean, qtde) VALUES ('500', @p0, 2)", ARROZ);
             Exec("INSERT INTO itens_notas_saida (numeronota, ean, qtde) VALUES ('500', @p0, 1)", FEIJAO);
+            Exec("INSERT INTO notas_saida (numero, cnpj, temporaria, tipo_registro) VALUES ('501', @p0, 'FALSE', @p1)", CNPJ, ConstantesConfereNota.TIPO_JANELA);
             Opcao(Constantes.PanelMenu, "4");
             Opcao(Constantes.PanelMenuConfereNotas, "1");
             Assert.True(Constantes.PanelEscolherNotasSeparacao.Visible);
@@ -474,6 +475,15 @@ namespace Tests.CysaVoCol
             Assert.Equal(new[] { ARROZ + ":ARROZ 5KG:2", FEIJAO + "::1" },
                 ConstantesConfereNota.notaAtual.itens.Select(i => i.ean + ":" + i.descricao + ":" + i.qtde).ToArray());
             Assert.Equal("3", Constantes.PanelSepararItensNota.LblTotal.Text);
+
+            // With the tax ID as well, the number still decides which of its invoices is chosen.
+            Constantes.PanelSepararItensNota.BtnVoltar.PerformClick();
+            var escolhe = Constantes.PanelEscolherNotasSeparacao;
+            escolhe.TxtCnpj.Text = CNPJ;
+            escolhe.TxtNumero.Text = "501";
+            escolhe.BtnBuscar.PerformClick();
+            escolhe.BtnSelecionar.PerformClick();
+            Assert.Equal("501", ConstantesConfereNota.notaAtual.numero);
         }
 
         [Fact]
@@ -486,7 +496,8 @@ namespace Tests.CysaVoCol
                 foreach (string sql in new[] { Statics.TBL_PRODUTOS, Statics.TBL_NOTAS_SAIDA, Statics.TBL_ITENS_NOTAS_SAIDA,
                     "INSERT INTO produtos (EAN, DESCR) VALUES ('" + FEIJAO + "', 'FEIJAO 1KG')",
                     "INSERT INTO notas_saida (numero, cnpj, temporaria, tipo_registro) VALUES ('900', '" + CNPJ + "', 'FALSE', " + ConstantesConfereNota.TIPO_JANELA + ")",
-                    "INSERT INTO itens_notas_saida (numeronota, ean, qtde) VALUES ('900', '" + FEIJAO + "', 4)" })
+                    "INSERT INTO itens_notas_saida (numeronota, ean, qtde) VALUES ('900', '" + FEIJAO + "', 4)",
+                    "INSERT INTO notas_saida (numero, cnpj, temporaria, tipo_registro) VALUES ('901', '" + CNPJ + "', 'FALSE', " + ConstantesConfereNota.TIPO_JANELA + ")" })
                     new SQLiteCommand(sql, con).ExecuteNonQuery();
             }
             var servidorSocket = new ServidorSocket(0, dados, TestDirs.New());
@@ -512,15 +523,23 @@ namespace Tests.CysaVoCol
                 Constantes.PanelSepararItensNota.BtnVoltar.PerformClick();
                 escolhe.TxtPedido.Text = "900";
                 Assert.Empty(Dialogos(() => escolhe.BtnBuscar.PerformClick()));
+                Assert.True(Constantes.PanelSepararItensNota.Visible);
+                Assert.Equal(1m, ConstantesConfereNota.notaAtual.itens.Single().qtdeConferida);
+
+                // A tax ID with two invoices on the server lists both to choose from.
+                Constantes.PanelSepararItensNota.BtnVoltar.PerformClick();
+                escolhe.TxtCnpj.Text = CNPJ;
+                escolhe.BtnBuscar.PerformClick();
+                Assert.Equal("901", escolhe.DtGridNotas[1, 1].ToString());
+                escolhe.DtGridNotas.CurrentRowIndex = 1;
+                escolhe.BtnSelecionar.PerformClick();
+                Assert.Equal("901", ConstantesConfereNota.notaAtual.numero);
             }
             finally
             {
                 Configs.modulo_rede = false;
                 servidorSocket.Stop();
             }
-
-            Assert.True(Constantes.PanelSepararItensNota.Visible);
-            Assert.Equal(1m, ConstantesConfereNota.notaAtual.itens.Single().qtdeConferida);
         }
 
         [Fact]

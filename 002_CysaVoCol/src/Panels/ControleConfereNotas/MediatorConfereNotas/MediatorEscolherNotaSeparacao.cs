@@ -329,8 +329,8 @@ namespace CysaVoCol.Panels.ControleConfereNotas.MediatorConfereNotas
                     // no caso de haver NF e CNPJ
                     for (int i = 0; i < notas.Count; i++)
                     {
-                        // With two values a row matches if either column matches, not both.
-                        if ((consultas[0] == this.dtGridNotas[i, 0].ToString() || consultas[1] == this.dtGridNotas[i, 1].ToString()))
+                        // With two values a row matches only if both columns match.
+                        if ((consultas[0] == this.dtGridNotas[i, 0].ToString() && consultas[1] == this.dtGridNotas[i, 1].ToString()))
                         {
                             this.dtGridNotas.Select(i);
                             this.dtGridNotas.CurrentRowIndex = i;
@@ -450,6 +450,14 @@ namespace CysaVoCol.Panels.ControleConfereNotas.MediatorConfereNotas
                     Constantes.PanelSepararItensNota.SetaNotaAtual(notasWeb[0]);
                     this.SelecionaNota = false;
                     this.Avancar();
+                }
+                else
+                {
+                    // Several invoices are listed in the grid for the user to pick one.
+                    notas = notasWeb;
+                    dtTable.Clear();
+                    foreach (Nota n in notas)
+                        dtTable.Rows.Add(n.cnpj, n.numero);
                 }
             }
         }
