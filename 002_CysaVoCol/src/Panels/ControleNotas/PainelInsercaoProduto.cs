@@ -816,9 +816,9 @@ namespace CysaVoCol.Panels.ControleNotas
             }
             else
             {
-                // A new item from the order list in add mode takes its quantity from the text box
+                // A new item from the item list in add mode takes its quantity from the text box
                 // with 3 decimals, because TestQtde skipped setting it.
-                if (Tipo == 1 && soma != false && checkOR)
+                if (Tipo == 1 && soma != false)
                     it.qtde = Statics.ParseQtde(txtQuant.Text, 3);
                 InsereItemNota(it);
             }
