@@ -412,17 +412,34 @@ namespace Tests.CysaVoCol
             Assert.Empty(Linhas("SELECT * FROM etiquetas"));
         }
 
-        /// <summary>Sending with no server answering keeps the file and says it was not sent.</summary>
+        /// <summary>
+        /// Sending with no server answering keeps the file and says it was not sent; the next send,
+        /// with the server up, goes through.
+        /// </summary>
         [Fact]
         public void EnvioSemServidorAvisaFalha()
         {
             Entra();
             Exec("INSERT INTO etiquetas (EAN, QTDE, USUARIO, HORA) VALUES (@p0, 2, 7, '13/12/2026 10:00')", EAN);
+            syncClientSocket.ipServer = "127.0.0.1";
 
             var msgs = ComDialogos(() => Opcao("5"), Arquivo(a => a.RdEstabelecimento));
 
             Assert.Equal(new[] { "Atenção!" }, msgs);
             Assert.Single(ArquivoGerado("#E"));
+
+            var servidor = new ServidorSocket(0, Path.Combine(dir, "prod.s3db"), TestDirs.New());
+            servidor.Start();
+            try
+            {
+                syncClientSocket.port = servidor.Porta;
+                Exec("INSERT INTO etiquetas (EAN, QTDE, USUARIO, HORA) VALUES (@p0, 3, 7, '13/12/2026 10:05')", EAN);
+                Assert.Contains("Oba!", ComDialogos(() => Opcao("5"), Arquivo(a => a.RdEstabelecimento)));
+            }
+            finally
+            {
+                servidor.Stop();
+            }
         }
 
         /// <summary>A send whose reply is lost (the server drops the connection) does not spoil the next one.</summary>
