@@ -179,6 +179,13 @@ namespace Tests.GarreNixTests
             Menu("instalarColetorToolStripMenuItem");
             var instalacao = Aberta<FormInstalacaoColetor>();
             Assert.Equal("/CysaVoCol/", instalacao.TxtCaminhoInstalacao.Text);
+            // A port that is not a number is refused before anything is installed.
+            instalacao.TxtPortaServidor.Text = "11OO2";
+            caixas.Respostas.Enqueue(DialogResult.Yes);
+            Clica(instalacao.BtnInstalar);
+            Assert.Contains("Porta inválida.", caixas.Textos);
+            Assert.False(File.Exists(NoColetor("config.cfg")));
+            instalacao.TxtPortaServidor.Text = "11002";
             instalacao.TxtIpServidor.Text = "127.0.0.1";
             instalacao.TxtSeparadorImportacao.Text = "|";
             caixas.Respostas.Enqueue(DialogResult.Yes);
@@ -190,6 +197,7 @@ namespace Tests.GarreNixTests
                 Assert.True(File.Exists(arquivo == "cerdisp2.exe" ? Path.Combine(coletor, "Windows", arquivo) : NoColetor(arquivo)), arquivo);
             string[] config = File.ReadAllLines(NoColetor("config.cfg"));
             Assert.Contains("ipServidor=127.0.0.1", config);
+            Assert.Contains("porta=11002", config);
             Assert.Contains("separadorImportacao=|", config);
             Assert.True(File.Exists(NoColetor("CysaVoCol.exe")));
             Assert.True(File.Exists(Path.Combine(coletor, "Windows", "Start Menu", "Programs", "Cysavo.lnk")));
@@ -208,6 +216,9 @@ namespace Tests.GarreNixTests
             var config = Aberta<FormConfiguracoesConfigCfg>();
             Assert.Equal("127.0.0.1", config.TxtIpServidor.Text);
             config.TxtIpServidor.Text = "127.0.0.2";
+            config.TxtPortaServidor.Text = "11OO2";
+            Clica(config.BtnSalvar);
+            Assert.Contains("Porta inválida.", caixas.Textos);
             config.TxtPortaServidor.Text = "11002";
             Clica(config.ChckImpressoraServidor);
             caixas.Respostas.Enqueue(DialogResult.OK);

@@ -161,10 +161,15 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
 
                         Configs.ipServidor = txtIpServidor.Text;
                         // An empty port leaves Configs.porta at its previous value; non-numeric
-                        // text makes Int32.Parse throw, and the save stops before any file is
-                        // written.
-                        if (txtPortaServidor.Text != "")
-                            Configs.porta = Int32.Parse(txtPortaServidor.Text);
+                        // text is refused, and the save stops before any file is written.
+                        int porta = Configs.porta;
+                        if (txtPortaServidor.Text != "" && !Int32.TryParse(txtPortaServidor.Text, out porta))
+                        {
+                            MessageBox.Show("Porta inválida.");
+                            txtPortaServidor.Focus();
+                            return;
+                        }
+                        Configs.porta = porta;
 
                         // The folder is written to the persisted settings and to
                         // Settings.PastaArquivo before Configs.caminho_envio copies it, so all

@@ -135,10 +135,16 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
                             Configs.modulo_precos = chckModPrecos.Checked;
                             Configs.modulo_inventario = chckModInventario.Checked;
                             Configs.ipServidor = txtIpServidor.Text;
-                            // An empty port field keeps the previous port; non-numeric text throws
-                            // from int.Parse.
-                            if (txtPortaServidor.Text != "")
-                                Configs.porta = int.Parse(txtPortaServidor.Text);
+                            // An empty port field keeps the previous port; non-numeric text is
+                            // refused before anything is saved.
+                            int porta = Configs.porta;
+                            if (txtPortaServidor.Text != "" && !int.TryParse(txtPortaServidor.Text, out porta))
+                            {
+                                MessageBox.Show("Porta inválida.");
+                                txtPortaServidor.Focus();
+                                return;
+                            }
+                            Configs.porta = porta;
                             Configs.caminho_envio = txtPastaEnviar.Text;
                             Configs.separadorExportacao = txtSeparadorExportacao.Text;
                             Configs.separadorImportacao = txtSeparadorImportacao.Text;
