@@ -73,6 +73,12 @@ namespace GarreNix.Forms.Banco.MediatorsForms
                         switch (acao)
                         {
                             case "deletar":
+                                if (!File.Exists(txtArquivo.Text))
+                                {
+                                    MessageBox.Show("O arquivo selecionado não existe!\nSelecione novamente o arquivo antes de realizar esta operação!");
+                                    TraceLog.Trace("O arquivo selecionado não existe!\nSelecione novamente o arquivo antes de realizar esta operação! " + txtArquivo.Text);
+                                    return;
+                                }
                                 StreamReader fileDeleteData = new StreamReader(txtArquivo.Text);
                                 List<StringBuilder> strDeleteData = new List<StringBuilder>();
                                 while (!fileDeleteData.EndOfStream)
