@@ -39,6 +39,14 @@ namespace Tests.Utils12Tests
         }
 
         [Fact]
+        public void BlocoComUmComandoQueFalhaAvisaOChamador()
+        {
+            BancoTeste.ConfiguraSettings();
+
+            Assert.ThrowsAny<Exception>(() => ControladoraBancoFirebird.ExecuteBlcokNonQuery(new[] { "DELETE FROM TABELA_QUE_NAO_EXISTE" }));
+        }
+
+        [Fact]
         public void SemServidorConsultasFalhamSemMensagem()
         {
             BancoTeste.ConfiguraSettings();

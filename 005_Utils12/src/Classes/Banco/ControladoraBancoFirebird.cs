@@ -344,13 +344,15 @@ namespace Utils12.Classes.Banco{
             if (conn == null || conn.State != System.Data.ConnectionState.Open)
                 AbreConexao();
             try {
-                // The first failing statement stops the loop silently; the statements already run
-                // stay in the shared transaction or take effect at once if it is null.
+                // The first failing statement stops the loop and its error goes to the caller; the
+                // statements already run stay in the shared transaction or take effect at once if
+                // it is null.
                 foreach (string query in querys) {
                     FbCommand cmd = new FbCommand(query, conn, transaction);
                     cmd.ExecuteNonQuery();
                 }
             } catch {
+                throw;
             }
         }
 
