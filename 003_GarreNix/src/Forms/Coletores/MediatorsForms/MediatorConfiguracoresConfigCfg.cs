@@ -140,6 +140,24 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
                 chckTodos.Checked = true;
         }
         /// <summary>
+        /// The server port typed for the collector, shared with the install window: an empty field
+        /// keeps Configs.porta, a number replaces it, and other text is refused with a message
+        /// (false).
+        /// </summary>
+        internal static bool LePortaServidor(TextBox txtPorta)
+        {
+            int porta = Configs.porta;
+            if (txtPorta.Text != "" && !Int32.TryParse(txtPorta.Text, out porta))
+            {
+                MessageBox.Show("Porta inválida.");
+                txtPorta.Focus();
+                return false;
+            }
+            Configs.porta = porta;
+            return true;
+        }
+
+        /// <summary>
         /// Método que define qual evento de click de botão chamado quando clica em algum botão do Form
         /// </summary>
         /// <param name="obj"></param>
@@ -160,16 +178,9 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
                         Configs.modulo_inventario = chckModInventario.Checked;
 
                         Configs.ipServidor = txtIpServidor.Text;
-                        // An empty port leaves Configs.porta at its previous value; non-numeric
-                        // text is refused, and the save stops before any file is written.
-                        int porta = Configs.porta;
-                        if (txtPortaServidor.Text != "" && !Int32.TryParse(txtPortaServidor.Text, out porta))
-                        {
-                            MessageBox.Show("Porta inválida.");
-                            txtPortaServidor.Focus();
+                        // A refused port stops the save before any file is written.
+                        if (!LePortaServidor(txtPortaServidor))
                             return;
-                        }
-                        Configs.porta = porta;
 
                         // The folder is written to the persisted settings and to
                         // Settings.PastaArquivo before Configs.caminho_envio copies it, so all

@@ -135,16 +135,9 @@ namespace GarreNix.Forms.Coletores.MediatorsForms
                             Configs.modulo_precos = chckModPrecos.Checked;
                             Configs.modulo_inventario = chckModInventario.Checked;
                             Configs.ipServidor = txtIpServidor.Text;
-                            // An empty port field keeps the previous port; non-numeric text is
-                            // refused before anything is saved.
-                            int porta = Configs.porta;
-                            if (txtPortaServidor.Text != "" && !int.TryParse(txtPortaServidor.Text, out porta))
-                            {
-                                MessageBox.Show("Porta inválida.");
-                                txtPortaServidor.Focus();
+                            // A refused port stops the install before anything is saved.
+                            if (!MediatorConfiguracoresConfigCfg.LePortaServidor(txtPortaServidor))
                                 return;
-                            }
-                            Configs.porta = porta;
                             Configs.caminho_envio = txtPastaEnviar.Text;
                             Configs.separadorExportacao = txtSeparadorExportacao.Text;
                             Configs.separadorImportacao = txtSeparadorImportacao.Text;
